@@ -3,6 +3,7 @@ using System.ServiceModel;
 using System.ServiceModel.Security;
 
 using BCFLicenseManager.BCFLicenseService;
+using BCF_Manager;
 
 namespace BCFLicenseManager
 {
@@ -12,7 +13,8 @@ namespace BCFLicenseManager
 
         private BCFLicenseServiceClient GetServiceClient()
         {
-            EndpointAddress Endpoint = new EndpointAddress("http://licenseserver.example:81/BCFLicenseServer/BCFLicenseService.svc");
+            String sURL = Properties.Settings.Default.BCFLicenseServiceURL;
+            EndpointAddress Endpoint = new EndpointAddress(String.IsNullOrEmpty(sURL) ? "http://licenseserver.example:81/BCFLicenseServer/BCFLicenseService.svc" : sURL);
 
             BasicHttpBinding Binding = new BasicHttpBinding();
             return new BCFLicenseServiceClient(Binding, Endpoint);

@@ -12,5 +12,13 @@ namespace BCFLicenseManager.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string BCFLicenseServiceURL {
+            get {
+                return ((string)(this["BCFLicenseServiceURL"]));
+            }
+        }
     }
 }
