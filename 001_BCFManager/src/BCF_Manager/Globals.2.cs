@@ -1,4 +1,3 @@
-using BCF_Manager.Dialogs;
 using PRIVIVEX;
 using Microsoft.Win32;
 using System;

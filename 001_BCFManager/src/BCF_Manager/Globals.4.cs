@@ -606,6 +606,7 @@ namespace BCF_Manager {
 
         public enum ConnectingType {
             Manual = 0,
+            File = 1,
             Mru = 2
         }
 

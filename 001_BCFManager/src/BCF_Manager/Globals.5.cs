@@ -1,27 +1,20 @@
-using Tekla.Structures.Plugins;
-using Tekla.Structures.Solid;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
-using Tekla.Structures.Geometry3d;
-using Tekla.Structures.Model;
-using Tekla.Structures.Model.UI;
 using System.Windows.Forms;
 using Point = System.Drawing.Point;
 using Size = System.Drawing.Size;
 using File = System.IO.File;
-using TModel = Tekla.Structures.Model.Model;
 using System.Linq;
 using System.Drawing;
 using System.Data.SqlTypes;
-using Tekla.Structures;
 using System.Diagnostics.Eventing.Reader;
 using BCFLicenseManager;
 
-namespace JaltaTraIntegration
+namespace BCF_Manager
 {
-    partial class AppSettings
+    internal partial class Globals
 	{
         /// <summary>
         /// Every static field here is shared by the whole process. Reference fields without an
@@ -34,7 +27,7 @@ namespace JaltaTraIntegration
         public static string sDisplayVersion;
         public static string sDisplayCopyRight;
         public static bool bMandatoryStarCloserToLabel;
-        public static DataModel mDataModel;
+        public static BC_ProjectManager mDataModel;
         private static string sLastStartedVersion;
         private static string REG_VALUE_LAST_STARTED_VERSION;
         private static string sStartedVersionExpected;
@@ -106,7 +99,6 @@ namespace JaltaTraIntegration
 
         public static bool showComponentColor;
         public static bool saveComponentColor;
-        public static bool useQuickZoom;
 
         public static bool _isTileView; // tiles or list
         public static string sLanguage;
@@ -164,19 +156,19 @@ namespace JaltaTraIntegration
         #endregion
 
         #region ZoomMessage settings
-        public static List<ZoomMessage> lZoomMessages;
+        public static List<Globals.ZoomMessage> lZoomMessages;
         #endregion
 
         #region MRU consts
         public static int MAX_MRU_PROJECT;
-        public static List<ProjectEntry> MRUs_Project;
-        public static ProjectEntry piCurrent;
+        public static List<Globals.ProjectInfo> MRUs_Project;
+        public static Globals.ProjectInfo piCurrent;
         public static bool bSaveToProjectMRU;
         #endregion
 
         #region MRU consts
         public static int MAX_MRU_CONNECT;
-        public static List<ConnectEntry> MRUs_Connect;
+        public static List<Globals.MRU_Connect> MRUs_Connect;
         #endregion
 
         #region SYNC GUI text consts
@@ -1031,7 +1023,7 @@ namespace JaltaTraIntegration
         /// Created once when the class is first used, and that single instance is shared by all
         /// callers.
         /// </summary>
-        public static WebServiceParams mWS_Params = new WebServiceParams();
+        public static Globals.WS_Params mWS_Params = new Globals.WS_Params();
 
         /// <summary>
         /// Matches a code of 3 or 4 letters or digits inside square brackets, such as "[E12]" or
