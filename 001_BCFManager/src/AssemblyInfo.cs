@@ -1,1 +1,2 @@
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("BCFManager.Tests")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("BCFManager.Example")]

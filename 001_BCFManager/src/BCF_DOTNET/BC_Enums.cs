@@ -26,11 +26,13 @@ namespace BCF_DOTNET
     }
 
     /// <summary>Values as BC_Issue.GetStatus returns them: 0 active, 1 resolved, 2 closed.</summary>
-    internal enum BC_IssueStatus : uint
+    internal static class BC_IssueStatus
     {
-        IssueStatusActive = 0,
-        IssueStatusResolved,
-        IssueStatusClosed
+        // Constants rather than an enum: the callers compare them with GetStatus()'s uint, switch
+        // on them and pass them on as uint.
+        public const uint IssueStatusActive = 0;
+        public const uint IssueStatusResolved = 1;
+        public const uint IssueStatusClosed = 2;
     }
 
     /// <summary>Favourite sets: 0 red, 1 yellow, 2 green.</summary>

@@ -96,11 +96,26 @@ namespace BCF_DOTNET
         public void SetIssueType(uint type) { m_type = type; Touch(); }
         public void SetStatus(uint status) { m_status = status; Touch(); }
         public void SetVisibility(uint visibility) { m_visibility = visibility; Touch(); }
+        public void SetPriority(uint priority) { m_priority = priority; Touch(); }
+        public void SetMilestone(uint milestone) { m_milestone = milestone; Touch(); }
+        public void SetArea(uint area) { m_area = area; Touch(); }
+        /// <summary>Seconds since 1970; 0 clears the deadline.</summary>
+        public void SetDeadline(uint epochSeconds) { m_deadline = epochSeconds == 0 ? (DateTime?)null : s_epoch.AddSeconds(epochSeconds); Touch(); }
+        /// <summary>The e-mail of the user who created the issue.</summary>
+        public string GetCreator() => m_creator;
+
+        // ---- labels: indices into the project's label list
+        public uint GetNumberOfLabels() => (uint)m_labels.Count;
+        public uint GetLabelByIndex(uint index) => m_labels[(int)index];
+        public void AddLabelByIndex(uint labelIndex) { if (!m_labels.Contains(labelIndex)) { m_labels.Add(labelIndex); Touch(); } }
+        public void RemoveLabelByIndex(uint labelIndex) { if (m_labels.Remove(labelIndex)) Touch(); }
 
         // ---- owner, notified users, approvers, favourites
         public bool HasOwner() => m_project.FindUser(m_owner) != null;
         public BC_User GetOwner() => m_project.FindUser(m_owner);
         public uint GetOwnerIndex() => (uint)m_project.m_users.IndexOf(GetOwner());
+        public void SetOwnerByIndex(uint userIndex) { m_owner = m_project.GetUserByIndex(userIndex).GetEmail(); Touch(); }
+        public void RemoveOwner() { m_owner = string.Empty; Touch(); }
 
         public uint GetNumberOfNotifiedUsers() => (uint)m_notified.Count;
         public BC_User GetNotifiedUserByIndex(uint index) => m_notified[(int)index];
@@ -144,6 +159,8 @@ namespace BCF_DOTNET
 
         public uint GetNumberOfFavoritesSets() => (uint)m_favorites.Count;
         public uint GetFavoritesSetByIndex(uint index) => m_favorites[(int)index];
+        public void AddFavoritesSet(uint set) { if (!m_favorites.Contains(set)) { m_favorites.Add(set); Touch(); } }
+        public void RemoveFavoritesSet(uint set) { if (m_favorites.Remove(set)) Touch(); }
 
         public bool CanUserAccessThisIssue(BC_User user) => m_visibility == 0 || user == GetOwner() || user.GetEmail() == m_creator;
 
@@ -240,6 +257,13 @@ namespace BCF_DOTNET
 
         /// <summary>The topic's first viewpoint, null when it has none.</summary>
         public BC_ViewPoint GetDefaultViewPoint() => m_viewPoints.Count > 0 ? m_viewPoints[0] : null;
+        /// <summary>The default viewpoint is the first: the given one moves there.</summary>
+        public void SetDefaultViewPoint(BC_ViewPoint viewPoint)
+        {
+            m_viewPoints.Remove(viewPoint);
+            m_viewPoints.Insert(0, viewPoint);
+            Touch();
+        }
 
         public bool HasDefaultSnapShot() => m_viewPoints.Count > 0 && m_viewPoints[0].GetSnapShot().HasImage();
 

@@ -8,7 +8,7 @@ namespace BCF_DOTNET
     /// written to BCF files (Load/Save). Value lists hold "none" (an empty label) at index 0,
     /// except the labels, which an issue holds as a set.
     /// </summary>
-    internal class BC_Project
+    internal partial class BC_Project
     {
         internal readonly BC_ProjectManager m_manager;
         internal string m_id = Guid.NewGuid().ToString();
@@ -224,6 +224,7 @@ namespace BCF_DOTNET
         public uint GetNumberOfIssueVisibilities() => (uint)m_visibilities.Count;
         public string GetIssueVisibilityLabelByIndex(uint index) => m_visibilities[(int)index].GetLabel();
         public bool GetIssueVisibilityActiveByIndex(uint index) => m_visibilities[(int)index].IsActive();
+        public uint GetNumberOfIssueLabels() => (uint)m_labels.Count;
         public string GetIssueLabelLabelByIndex(uint index) => m_labels[(int)index].GetLabel();
         public bool GetIssueLabelActiveByIndex(uint index) => m_labels[(int)index].IsActive();
 

@@ -13,9 +13,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using Autodesk.Revit.ApplicationServices;
-using BCF;
 using BCF_Manager.Revit;
-using BCF_Manager.Resources;
 using Microsoft.Win32;
 using View = Autodesk.Revit.DB.View;
 

@@ -58,7 +58,7 @@ namespace BCF_Manager
             if (versionNumber.Equals(Globals.sVersionNeeded))
                 return true;
             MessageBox.Show(Globals.TEXT_VERSION_NOT_VALID + Globals.sVersionNeeded + ".",
-                Globals.TEXT_BCF_MANAGER, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                PRIVIVEX.Localization.GetText(Globals.TEXT_BCF_MANAGER), MessageBoxButtons.OK, MessageBoxIcon.Warning);
             return false;
         }
 
@@ -92,7 +92,7 @@ namespace BCF_Manager
             }
             catch (Exception ex)
             {
-                MessageBox.Show(Globals.TEXT_UNZIP_FOLDER_CANNOT_BE_REMOVED, Globals.TEXT_BCF_MANAGER,
+                MessageBox.Show(PRIVIVEX.Localization.GetText(Globals.TEXT_UNZIP_FOLDER_CANNOT_BE_REMOVED), PRIVIVEX.Localization.GetText(Globals.TEXT_BCF_MANAGER),
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 result = false;
                 Globals.HandleException(ex);
@@ -163,13 +163,17 @@ namespace BCF_Manager
                 // and the handler then runs in Revit's API context.
                 Autodesk.Revit.UI.ExternalEvent exEvent = Autodesk.Revit.UI.ExternalEvent.Create(handler);
                 // we need global variable in the same DLL to store the reference to the Revit UIApplication and external event
-                RevitContext.Handler = handler;
+                App_Interface.m_Handler = handler;
                 // These are set before the dialog is shown, so they exist when it first uses them.
-                RevitContext.UIApp = commandData.Application;
-                RevitContext.ExEvent = exEvent;
+                App_Interface.m_uiApp = commandData.Application;
+                App_Interface.m_ExEvent = exEvent;
 
                 //Loading Application iteration 7
-                DlgMain dlgMain = new DlgMain();
+                DlgMain dlgMainControl = new DlgMain();
+                // DlgMain is a UserControl: its own window holds it.
+                System.Windows.Forms.Form dlgMain = new System.Windows.Forms.Form { ClientSize = dlgMainControl.Size, Text = PRIVIVEX.Localization.GetText(Globals.TEXT_BCF_MANAGER) };
+                dlgMainControl.Dock = System.Windows.Forms.DockStyle.Fill;
+                dlgMain.Controls.Add(dlgMainControl);
                 dlgMain.Tag = MAIN_FORM_TAG;
                 if (m_hWndRevit != null)
                     dlgMain.Show(m_hWndRevit);

@@ -163,7 +163,7 @@ namespace BCF_Manager
             }
             else
             {
-                Globals.ResetFilters(resetBcfFavoriteFilters: true);
+                Globals.ResetFilters(true);
             }
 
             UpdateCurrentUserLabel(bIsConnected);

@@ -1,8 +1,6 @@
 namespace BCF_Manager
 {
     using Autodesk.Revit.UI;
-    using BCF_Manager.Bcf;
-    using BCF_Manager.Bcf.v3;
     using Microsoft.Win32;
     using System;
     using System.Collections.Generic;

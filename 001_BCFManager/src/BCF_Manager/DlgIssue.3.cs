@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Linq;
 using System.Windows.Forms;
-using BCF_Manager.Utilities;
 using PRIVIVEX;
 
 namespace BCF_Manager
@@ -38,7 +37,7 @@ namespace BCF_Manager
 
             // Status values are reset on every call, so nothing carries over from a previous
             // showing of the dialog.
-            newStatus = 0;
+            newStatus = uint.MaxValue;
             newApprovalStatus = string.Empty;
 
             // Owner-drawn items are painted only through the DrawItem handlers attached here.

@@ -1,4 +1,3 @@
-using BC_API;
 using System.Windows.Forms;
 
 namespace BCF_Manager

@@ -4,7 +4,6 @@ using PRIVIVEX;
 using BCF_Manager;
 using System.Drawing;
 using Autodesk.Revit.UI;
-using BCF_Manager.Enums;
 
 namespace BCF_Manager
 {
@@ -116,8 +115,8 @@ namespace BCF_Manager
         private Label lblMandatoryFields;
         private Label lblMandatoryFieldsStar;
         private RichTextBox richTextLabels;
-        private Panel pnlLabels;
-        private Panel grpIssueBottom;
+        private System.Windows.Forms.Panel pnlLabels;
+        private System.Windows.Forms.Panel grpIssueBottom;
 
         protected override void Dispose(bool disposing)
         {

@@ -9,7 +9,6 @@ using Autodesk.Revit.UI.Events;
 using Microsoft.Win32;
 using System.Drawing.Imaging;
 using Autodesk.Revit.DB.Events;
-using BCF_Manager.Enums;
 
 namespace BCF_Manager
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using BCF_Manager.Managers;
 using PRIVIVEX;
 
 namespace BCF_Manager
@@ -11,7 +10,7 @@ namespace BCF_Manager
     partial class DlgIssue
     {
         // fill a custom list field
-        private void FillCustomSelectField(BCF_Manager.Globals.BC_ProjectManager dm, ref BC_Project project, bool editMode, ref List<BC_Issue> issues,
+        private void FillCustomSelectField(BC_ProjectManager dm, ref BC_Project project, bool editMode, ref List<BC_Issue> issues,
             BC_FieldId id, BC_Field field, ComboBox box)
         {
             var arrayList = new List<BC_ListItem>();
@@ -115,7 +114,7 @@ namespace BCF_Manager
             }
         }
 
-        private void FillCustomFields(BCF_Manager.Globals.BC_ProjectManager dm, ref BC_Project project, bool editMode, ref List<BC_Issue> issues)
+        private void FillCustomFields(BC_ProjectManager dm, ref BC_Project project, bool editMode, ref List<BC_Issue> issues)
         {
             var customField1 = project.GetFieldById(BC_FieldId.fieldIdCustomSelect1);
             var customField2 = project.GetFieldById(BC_FieldId.fieldIdCustomSelect2);
@@ -145,7 +144,7 @@ namespace BCF_Manager
             DisableUnusedCustomFields(project, ref issues);
         }
 
-        private void FillMilestones(BCF_Manager.Globals.BC_ProjectManager dm, ref BC_Project project, bool editMode, ref List<BC_Issue> issues)
+        private void FillMilestones(BC_ProjectManager dm, ref BC_Project project, bool editMode, ref List<BC_Issue> issues)
         {
             // Milestone
             cmbMilestone.Items.Clear();

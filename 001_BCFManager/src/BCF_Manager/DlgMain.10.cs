@@ -1,16 +1,8 @@
-using ATS;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Events;
-using BCF_Manager.BC;
 using BCF_Manager.ControlExtension;
-using BCF_Manager.Cursors;
-using BCF_Manager.Define;
-using BCF_Manager.Managers;
-using BCF_Manager.Properties;
-using BCF_Manager.Validator;
-using BCF_SDK;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -23,8 +15,6 @@ using System.Data.Common;
 using System.Diagnostics;
 using PRIVIVEX;
 using Application = Autodesk.Revit.ApplicationServices.Application;
-using ModelProperty = BCF_Manager.Managers.ModelProperty;
-using Range = Autodesk.Revit.DB.Range;
 using Thread = System.Threading.Thread;
 
 namespace BCF_Manager;
@@ -66,7 +56,7 @@ public partial class DlgMain : UserControl
 						issueByIssueIndex
 					};
 					IList<uint> issueIndices = new List<uint> { _issueDataIssueIndex };
-					ExecuteAutoPush(issues, issueIndices);
+					ExecuteAutoPush(issues, issueIndices, false);
 				}
 				else
 				{
@@ -570,7 +560,7 @@ public partial class DlgMain : UserControl
 			MarkIssuesChanged(issues);
 			if (IsAutoSyncActive())
 			{
-				ExecuteAutoPush(issues, issueIndices);
+				ExecuteAutoPush(issues, issueIndices, false);
 			}
 			else
 			{
@@ -697,7 +687,7 @@ public partial class DlgMain : UserControl
 		if (issueByIssueIndex != null)
 		{
 			uint commentsSelectedCommentIndex = ucIssueDetails.CommentsSelectedCommentIndex;
-			uint selectedItemIndex = ucIssueDetails.CommentsSelectedItemIndex;
+			uint selectedItemIndex = (uint)ucIssueDetails.CommentsSelectedItemIndex;
 			if (commentsSelectedCommentIndex != uint.MaxValue && issueByIssueIndex.CanRemoveCommentByIndex(commentsSelectedCommentIndex))
 			{
 				DeleteComment(commentsSelectedCommentIndex);
@@ -713,12 +703,12 @@ public partial class DlgMain : UserControl
 		List<BC_Issue> list;
 		if (selectedOnly)
 		{
-			list = GetSelectedIssues(useTopIssueInAnalysis: true);
+			list = GetSelectedIssues(includeClosedIssues: true);
 			issueIndices = Globals._isTileView ? GetSelectedIssueIndicesFromTileView() : GetSelectedIssueIndicesFromListView();
 		}
 		else
 		{
-			list = GetAllVisibleIssues(updateInfoRow: true);
+			list = GetAllVisibleIssues(includeClosedIssues: true);
 			issueIndices = GetAllIssueIndices();
 		}
 		UpdateIssuesInDataTable(list, issueIndices);
@@ -814,7 +804,7 @@ public partial class DlgMain : UserControl
 
 		// Auto-pull is paused while the globals, the project refresh and the issue table are out
 		// of step. It is resumed only after the table has been rebuilt and redrawn.
-		SuspendAutoPull();
+		SuspendAutoPull(false);
 
 		// Store issue selection filter
 		if (Globals.mWS_Params.IsEnabled)

@@ -515,7 +515,7 @@ namespace BCF_Manager
                 {
                     List<int> selectedItemIndicesFromTileView = GetSelectedItemIndicesFromTileView();
                     RefreshIssueListView();
-                    FocusOnListViewItemByItemIndex(focusedItemIndex, select: true);
+                    FocusOnListViewItemByItemIndex(focusedItemIndex, itemVisibleInCentre: true);
                     // Selection events are detached while the old selection is replayed, so the
                     // handler does not run for each intermediate change. All rows selected uses
                     // SelectAll, none selected falls back to the first row, and exceptions are
@@ -890,9 +890,9 @@ namespace BCF_Manager
                     // Clamps the saved scroll row so the last page stays full. For example, 50
                     // rows with 20 showing gives at most 30. If the assignment still throws, it
                     // falls back to the top, and the saved value is always reset to -1 afterwards.
-                    if (_firstDisplayedScrollingRowIndex > dgvIssues.RowCount - dgvIssues.DisplayedRowCount(partialInclusion: false))
+                    if (_firstDisplayedScrollingRowIndex > dgvIssues.RowCount - dgvIssues.DisplayedRowCount(includePartialRow: false))
                     {
-                        _firstDisplayedScrollingRowIndex = Math.Max(0, dgvIssues.RowCount - dgvIssues.DisplayedRowCount(partialInclusion: false));
+                        _firstDisplayedScrollingRowIndex = Math.Max(0, dgvIssues.RowCount - dgvIssues.DisplayedRowCount(includePartialRow: false));
                     }
 
                     dgvIssues.FirstDisplayedScrollingRowIndex = _firstDisplayedScrollingRowIndex;

@@ -17,7 +17,6 @@ using Size = System.Drawing.Size;
 using Brush = System.Drawing.Brush;
 using System.Data;
 using System.Runtime.InteropServices; // 5.7.6.2
-using BCF_Manager.Localization;
 using BCF_Manager.ControlExtension;
 
 namespace BCF_Manager
@@ -510,7 +509,7 @@ namespace BCF_Manager
             {
                 // A failure while creating the offline project goes to HandleException and setup
                 // carries on, so the view mode and the active section below are still applied.
-                CreateOfflineProject(openLastIssue: false);
+                CreateOfflineProject(saveOnExit: false);
                 RefreshIssueView(true);
                 DisableButtonsForIssueData();
 

@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Autodesk.Revit.DB;
-using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.DB.IFC;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.UI;
-using GUI;
 using PRIVIVEX;
-using WSSession_Revit2022;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -116,7 +113,7 @@ namespace BCF_Manager
 
                 // Items that map to no field are left visible and enabled. Only field-backed items
                 // can be hidden or disabled here.
-                if (fieldId != BC_FieldId.FieldIdNone)
+                if (fieldId != BC_FieldId.fieldIdUnknown)
                 {
                     // Ensure the menu item is visible.
                     menuItem.Visible = true;
@@ -372,7 +369,7 @@ namespace BCF_Manager
 
                 // Ensure issue columns disabled by the active project are hidden.
                 BC_FieldId fieldId = GetIssueColumnNameFieldId(gridColumn.Name);
-                if (fieldId != BC_FieldId.FieldIdNone)
+                if (fieldId != BC_FieldId.fieldIdUnknown)
                 {
                     // Field rules apply after the stored state, so a disabled or missing field
                     // stays hidden even if it was saved as visible.

@@ -11,7 +11,6 @@ using System.Text.RegularExpressions;
 using System.IO.Compression;
 using System.Windows.Forms;
 using Autodesk.Revit.DB.Events;
-using BCF_Manager.Interfaces;
 using PRIVIVEX;
 using PRIVIVEX.AppearanceManager;
 using Page = PRIVIVEX.AppearanceManager.Page;
@@ -452,7 +451,7 @@ namespace BCF_Manager
                         // The issue was just created. Mark as changed and add snapshot
                         // together with all other comments in this issue when publishing to current project.
                         //
-                        ExecuteAutoPush(bcIssueList, issueIndices);
+                        ExecuteAutoPush(bcIssueList, issueIndices, true);
                     }
                     SelectAddedIssue(bcProject);        // 'project'
                 }

@@ -6,18 +6,9 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using PRIVIVEX;
-using MetroFramework.Controls;
-using VELLETIA.Shared.Utilities;
-using BCF_Manager.Filtering.Models;
-using BCF_Manager.Publishing;
-using BCF_Manager.Properties;
-using BCF_Manager._Forms._ModalDialogs.Publish;
 using System.Security.Cryptography;
-using BCF_Manager._Forms._ModalDialogs.CustomColumns;
-using VELLETIA.WinForms.Extensions;
 using System.Data.Common;
 using System.Runtime.InteropServices;
-using BCF_Manager.Integration.BcfRobot; 
 
 namespace BCF_Manager
 {

@@ -247,7 +247,7 @@ public partial class DlgMain : UserControl
                     // After the removal the issue pane, the buttons and the details control are
                     // all refreshed, so none of them keeps a stale comment index. Focus then goes
                     // back to whichever issue view is visible.
-                    ShowIssueData(_issueDataIssueIndex, ignoreFocus: true);
+                    ShowIssueData(_issueDataIssueIndex, showMessageBox: true);
                     SetButtonsForIssueData(_issueDataIssueIndex);
                     ucIssueDetails.ReloadIssueData();
 
@@ -329,7 +329,7 @@ public partial class DlgMain : UserControl
         {
             // selectedIssueIndices[0] assumes at least one issue is selected while the menu is
             // invoked. An empty selection would throw here.
-            FocusOnItemByIssueIndex(selectedIssueIndices[0], ignoreSort: false);
+            FocusOnItemByIssueIndex(selectedIssueIndices[0], itemVisibleInCentre: false);
             SelectItemsByIssueIndices(selectedIssueIndices);
         }
         else
@@ -366,7 +366,7 @@ public partial class DlgMain : UserControl
         var newItemCount = Globals._isTileView ? lvIssueTiles.Items.Count : dgvIssues.RowCount;
         if (origItemCount == newItemCount)
         {
-            FocusOnItemByIssueIndex(selectedIssueIndices[0], ignoreSort: false);
+            FocusOnItemByIssueIndex(selectedIssueIndices[0], itemVisibleInCentre: false);
             SelectItemsByIssueIndices(selectedIssueIndices);
         }
         else
@@ -421,7 +421,7 @@ public partial class DlgMain : UserControl
         var newItemCount = Globals._isTileView ? lvIssueTiles.Items.Count : dgvIssues.RowCount;
         if (origItemCount == newItemCount)
         {
-            FocusOnItemByIssueIndex(selectedIssueIndices[0], ignoreSort: false);
+            FocusOnItemByIssueIndex(selectedIssueIndices[0], itemVisibleInCentre: false);
             SelectItemsByIssueIndices(selectedIssueIndices);
         }
         else
@@ -456,7 +456,7 @@ public partial class DlgMain : UserControl
         SortIssues();
         // Focus goes to the first acted-on issue. issueIndices is empty only when e.ItemData is
         // empty, in which case the indexer throws.
-        FocusOnItemByIssueIndex(issueIndices[0], ignoreSort: false);
+        FocusOnItemByIssueIndex(issueIndices[0], itemVisibleInCentre: false);
         SelectItemsByIssueIndices(issueIndices);
         RefreshIssueView(true);
         ShowIssueData(true);
@@ -486,7 +486,7 @@ public partial class DlgMain : UserControl
         // just marked ready.
         var focusedIssueIndex = GetFocusedIssueIndex();
         SortIssues();
-        FocusOnItemByIssueIndex(focusedIssueIndex, ignoreSort: true);
+        FocusOnItemByIssueIndex(focusedIssueIndex, itemVisibleInCentre: true);
         SelectItemsByIssueIndices(issueIndices);
         RefreshIssueView(true);
         ShowIssueData(true);
@@ -569,7 +569,7 @@ public partial class DlgMain : UserControl
         CreateOfflineProject(true);
 
         RegenerateIssueDataTable();
-        RefreshIssueView(forceRefresh: true);
+        RefreshIssueView(showMessageBox: true);
         DisableButtonsForIssueData();
         InitializeIssueColumnCustomization(GetActiveProject());
     }
@@ -579,14 +579,14 @@ public partial class DlgMain : UserControl
         // When saveOnExit is true the user can cancel via SaveOnExit, and then nothing is changed.
         // The web service is disabled and the connection checked before the data model is
         // discarded, so the new project starts offline.
-        if (!saveOnExit || SaveOnExit(dlgDefaultValue: true))
+        if (!saveOnExit || SaveOnExit(showCancelButton: true))
         {
             Globals.mWS_Params.IsEnabled = false;
             CheckConnection();
             Globals.mDataModel.Discard();
             CheckCreateProject();
             openFileDialog.FileName = string.Empty;
-            Globals.ResetFilters(banmIssuesRefresh: false);
+            Globals.ResetFilters(false);
             SetFilterInfo();
             lastUsedValues.Reset();
             OnDisconnected(EventArgs.Empty);

@@ -9,7 +9,6 @@ using System.Management;
 using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
-using System.Reflection.Metadata;
 using System.Drawing.Printing;
 using WPFControl2 = System.Windows.Controls.Control;
 using WPFProgressBar = System.Windows.Controls.ProgressBar;

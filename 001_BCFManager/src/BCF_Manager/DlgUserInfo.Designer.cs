@@ -42,7 +42,7 @@ namespace BCF_Manager
             this.Controls.Add(this.gbEmail);
             this.Controls.Add(this.bOK);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
-            this.Icon = global::BCF_Manager.Properties.Resources.dqh;
+            this.Icon = global::BcfManagerResources.Resources.Icon;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "ExtranetInfo";

@@ -19,6 +19,9 @@ namespace BCF_Manager
             try
             {
                 InitializeComponent();
+                // The pane shows the main window; creating it sets DlgMain.Instance, which the
+                // start-up uses next.
+                formsHost.Child = new DlgMain();
             }
             catch(Exception)
             {

@@ -1,6 +1,4 @@
-using BCF_Manager.Base;
 using BcfManagerResources;
-using IDSManager;
 using PRIVIVEX;
 using PRIVIVEX.Constants;
 using PRIVIVEX.Controllers.Mapping;
@@ -14,6 +12,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interop;
+using Localization = PRIVIVEX.Localization;
 
 namespace BCF_Manager
 {

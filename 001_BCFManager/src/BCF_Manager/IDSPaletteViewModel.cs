@@ -13,9 +13,7 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.ApplicationServices;
 
-using DockUtils.UI.Common.Attributes;
 using Application = Autodesk.Revit.ApplicationServices.Application;         // For those methods using .NET Filter abstract class, there are two definitions with the same name Application.
-using Binding = Autodesk.Revit.DB.Binding;
 using View = Autodesk.Revit.DB.View;
 using System.Windows.Controls.Primitives;
 #endregion

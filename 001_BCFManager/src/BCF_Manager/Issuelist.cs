@@ -1,4 +1,3 @@
-using Autodesk.Internal;
 
 namespace BCF_Manager
 {

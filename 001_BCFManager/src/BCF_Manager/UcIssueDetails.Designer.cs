@@ -124,8 +124,8 @@ namespace BCF_Manager
         }
 
         #endregion
-        private Panel panelDetailSelector;
-        private Panel panelDetailControlContainer;
+        private System.Windows.Forms.Panel panelDetailSelector;
+        private System.Windows.Forms.Panel panelDetailControlContainer;
         private RadioButton radioComments;
         private RadioButton radioSummary;
         private UcIssueDetailComments ucIssueComments;

@@ -199,7 +199,7 @@ namespace BCF_Manager
 					!user.IsOperationAllowed(BC_Operation.operationIssueRemoveNotifiedUser) ||
 					!Issues.All(issue => issue != null && issue.CanUserAccessThisIssue(user)))
 					continue;
-				var item = new NotifiableUser(Globals.GetUserName(project, u, includeDeactivatedUsers: true), u, user.GetGuid())
+				var item = new NotifiableUser(Globals.GetUserName(project, u, true), u, user.GetGuid())
 				{
 					Selected = commonNotifiedUserGuids.Contains(user.GetGuid())
 				};

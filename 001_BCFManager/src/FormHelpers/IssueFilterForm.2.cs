@@ -2,9 +2,8 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
-using JaltaTraIntegration;
-using FieldData;
-using ProjectData;
+using AppSettings = BCF_Manager.Globals;
+using Project = BCF_DOTNET.BC_Project;
 
 
 namespace FormHelpers
@@ -17,11 +16,12 @@ namespace FormHelpers
         /// when nothing changed, unless a favourite filter is selected.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public DialogResult ShowFilterDialog(int projectIndex, bool online, ref bool hideInvisibleForAll, ref bool showActive, ref bool showResolved, ref bool showClosed, ref bool showToApprove, ref int milestoneIdx, ref int labelIdx, ref int areaIdx, ref int typeIdx, ref int custom1Idx, ref int custom2Idx, ref string assignedToEmail, ref string createdByEmail, ref int priorityIdx, ref int deadlineDays)
+        public DialogResult ShowForm(int projectIndex, bool is_BCF_20_rules_enabled, System.Collections.Generic.IDictionary<uint, string> userEmails, ref bool hideInvisibleForAll, ref bool showActive, ref bool showResolved, ref bool showClosed, ref bool showToApprove, ref int milestoneIdx, ref int labelIdx, ref int areaIdx, ref int typeIdx, ref int custom1Idx, ref int custom2Idx, ref string assignedToEmail, ref string createdByEmail, ref string approvalEmail, ref int priorityIdx, ref OperatorType priorityOperator, ref int deadlineDays, ref OperatorType deadlineOperator)
         {
+            bool online = is_BCF_20_rules_enabled;
             // The culture must be set before any Translate call below, or tooltips and labels come
             // out in the thread's previous UI language.
-            Thread.CurrentThread.CurrentUICulture = AppSettings.CurrentUICulture;
+            Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.CurrentUICulture;
             bool hasProject = projectIndex >= 0;
             bool changed = false;
 
@@ -83,11 +83,11 @@ namespace FormHelpers
 
             // The index is cast to uint, so a negative index (no project) reaches GetObjectAt as a
             // large unsigned value.
-            Project selectedProject = AppSettings.mDataModel.GetObjectAt((uint)m_iSelectedProjectIndex);
+            Project selectedProject = AppSettings.mDataModel.GetProjectByIndex((uint)m_iSelectedProjectIndex);
             Project currentProject = null;
             try
             {
-                currentProject = AppSettings.mDataModel.GetCurrentProject();
+                currentProject = AppSettings.mDataModel.GetActiveProject();
             }
             catch (Exception)
             {
@@ -96,7 +96,7 @@ namespace FormHelpers
             // The current project's instance is preferred when it has the same Id as the selected
             // one. If GetCurrentProject threw, currentProject stays null and the selected project
             // is used.
-            if (currentProject != null && selectedProject.Id == currentProject.Id)
+            if (currentProject != null && selectedProject.GetId() == currentProject.GetId())
             {
                 project = currentProject;
             }
@@ -115,15 +115,15 @@ namespace FormHelpers
             cmbCustom2.Visible = false;
             try
             {
-                CustomField customField1 = project.GetCustomField(FieldDefinitions.CustomFieldIds.fieldIdCustomSelect1);
-                CustomField customField2 = project.GetCustomField(FieldDefinitions.CustomFieldIds.fieldIdCustomSelect2);
+                BC_Field customField1 = project.GetFieldById(BC_FieldId.fieldIdCustomSelect1);
+                BC_Field customField2 = project.GetFieldById(BC_FieldId.fieldIdCustomSelect2);
                 // An empty field value falls back to the translated default caption.
-                lblCustom1Filter.Text = customField1.Value == string.Empty ? Translate(AppSettings.GUI_LBL_CUSTOM_ONE) : customField1.Value;
-                lblCustom2Filter.Text = customField2.Value == string.Empty ? Translate(AppSettings.GUI_LBL_CUSTOM_TWO) : customField2.Value;
-                lblCustom1Filter.Visible = customField1.IsActive;
-                lblCustom2Filter.Visible = customField2.IsActive;
-                cmbCustom1.Visible = customField1.IsActive;
-                cmbCustom2.Visible = customField2.IsActive;
+                lblCustom1Filter.Text = customField1.GetLabel() == string.Empty ? Translate(AppSettings.GUI_LBL_CUSTOM_ONE) : customField1.GetLabel();
+                lblCustom2Filter.Text = customField2.GetLabel() == string.Empty ? Translate(AppSettings.GUI_LBL_CUSTOM_TWO) : customField2.GetLabel();
+                lblCustom1Filter.Visible = customField1.IsEnabled();
+                lblCustom2Filter.Visible = customField2.IsEnabled();
+                cmbCustom1.Visible = customField1.IsEnabled();
+                cmbCustom2.Visible = customField2.IsEnabled();
             }
             catch (Exception)
             {

@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using JaltaTraIntegration;
+using AppSettings = BCF_Manager.Globals;
+using Project = BCF_DOTNET.BC_Project;
 
 namespace FormHelpers
 {
@@ -45,15 +46,15 @@ namespace FormHelpers
                 {
                     Project project = this.GetProject();
 
-                    uint milestoneCount = project.GiRLCEWQ0K();
+                    uint milestoneCount = project.GetNumberOfMilestones();
 
                     for (uint i = 0u; i < milestoneCount; i++)
                     {
-                        string milestone = project.CO8Lnupj41(i);
+                        string milestone = project.GetMilestoneLabelByIndex(i);
                         // A value is listed only when both checks pass. Other values are skipped,
                         // but they still use up an index i, so an item's tag is its position in
                         // the project list, not its position in the combo.
-                        if (!AppSettings.HasContent(milestone) && project.VeYLPW3pn4(i))
+                        if (!AppSettings.IsNullOrWhiteSpace(milestone) && project.GetMilestoneActiveByIndex(i))
                         {
                             // -1 means that no later-sorting entry was found and the new item goes
                             // at the end.
@@ -117,7 +118,7 @@ namespace FormHelpers
                 }
                 catch (Exception innerException)
                 {
-                    AppSettings.Ignore(innerException);
+                    Ignore(innerException);
                 }
             }
 
@@ -147,12 +148,12 @@ namespace FormHelpers
                 {
                     Project project = this.GetProject();
 
-                    uint labelCount = project.vjVLuZnWa3();
+                    uint labelCount = project.GetFieldById(BC_FieldId.fieldIdLabels).GetNumberOfOptions();
 
                     for (uint i = 0u; i < labelCount; i++)
                     {
-                        string label = project.RnVLQH9FY7(i);
-                        if (!AppSettings.HasContent(label) && project.EOyLmikd5m(i))
+                        string label = project.GetIssueLabelLabelByIndex(i);
+                        if (!AppSettings.IsNullOrWhiteSpace(label) && project.GetIssueLabelActiveByIndex(i))
                         {
                             int insertAt = -1;
 
@@ -205,7 +206,7 @@ namespace FormHelpers
                 }
                 catch (Exception innerException)
                 {
-                    AppSettings.Ignore(innerException);
+                    Ignore(innerException);
                 }
             }
 
@@ -233,12 +234,12 @@ namespace FormHelpers
                 {
                     // The loop uses uint, so a count of 0 adds nothing and the combo keeps only
                     // "all".
-                    uint areaCount = project.acxLrEgq9c();
+                    uint areaCount = project.GetNumberOfAreas();
 
                     for (uint i = 0u; i < areaCount; i++)
                     {
-                        string area = project.LmWLLeaPkn(i);
-                        if (!AppSettings.HasContent(area) && project.Al0Lt3v8yD(i))
+                        string area = project.GetAreaLabelByIndex(i);
+                        if (!AppSettings.IsNullOrWhiteSpace(area) && project.GetAreaActiveByIndex(i))
                         {
                             int insertAt = -1;
 
@@ -287,7 +288,7 @@ namespace FormHelpers
                 }
                 catch (Exception innerException)
                 {
-                    AppSettings.Ignore(innerException);
+                    Ignore(innerException);
                 }
             }
 
@@ -313,12 +314,12 @@ namespace FormHelpers
                 {
                     Project project = this.GetProject();
 
-                    uint typeCount = project.nYXL54fOY8();
+                    uint typeCount = project.GetFieldById(BC_FieldId.fieldIdType).GetNumberOfOptions();
 
                     for (uint i = 0u; i < typeCount; i++)
                     {
-                        string type = project.kS8LY6KGD5(i);
-                        if (!AppSettings.HasContent(type) && project.x4VL9qntH0(i))
+                        string type = project.GetIssueTypeLabelByIndex(i);
+                        if (!AppSettings.IsNullOrWhiteSpace(type) && project.GetIssueTypeActiveByIndex(i))
                         {
                             int insertAt = -1;
 
@@ -369,7 +370,7 @@ namespace FormHelpers
                 }
                 catch (Exception innerException)
                 {
-                    AppSettings.Ignore(innerException);
+                    Ignore(innerException);
                 }
             }
 
@@ -401,8 +402,8 @@ namespace FormHelpers
 
             // The project is read before FillCustomCombo checks the online flag, so the custom
             // field lookup runs even when offline.
-            FillCustomCombo(FieldDefinitions.CustomFieldIds.fieldIdCustomSelect1,
-                project.a1otBFscoL(FieldDefinitions.CustomFieldIds.fieldIdCustomSelect1), cmbCustom1, iCustom1Idx);
+            FillCustomCombo(BC_FieldId.fieldIdCustomSelect1,
+                project.GetFieldById(BC_FieldId.fieldIdCustomSelect1), cmbCustom1, iCustom1Idx);
 
             return GetComboItems(cmbCustom1);
         }
@@ -414,8 +415,8 @@ namespace FormHelpers
         {
             Project project = this.GetProject();
 
-            FillCustomCombo(FieldDefinitions.CustomFieldIds.fieldIdCustomSelect2,
-                project.a1otBFscoL(FieldDefinitions.CustomFieldIds.fieldIdCustomSelect2), cmbCustom2, iCustom2Idx);
+            FillCustomCombo(BC_FieldId.fieldIdCustomSelect2,
+                project.GetFieldById(BC_FieldId.fieldIdCustomSelect2), cmbCustom2, iCustom2Idx);
 
             return GetComboItems(cmbCustom2);
         }
@@ -425,8 +426,8 @@ namespace FormHelpers
         /// only if the combo is enabled. The selection is restored by matching initIdx against each
         /// item's Tag.
         /// </summary>
-        private void FillCustomCombo(FieldDefinitions.CustomFieldIds selectedFieldID,
-            CustomField myBCFProjectconfig,
+        private void FillCustomCombo(BC_FieldId selectedFieldID,
+            BC_Field myBCFProjectconfig,
             ComboBox itemToUpdate, int initIdx)
         {
             // If the combo is disabled, the reset leaves it empty, with no "all" entry.
@@ -442,17 +443,17 @@ namespace FormHelpers
                 int index = 0;
                 // index is an int compared against a uint Size, so the comparison is done in long
                 // and a size of 0 runs no iterations.
-                for (uint n = myBCFProjectconfig.Size(); index < n; ++index)
+                for (uint n = myBCFProjectconfig.GetNumberOfOptions(); index < n; ++index)
                 {
-                    CustomFieldValue field = myBCFProjectconfig[index];
+                    BC_Enumeration field = myBCFProjectconfig.GetOptionByIndex((uint)index);
                     // This cast throws if Value is not a string. The outer catch then stops the
                     // fill with the items added so far.
-                    string fieldValue = (string)field.Value;
+                    string fieldValue = field.GetLabel();
                     // && binds tighter than ||. Because of that, value 0 is always added even when
                     // it is empty or disabled, while any other value needs non-empty text and
                     // IsEnabled.
                     if (!string.IsNullOrEmpty(fieldValue) &&
-                        field.IsEnabled || index == 0)
+                        field.IsActive() || index == 0)
                     {
                         int insertAt = -1;
 
@@ -506,7 +507,7 @@ namespace FormHelpers
             }
             catch (Exception ex)
             {
-                AppSettings.Ignore(ex);
+                Ignore(ex);
             }
         }
 
@@ -574,14 +575,14 @@ namespace FormHelpers
                 {
                     Project project = this.GetProject();
 
-                    uint priorityCount = project.kZuLqKmaj0();
+                    uint priorityCount = project.GetNumberOfIssuePriorities();
 
                     for (uint i = 0u; i < priorityCount; i++)
                     {
                         // A priority is read for every index, but it is listed only when both
                         // checks below pass.
-                        string priority = project.tDJLIrHpBW(i);
-                        if (!AppSettings.HasContent(priority) && project.XNILa1cKXe(i))
+                        string priority = project.GetIssuePriorityLabelByIndex(i);
+                        if (!AppSettings.IsNullOrWhiteSpace(priority) && project.GetIssuePriorityActiveByIndex(i))
                         {
                             int insertAt = -1;
 
@@ -633,7 +634,7 @@ namespace FormHelpers
                 }
                 catch (Exception innerException)
                 {
-                    AppSettings.Ignore(innerException);
+                    Ignore(innerException);
                 }
             }
 

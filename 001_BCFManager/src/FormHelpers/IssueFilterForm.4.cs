@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
-using JaltaTraIntegration;
+using AppSettings = BCF_Manager.Globals;
 
 namespace FormHelpers
 {
@@ -22,7 +22,7 @@ namespace FormHelpers
 					uint count = c57SOOPIewUK2G1r5gA(this.project);
 					for (uint index = 0u; index < count; index += 1u)
 					{
-						string name = AppSettings.GetIssueValueText(this.project, index, true);
+						string name = AppSettings.GetUserName(this.project, index, true);
 						string tag = "";
 						try
 						{
@@ -241,7 +241,7 @@ namespace FormHelpers
 			{
 				EkxnX3PQkHHfcDFbr9W(this.components);
 			}
-			sQGxXaRLRvR1c2EuiY7(this, disposing);
+			base.Dispose(disposing);
 		}
 	}
 }

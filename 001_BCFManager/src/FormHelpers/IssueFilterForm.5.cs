@@ -207,7 +207,7 @@ namespace FormHelpers
             this.dtpDeadline.TabIndex = 4;
             this.dtpDeadline.Visible = false;
             this.dtpDeadline.ValueChanged += new System.EventHandler(this.RefreshDeadlineState);
-            this.dtpDeadline.VisibleChanged += new System.EventHandler(this.OnDeadlineDefaultRequested);
+            this.dtpDeadline.Enter += new System.EventHandler(this.OnDeadlineDefaultRequested);
             // 
             // lblDeadlineFilter
             // 
@@ -256,7 +256,7 @@ namespace FormHelpers
             // 
             this.btnClearDeadline.AccessibleName = "btnClearDeadline";
             this.btnClearDeadline.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btnClearDeadline.Image = global::BCF_Manager.Properties.Resources.ClearDeadline;
+            this.btnClearDeadline.Image = global::BcfManagerResources.Resources.Icon_Delete_16;
             this.btnClearDeadline.Location = new System.Drawing.Point(427, 80);
             this.btnClearDeadline.Name = "btnClearDeadline";
             this.btnClearDeadline.Size = new System.Drawing.Size(26, 26);
@@ -434,7 +434,7 @@ namespace FormHelpers
             this.Controls.Add(this.btnCancel);
             this.Controls.Add(this.btnOk);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
-            this.Icon = global::BCF_Manager.Properties.Resources.FormIcon;
+            this.Icon = global::BcfManagerResources.Resources.Icon;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "FilterForm";

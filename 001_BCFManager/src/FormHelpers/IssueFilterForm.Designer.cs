@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using System.Runtime.CompilerServices;
-using Tekla.Structures.Plugins;
 
 namespace FormHelpers
 {
@@ -15,7 +14,7 @@ namespace FormHelpers
             return ResourceStrings.ProductCaptions.d2ylsKKR7s(id);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetLocalizedText(object key)
+        internal static string GetLocalizedText(object key)
         {
             return PRIVIVEX.Localization.GetText((string)key);
         }
@@ -40,16 +39,6 @@ namespace FormHelpers
             return false;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void RunPendingUpdate()
-        {
-            Host.StartupInitializer.ilnA7e5zcHW18();
-        }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void HandleNotification(object value)
-        {
-            FlagImageProvider.AGhDUNZRmG(value);
-        }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetControlVisible(object control, bool value)
         {
             ((Control)control).Visible = value;
@@ -57,17 +46,17 @@ namespace FormHelpers
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetFilterItemAt(object model, uint index)
         {
-            return ((DataModel)model).eaothmm7w0(index);
+            return ((BC_ProjectManager)model).GetProjectByIndex(index);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetFilterItems(object model)
         {
-            return ((DataModel)model).wRst8DZqG0();
+            return ((BC_ProjectManager)model).GetActiveProject();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetFilterSelection(object project)
         {
-            return ((Project)project).kFAreuluRh();
+            return ((BC_Project)project).GetId();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static bool AreStringsEqual(object first, object second)
@@ -77,7 +66,7 @@ namespace FormHelpers
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetIssueFilterCategory()
         {
-            return AnalyticsCategories.IssueFilter;
+            return BCF_Manager.AnalyticsCategories.IssueFilter;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetShowFilterDialogEvent()
@@ -115,19 +104,19 @@ namespace FormHelpers
             ((DateTimePicker)control).CustomFormat = (string)value;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetFilterValueFor(object project, FieldDefinitions.CustomFieldIds fieldId)
+        internal static object GetFilterValueFor(object project, BC_FieldId fieldId)
         {
-            return ((Project)project).a1otBFscoL(fieldId);
+            return ((BC_Project)project).GetFieldById(fieldId);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetDateRangeStart(object field)
         {
-            return ((CustomField)field).b8YE5woUQm();
+            return ((BC_Field)field).GetLabel();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static bool HasDateRangeValue(object field)
         {
-            return ((CustomField)field).ukZEeHDldX();
+            return ((BC_Field)field).IsEnabled();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetDatePickerValue(object control, DateTime value)
@@ -197,27 +186,27 @@ namespace FormHelpers
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static uint GetSelectionKey(object field)
         {
-            return ((CustomField)field).gVeEHWDJPA();
+            return ((BC_Field)field).GetNumberOfOptions();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetOptionAt(object field, uint index)
         {
-            return ((CustomField)field).ODIEjLeJHe(index);
+            return ((BC_Field)field).GetOptionByIndex(index);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetPickerSelection(object fieldValue)
         {
-            return ((CustomFieldValue)fieldValue).eeAEyNKRUc();
+            return ((BC_Enumeration)fieldValue).GetLabel();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static bool IsEmptyValue(object value)
         {
-            return JaltaTraIntegration.AppSettings.HasContent(value);
+            return BCF_Manager.Globals.IsNullOrWhiteSpace((string)value);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static bool HasPendingChanges(object fieldValue)
         {
-            return ((CustomFieldValue)fieldValue).QYRElHWJKd();
+            return ((BC_Enumeration)fieldValue).IsActive();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static int GetComboItemCount(object items)
@@ -252,7 +241,7 @@ namespace FormHelpers
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void ReleaseResource(object value)
         {
-            JaltaTraIntegration.AppSettings.Ignore(value);
+            Ignore(value);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static bool IsControlEnabled(object control)
@@ -262,22 +251,22 @@ namespace FormHelpers
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static uint GetFilterKey(object project)
         {
-            return ((Project)project).NA3rVeiK1M();
+            return ((BC_Project)project).GetNumberOfUsers();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetFilterNameAt(object project, uint index)
         {
-            return ((Project)project).YhFrmS9jM3(index);
+            return ((BC_Project)project).GetUserByIndex(index);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetDefaultOption(object field)
         {
-            return ((IssueField)field).aOvRcqoTon();
+            return ((BC_User)field).GetEmail();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static bool HasFilterSelection(object project)
         {
-            return ((Project)project).cd3tJCNISF();
+            return BCF_Manager.Globals.HasAssignableUsers((BC_Project)project);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static int GetControlWidth(object control)
@@ -447,7 +436,7 @@ namespace FormHelpers
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetDeleteIcon()
         {
-            return AppResources.Icon_Delete_16;
+            return BcfManagerResources.Resources.Icon_Delete_16;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetButtonImage(object control, object image)
@@ -527,7 +516,7 @@ namespace FormHelpers
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetAppIcon()
         {
-            return AppResources.Icon;
+            return BcfManagerResources.Resources.Icon;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetFormIcon(object form, object icon)

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Tekla.Structures.Model;
-using JaltaTraIntegration;
-using DataModel;
-using Localization;
-using CustomControls;
+using Project = BCF_DOTNET.BC_Project;
+using AppSettings = BCF_Manager.Globals;
+using DataModel = BCF_DOTNET.BC_ProjectManager;
 
 namespace FormHelpers
 {

@@ -9,14 +9,13 @@ namespace IssueResolution
     internal partial class IssueConflictDialog : System.Windows.Forms.Form
     {
         private bool bCanceled;
-        private PublishIssue issue;
-        private Dictionary<string, PublishIssue> publishIssueProblems;
+        private BC_Issue issue;
+        private Dictionary<string, BC_Issue> publishIssueProblems;
 
 
 
         public IssueConflictDialog()
         {
-            PrepareForm(this);
             InitializeComponent();
             // Starts as canceled so that closing the window by the title bar or Escape reports
             // Cancel.
@@ -36,7 +35,7 @@ namespace IssueResolution
             btnCancel.Text = PRIVIVEX.Localization.GetText(UiStrings.GUI_CANCEL);
         }
 
-        public DialogResult ShowForIssue(ref PublishIssue conflictIssue, ref Dictionary<string, PublishIssue> problems)
+        public DialogResult ShowForm(ref BC_Issue conflictIssue, ref Dictionary<string, BC_Issue> problems)
         {
             DialogResult oResult;
 
@@ -62,7 +61,7 @@ namespace IssueResolution
             }
             catch (Exception ex)
             {
-                UiStrings.LogException(ex);
+                Globals.HandleException(ex);
 
                 return DialogResult.Cancel;
             }
@@ -79,7 +78,7 @@ namespace IssueResolution
             try
             {
                 string language = SettingsLanguage.GetUrlApplicationLanguageCode();
-                var url = issue.GetIssueUrl() + LookupText(18208) + language;
+                var url = issue.GetJaltaTraUrl() + LookupText(18208) + language;
 
                 System.Diagnostics.ProcessStartInfo sInfo = new System.Diagnostics.ProcessStartInfo(url);
                 // Needed to open the URL in the default browser on .NET Framework.
@@ -88,7 +87,7 @@ namespace IssueResolution
             }
             catch (Exception ex)
             {
-                UiStrings.LogException(ex);
+                Globals.HandleException(ex);
             }
 
         }
@@ -104,13 +103,13 @@ namespace IssueResolution
 
             if (radioKeepChanges.Checked)
             {
-                // Keeping changes checks the problems dictionary passed in, while discarding
-                // checks the conflict table, so the two options can disagree for the same issue.
-                bIssueDoesntExistInConflictTable = !UiStrings.HasConflictInfo(issue, publishIssueProblems);
+                // Keeping changes overwrites the server copy and publishes; discarding reloads the
+                // issue from the server. Either returns false when it fails.
+                bIssueDoesntExistInConflictTable = !Globals.IssueOverwriteChanges(issue, publishIssueProblems);
             }
             else if (radioDiscardChanges.Checked)
             {
-                bIssueDoesntExistInConflictTable = !UiStrings.ExistsInConflictTable(issue);
+                bIssueDoesntExistInConflictTable = !Globals.IssueDiscardChanges(issue);
 
                 if (!bIssueDoesntExistInConflictTable)
                 {
@@ -119,20 +118,19 @@ namespace IssueResolution
                         // Dropping the issue's entry from the shared problems dictionary tells the
                         // publishing step it no longer conflicts; the caller sees this change
                         // because the dictionary object is shared.
-                        if (publishIssueProblems.ContainsKey(issue.GetKey()))
+                        if (publishIssueProblems.ContainsKey(issue.GetGuid()))
                         {
-                            publishIssueProblems.Remove(issue.GetKey());
+                            publishIssueProblems.Remove(issue.GetGuid());
                         }
                     }
                     catch (Exception x)
                     {
-                        UiStrings.LogException(x);
+                        Globals.HandleException(x);
                     }
                 }
             }
 
-            // Publishing proceeds only when the issue is still in the conflict data; if it has
-            // vanished, the dialog reports Cancel even though OK was pressed.
+            // When the chosen action fails, the dialog reports Cancel even though OK was pressed.
             bCanceled = bIssueDoesntExistInConflictTable;
         }
 

@@ -1,0 +1,79 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Windows.Forms;
+using BCF_Manager;
+
+namespace FormHelpers
+{
+	// Helpers the filter form calls and does not declare, on the project's own model.
+	internal partial class IssueFilterForm : Form
+	{
+		private static class AnalyticsEvents
+		{
+			public const string ShowIssueFilterDialog = nameof(ShowIssueFilterDialog);
+			public const string ResetFilter = nameof(ResetFilter);
+		}
+
+		private static string GetResourceString(int id) => (string)GetResourceById(id);
+		private static string Translate(string key) => PRIVIVEX.Localization.GetText(key);
+		private static void Ignore(object value) { }
+		private static BC_Project GetProjectAt(BC_ProjectManager model, uint index) => model.GetProjectByIndex(index);
+		private static BC_Project GetCurrentProject(BC_ProjectManager model) => model.GetActiveProject();
+		private static object GetProjectId(BC_Project project) => project.GetId();
+
+		private static void RegisterTextBindings(ControlTextBinding[] bindings)
+		{
+			foreach (ControlTextBinding binding in bindings) binding.Apply();
+		}
+
+		// Project users (PopulateFilterCombo)
+		private static uint c57SOOPIewUK2G1r5gA(BC_Project project) => project.GetNumberOfUsers();
+		private static object g9F23ZPScdygYHHOLeZ(BC_Project project, uint index) => project.GetUserByIndex(index);
+		private static string HOTy8dP0vGr1yi2iB0w(object user) => ((BC_User)user).GetEmail();
+		private static bool Ry1BpyP3udxmCN0dDvX(BC_Project project) => Globals.HasAssignableUsers(project);
+		private static void HkFABePDPWBfft8tfxM(Exception e) => Globals.HandleException(e);
+
+		// Strings
+		private static object uWyHTDPGqTC2y7COAID(int id) => GetResourceById(id);
+		private static string VYjhjbPjujMnpoSqNRZ(string key) => GetLocalizedText(key);
+		private static bool nFTBXNPXpFgPWkMSN4l(string value) => Globals.IsNullOrWhiteSpace(value);
+		private static bool M8lNpeP5bZKtb727IyH(string first, object second) => first != (string)second;
+		private static bool bR94xKP8axxpQBfeejJ(string first, string second) => first == second;
+		private static int ykZDoMPWu6MZ4cb8YHi(string first, string second) => first.CompareTo(second);
+
+		// Combo boxes and their items
+		private static object jOLf5BPCQAejmU1i0we(ComboBox comboBox) => comboBox.Items;
+		private static int qIlsAAPKeT8PZQ9O62f(object items) => ((ComboBox.ObjectCollection)items).Count;
+		private static object aIO61APE9wvYOMHKbua(object items, int index) => ((ComboBox.ObjectCollection)items)[index];
+		private static void gJxTqRP43HB6WkDcbK2(object items, int index, BlankListItem item) => ((ComboBox.ObjectCollection)items).Insert(index, item);
+		private static void esmuw0PVTR7eiIOCCVi(object items, BlankListItem item) => ((ComboBox.ObjectCollection)items).Add(item);
+		private static object Ftqwt5P1InS2OKamsRg(object items) => ((ComboBox.ObjectCollection)items).GetEnumerator();
+		private static bool QhB3UpPBhkfnoVYuZmO(IEnumerator enumerator) => enumerator.MoveNext();
+		private static object meBwuKPsDgbLZDKP7DT(IEnumerator enumerator) => enumerator.Current;
+		private static void A15hrTP7my6uJ6EnnvX(ComboBox comboBox, object member) => comboBox.DisplayMember = (string)member;
+		private static void vnZVpUPvkGBoXlkk2SX(ComboBox comboBox, object member) => comboBox.ValueMember = (string)member;
+		private static int h0fxAiPTUDUm2WjT22H(ComboBox comboBox) => comboBox.SelectedIndex;
+		private static void WvLRvQPe4sjjQ2P2KPj(ComboBox comboBox, int index) => comboBox.SelectedIndex = index;
+
+		// Controls, deadline picker
+		private static void EkxnX3PQkHHfcDFbr9W(IDisposable disposable) => disposable.Dispose();
+		private static void BpOgnqPZIpFxW7g7lIh(Control control, bool enabled) => control.Enabled = enabled;
+		private static void UjPkQIPAl7a2tiUbE5N(CheckBox checkBox, bool value) => checkBox.Checked = value;
+		private static void DhODXCPRPQJtHGo9XFD(Control control, bool visible) => control.Visible = visible;
+		private static int IFRoI2PgOIfW4328vdi(Control control) => control.Width;
+		private static void GF0bKVP6dlgKTDDgeWT(Control control, int width) => control.Width = width;
+		private static Point ET1v1aPx0RiarqYoket(Control control) => control.Location;
+		private static void SM2dN7PzPArBPRnJy4J(Control control, Point location) => control.Location = location;
+		private static bool nT9FWLPnn3qh4nndn1i(Control control) => control.Enabled;
+		private static DateTime LUaEhORdrHG9nDOLUxN(DateTimePicker picker) => picker.Value;
+		private static void A4LlBRPU6MVpnBhuiMq(DateTimePicker picker, DateTime value) => picker.Value = value;
+		private static DateTime o60EB5Ri4Te5QoZacP3() => DateTime.Today;
+		private static TimeSpan tJcPZnRwEgWSOvUIPNs(DateTime first, DateTime second) => first - second;
+
+		// Analytics (the reset button)
+		private static object zVOVwdPHoqqVZ7xkbdL() => GetIssueFilterCategory();
+		private static object wNoIp4R2Y5M8sHh9Qe2() => GetResetFilterEvent();
+		private static void Wb6b4bPtvIJ3gDuFMoL(object category, object eventName) => TrackAnalyticsEvent(category, eventName);
+	}
+}
