@@ -36,7 +36,18 @@ namespace BCFManager.Example
             var controlled = new UIControlledApplication(app);
             var uiApp = new UIApplication(app);
 
-            // ApplicationCommand.OnStartup
+            // ApplicationCommand.OnStartup. Its CommandContainer.BuildRibbon reads the settings and
+            // loads the language before it builds the ribbon; the ribbon's images are WPF, which
+            // Mono lacks, so here only the settings and the language are loaded, the same way.
+            Globals.ReadSettings();
+            Globals.sLanguagePath = App_Interface.GetLanguageFilesPath();
+            if (Globals.CheckLanguagesAreOk())
+            {
+                if (string.IsNullOrEmpty(Globals.sLanguage))
+                    Globals.sLanguage = "en";
+                PRIVIVEX.Localization.LoadLanguageTextFile(Globals.sLanguage.Equals("custom") ? SettingsLanguage.CUSTOM_LANGUAGE_PATH : SettingsLanguage.DEFAULT_LANGUAGE_PATH,
+                    Globals.sLanguage, SettingsLanguage.DEFAULT_LANGUAGE_PATH);
+            }
             var handler = new RequestHandler();
             App_Interface.m_Handler = handler;
             App_Interface.m_ExEvent = ExternalEvent.Create(handler);
@@ -76,7 +87,7 @@ namespace BCFManager.Example
         public static Form ShowMainWindow()
         {
             var dlgMain = new DlgMain();
-            var window = new Form { Text = "BCF Manager", ClientSize = dlgMain.Size };
+            var window = new Form { Text = "BCF Manager", ClientSize = new System.Drawing.Size(1000, 700) };
             dlgMain.Dock = DockStyle.Fill;
             window.Controls.Add(dlgMain);
             window.Show();
