@@ -9,7 +9,7 @@ namespace BCF_DOTNET
     /// the project's value lists; every change marks the issue changed and sets its modified
     /// date and author.
     /// </summary>
-    internal class BC_Issue
+    internal partial class BC_Issue
     {
         private static readonly DateTime s_epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
@@ -175,6 +175,8 @@ namespace BCF_DOTNET
         // ---- rights, state, errors
         public bool IsOperationAllowed(BC_Operation operation)
         {
+            if (m_topicActions != null && operation != BC_Operation.operationIssueActionApprove && operation != BC_Operation.operationIssueActionDisapprove)
+                return m_project.IsAllowedOnline(operation, m_topicActions);
             switch (operation)
             {
                 case BC_Operation.operationIssueActionApprove:
@@ -186,19 +188,15 @@ namespace BCF_DOTNET
         }
 
         /// <summary>The right to set the status to the given value.</summary>
-        public bool IsOperationAllowed(BC_Operation operation, uint value) => IsOperationAllowed(operation) && value <= (uint)BC_IssueStatus.IssueStatusClosed;
+        public bool IsOperationAllowed(BC_Operation operation, uint value) => IsOperationAllowed(operation) && value <= (uint)BC_IssueStatus.IssueStatusClosed
+            && (m_topicStatus == null || m_topicStatus.Contains(BcfApiClient.s_status[value]));
 
         public bool HasChanges() => m_changed;
         public void IncludeInPublish(bool include) => m_includeInPublish = include;
         public bool IsIncludedInPublish() => m_includeInPublish;
         public bool IsDeleted() => m_deleted;
-        public bool IsPublished() => false;
         public bool HasActiveError() => m_error != null;
         public BC_Error GetActiveError() => m_error;
-
-        public void Publish() { throw BC_Exception.NoServer("Publish"); }
-        public void Reload() { throw BC_Exception.NoServer("Reload"); }
-        public void OverwriteServerChanges() { throw BC_Exception.NoServer("OverwriteServerChanges"); }
 
         // ---- comments
         public int GetNumberOfComments() => m_comments.Count;

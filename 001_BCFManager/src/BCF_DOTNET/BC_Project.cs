@@ -13,7 +13,7 @@ namespace BCF_DOTNET
         internal readonly BC_ProjectManager m_manager;
         internal string m_id = Guid.NewGuid().ToString();
         internal string m_title = string.Empty;
-        private readonly bool m_file = true;
+        internal bool m_file = true;
         internal readonly List<BC_Issue> m_issues = new List<BC_Issue>();
         internal readonly List<BC_User> m_users = new List<BC_User>();
         internal readonly List<BC_Enumeration> m_types, m_priorities, m_milestones, m_areas, m_visibilities, m_labels, m_custom1, m_custom2;
@@ -90,6 +90,7 @@ namespace BCF_DOTNET
         /// </summary>
         public bool IsOperationAllowed(BC_Operation operation)
         {
+            if (!m_file) return IsAllowedOnline(operation, m_topicActions);
             switch (operation)
             {
                 case BC_Operation.operationProjectCreateIssue:
@@ -258,11 +259,6 @@ namespace BCF_DOTNET
             BcfFile.Save(this, path, version);
             m_changed = false;
             foreach (var issue in m_issues) issue.m_changed = false;
-        }
-
-        public void Refresh()
-        {
-            throw BC_Exception.NoServer("Refresh");
         }
     }
 }

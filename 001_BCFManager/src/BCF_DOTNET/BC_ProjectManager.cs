@@ -6,9 +6,9 @@ namespace BCF_DOTNET
     /// <summary>
     /// Holds the projects of the plug-in, the active one and the active user. One per process.
     /// File projects live here fully; the online side (connect, server projects, version check)
-    /// needs a server and reports a connection error while there is none.
+    /// is in BC_Online.cs.
     /// </summary>
-    internal class BC_ProjectManager
+    internal partial class BC_ProjectManager
     {
         private static BC_ProjectManager s_instance;
 
@@ -21,7 +21,6 @@ namespace BCF_DOTNET
         private BC_ConnectMode m_connectMode;
         private uint m_timestampFlags;
         private string m_timestampFormat = "%YEAR%-%MONTH%-%DAY%T%HOUR%:%MIN%:%SEC%";
-        private uint m_versionCheckStatus;
         private readonly Dictionary<BC_FeatureId, BC_Feature> m_features = new Dictionary<BC_FeatureId, BC_Feature>();
         private int m_componentsUpperLimit = int.MaxValue, m_componentsWarnLimit = int.MaxValue;
 
@@ -33,7 +32,7 @@ namespace BCF_DOTNET
         // Which issues the server should send (SetIssueSelectionFilter).
         internal bool m_selOnlyMine, m_selActive = true, m_selResolved = true, m_selClosed = true;
 
-        private BC_ProjectManager(string token, string version, string clientId)
+        internal BC_ProjectManager(string token, string version, string clientId)
         {
             m_token = token;
             m_version = version;
@@ -60,7 +59,7 @@ namespace BCF_DOTNET
 
         public void SelectProjectByIndex(uint index)
         {
-            GetProjectByIndex(index);
+            GetProjectByIndex(index).LoadTopics(false);
             m_activeProject = (int)index;
         }
 
@@ -76,6 +75,7 @@ namespace BCF_DOTNET
         {
             m_projects.Clear();
             m_activeProject = -1;
+            m_client = null;
         }
 
         public void SetActiveUser(string email, string name)
@@ -148,31 +148,11 @@ namespace BCF_DOTNET
         public string GetWSVersionString() => string.Empty;
         public string GetDBVersionString() => string.Empty;
         public string GetRefreshToken() => m_refreshToken;
-        public string GetAddOnDownloadUrl() => string.Empty;
 
         public void SetConnectData(string url, BC_ConnectMode mode)
         {
             m_connectUrl = url;
             m_connectMode = mode;
-        }
-
-        public void Connect(string space, string refreshToken, bool switchUser)
-        {
-            throw BC_Exception.NoServer("Connect");
-        }
-
-        public int TestConnection(string url)
-        {
-            throw BC_Exception.NoServer("TestConnection");
-        }
-
-        /// <summary>
-        /// Status of the add-on version check: 0 not started, 1 running, 2 no newer version,
-        /// 3 newer version available, 4 check failed. Without a server the check fails.
-        /// </summary>
-        public void StartGetAvailableAddOnVersion()
-        {
-            m_versionCheckStatus = 4;
         }
 
         public uint GetVersionCheckStatus() => m_versionCheckStatus;

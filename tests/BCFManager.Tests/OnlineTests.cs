@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using BCF_DOTNET;
+using BCF_Manager;
+using Xunit;
+
+namespace BCFManager.Tests
+{
+    // The online side against the BCF server stand-in, started in-process on a free loopback port.
+    public class OnlineTests : IDisposable
+    {
+        private readonly BcfServer.Server server;
+        private readonly string space;
+
+        public OnlineTests()
+        {
+            int port = FreePort();
+            space = "127.0.0.1:" + port;
+            server = new BcfServer.Server(port, "9.1.0.0");
+            string project = server.AddProject("Tower");
+            server.AddMember(project, "lead@example.com", "Lea Lead", "project_leader");
+            server.AddMember(project, "rev@example.com", "Rob Review", "reviewer");
+            server.Start();
+        }
+
+        public void Dispose() => server.Stop();
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        private BC_ProjectManager Connect(string email, string refreshToken = "")
+        {
+            var manager = new BC_ProjectManager("", "5.0.0.0", "Rvt");
+            manager.SetActiveUser(email, email);
+            manager.SetConnectData("", BC_ConnectMode.connectModeBcfApiAuto);
+            manager.Connect(space, refreshToken, false);
+            manager.SelectProjectByIndex(0);
+            return manager;
+        }
+
+        [Fact]
+        public void PublishedIssueIsReadBackByASecondConnection()
+        {
+            var lead = Connect("lead@example.com");
+            var project = lead.GetActiveProject();
+            Assert.True(lead.IsOnlineMode());
+            Assert.Equal("Tower", project.GetTitle());
+            Assert.Equal(BC_TeamMemberRole.teamMemberRoleReviewer, project.GetUserByIndex(project.GetUserIndexByGuid("rev@example.com")).GetRole());
+
+            var issue = project.CreateIssue();
+            issue.SetTitle("Duct hits beam");
+            issue.SetPriority(3); // High
+            issue.CreateComment().SetText("Please move the duct");
+            issue.IncludeInPublish(true);
+            Assert.True(Globals.IssuePublishNow(issue, new Dictionary<string, BC_Issue>(), false));
+            Assert.True(issue.IsPublished());
+            Assert.False(issue.HasChanges());
+
+            var other = Connect("rev@example.com").GetActiveProject();
+            Assert.Equal(1u, other.GetNumberOfIssues());
+            var read = other.GetIssueByIndex(0);
+            Assert.Equal("Duct hits beam", read.GetTitle());
+            Assert.Equal("High", other.GetIssuePriorityLabelByIndex(read.GetPriority()));
+            Assert.Equal("Please move the duct", read.GetCommentByIndex(0).GetText());
+            Assert.Equal("lead@example.com", read.GetCreator());
+            Assert.False(read.IsOperationAllowed(BC_Operation.operationIssueChangeTitle));
+            Assert.True(read.IsOperationAllowed(BC_Operation.operationIssueCreateComment));
+
+            // The add-on version the server was started with is newer than 5.0.0.0.
+            for (int i = 0; i < 50 && lead.GetVersionCheckStatus() <= 1; i++) Thread.Sleep(100);
+            Assert.Equal(3u, lead.GetVersionCheckStatus());
+        }
+
+        [Fact]
+        public void PublishWithoutEditRightIsRefusedAsAccessDenied()
+        {
+            var lead = Connect("lead@example.com").GetActiveProject();
+            var issue = lead.CreateIssue();
+            issue.SetTitle("Wall too thin");
+            issue.Publish();
+
+            var reviewer = Connect("rev@example.com").GetActiveProject().GetIssueByIndex(0);
+            reviewer.SetTitle("Wall is fine");
+            var problems = new Dictionary<string, BC_Issue>();
+            Assert.False(Globals.IssuePublishNow(reviewer, problems, false));
+            Assert.Equal(BC_MessageCode.messageCodeAccessDenied, reviewer.GetActiveError().GetCode());
+
+            // The server kept the leader's title.
+            reviewer.Reload();
+            Assert.Equal("Wall too thin", reviewer.GetTitle());
+        }
+
+        [Fact]
+        public void ConnectErrorsCarryTheirCodes()
+        {
+            // Nothing listens on the port: a connection error (2).
+            var closed = new BC_ProjectManager("", "5.0.0.0", "Rvt");
+            var ex = Assert.ThrowsAny<Exception>(() => closed.Connect("127.0.0.1:" + FreePort(), "", false));
+            Assert.Equal(2, Globals.Get_BC_ExceptionCode(ex.Message));
+            Assert.False(closed.IsOnlineMode());
+
+            // A refresh token is good for one sign-in only: the used one is refused (29).
+            var lead = Connect("lead@example.com");
+            string used = lead.GetRefreshToken();
+            Connect("lead@example.com", used);
+            ex = Assert.ThrowsAny<Exception>(() => Connect("lead@example.com", used));
+            Assert.Contains("BC_Exception: 29 ", ex.Message);
+        }
+    }
+}
