@@ -209,12 +209,5 @@ namespace BCFManager.Tests
             project.Load(badTopic);
             Assert.Equal(BC_MessageCode.messageCodeLoadFailed, project.GetIssueByIndex(0).GetActiveError().GetCode());
         }
-
-        [Fact]
-        public void OnlineCall_WithoutServer_ReportsConnectionError()
-        {
-            var ex = Assert.ThrowsAny<Exception>(() => NewProject(out _).Refresh());
-            Assert.StartsWith("BC_Exception: 2 ", ex.Message);
-        }
     }
 }

@@ -286,7 +286,7 @@ namespace BCF_Manager
                     {
                         BC_Project project = projectManager.GetProjectByIndex(p);
                         string projectName = project.GetTitle();
-                        if (project.IsOperationAllowed(BC_Operation.operationIssueActionEdit))
+                        if (!project.IsOperationAllowed(BC_Operation.operationIssueActionEdit))
                         {
                             // viewer role!
                             projectName = projectName + " (Viewer)";

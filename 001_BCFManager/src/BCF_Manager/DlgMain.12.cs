@@ -405,6 +405,8 @@ namespace BCF_Manager
             if (connected && IsOnline())
             {
                 OnConnected(EventArgs.Empty);
+                // Connecting starts the version check against the space (see BC_ProjectManager).
+                CheckAddOnVersion();
             }
         }
 
