@@ -213,7 +213,7 @@ namespace BCFManager.Tests
         [Fact]
         public void OnlineCall_WithoutServer_ReportsConnectionError()
         {
-            var ex = Assert.ThrowsAny<Exception>(() => NewProject(out _).Refresh());
+            var ex = Assert.ThrowsAny<Exception>(() => NewProject(out _).CreateIssue().Publish());
             Assert.StartsWith("BC_Exception: 2 ", ex.Message);
         }
     }

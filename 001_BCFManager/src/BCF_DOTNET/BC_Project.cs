@@ -262,6 +262,7 @@ namespace BCF_DOTNET
 
         public void Refresh()
         {
+            if (m_file) return; // a file project already holds all its issues
             throw BC_Exception.NoServer("Refresh");
         }
     }

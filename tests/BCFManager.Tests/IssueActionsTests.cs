@@ -1,0 +1,196 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using BCF_DOTNET;
+using BCF_Manager;
+using BCFManager.Example;
+using Xunit;
+using Form = System.Windows.Forms.Form;
+
+namespace BCFManager.Tests
+{
+    // The actions of the main window on issues, comments and viewpoints, as the example opens it:
+    // the host stand-in with its model, DlgMain in a window, a new offline project with issues.
+    [Collection("Globals")]
+    public class IssueActionsTests : IDisposable
+    {
+        private readonly UIApplication uiApp;
+        private readonly Form window;
+        private readonly DlgMain dlg;
+        private readonly BC_Project project;
+
+        public IssueActionsTests()
+        {
+            BCFLicenseManager.Properties.Settings.Default["BCFLicenseServiceURL"] = "http://127.0.0.1:9/BCFLicenseService.svc";
+            uiApp = Program.StartHost();
+            window = Program.ShowMainWindow();
+            dlg = window.Controls.OfType<DlgMain>().Single();
+            Get<ToolStripButton>("tsButton_NewOfflineProject").PerformClick();
+            project = Globals.mDataModel.GetActiveProject();
+            for (uint status = 0; status < 3; status++)
+            {
+                var issue = project.CreateIssue();
+                issue.SetTitle("Issue " + status);
+                issue.SetStatus(status);
+            }
+            Call("ReloadIssues", true);
+            Application.DoEvents();
+        }
+
+        public void Dispose() => window.Dispose();
+
+        private T Get<T>(string name) => (T)typeof(DlgMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg);
+
+        private object Call(string name, params object[] args) =>
+            typeof(DlgMain).GetMethods(BindingFlags.NonPublic | BindingFlags.Instance).Single(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(dlg, args);
+
+        private DataGridView Grid => Get<DataGridView>("dgvIssues");
+
+        // Selects the row of the issue as a click on it does.
+        private void Select(int row)
+        {
+            Grid.ClearSelection();
+            Grid.CurrentCell = Grid.Rows[row].Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+            Grid.Rows[row].Selected = true;
+            Application.DoEvents();
+        }
+
+        private BC_Issue IssueOfRow(int row) => ((List<BC_Issue>)Call("GetSelectedIssues", true)).Single();
+
+        private static ToolStripItem MenuItem(ContextMenuStrip menu, string key) =>
+            menu.Items.Cast<ToolStripItem>().FirstOrDefault(i => i.Text == PRIVIVEX.Localization.GetText(key));
+
+
+        // Runs the action on the modal dialog of type T once it is shown.
+        private static void OnDialog<T>(Action<T> action) where T : Form
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (form == null) return;
+                timer.Dispose();
+                action(form);
+            };
+            timer.Start();
+        }
+
+        private static TC Control<TC>(Control form, string name) => (TC)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+
+        [Fact]
+        public void FilterDialogNarrowsTheListAndResetWidensIt()
+        {
+            Assert.Equal(3, Grid.Rows.Count); // no status chosen: all shown
+            OnDialog<FormHelpers.IssueFilterForm>(form =>
+            {
+                Control<CheckBox>(form, "chkShowResolved").Checked = false; // the dialog ticks all when none is set
+                Control<CheckBox>(form, "chkShowClosed").Checked = false;
+                Control<Button>(form, "btnOk").PerformClick();
+            });
+            Get<ToolStripMenuItem>("tsMenuItemFilter").PerformClick();
+            Assert.False(Globals.bShowResolved);
+            Assert.Equal(new[] { "Issue 0" }, Grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[Globals.ISSUE_COLUMNNAME_TITLE].Value));
+            Get<ToolStripMenuItem>("tsMenuItemResetFilter").PerformClick();
+            Assert.Equal(2, Grid.Rows.Count); // active and resolved
+        }
+
+        [Fact]
+        public void QuickCommentIsAddedToTheSelectedIssue()
+        {
+            Select(1);
+            BC_Issue issue = IssueOfRow(1);
+            var quick = Get<UcQuickComment>("ucQuickComment");
+            quick.Controls.OfType<TextBox>().Single().Text = "Please check the door";
+            Control<Button>(quick, "btnSend").PerformClick();
+            Assert.Equal(1, issue.GetNumberOfComments());
+            Assert.Equal("Please check the door", issue.GetCommentByIndex(0).GetText());
+        }
+
+
+        // Capture as the capture button does once it has the snapshot (the host window's snapshot
+        // needs the Windows API): the image into the comment, then the camera and the selected
+        // components of the stand-in's view into its viewpoint (SetView). Made the issue's default, a double-click on the issue zooms back to it;
+        // the section box button boxes the selection.
+        [Fact]
+        public void ViewpointCapturedFromTheViewIsZoomedTo()
+        {
+            Document doc = uiApp.ActiveUIDocument.Document;
+            var view = (View3D)doc.ActiveView;
+            Element door = new FilteredElementCollector(doc).First(e => e.Name == "Door 1");
+            void Orient(XYZ forward)
+            {
+                using (var t = new Transaction(doc, "camera")) { t.Start(); view.SetOrientation(new ViewOrientation3D(new XYZ(4, -20, 1), XYZ.BasisZ, forward)); t.Commit(); }
+            }
+            Orient(XYZ.BasisY);
+            uiApp.ActiveUIDocument.Selection.SetElementIds(new[] { door.Id });
+            Globals.sLinkObjects = Globals.COMPONENT_OPTION_SELECTED;
+            Select(1);
+            BC_Issue issue = IssueOfRow(1);
+            BC_Comment comment = issue.CreateComment();
+            byte[] png;
+            using (var image = new System.Drawing.Bitmap(4, 3))
+            using (var stream = new System.IO.MemoryStream()) { image.Save(stream, System.Drawing.Imaging.ImageFormat.Png); png = stream.ToArray(); }
+            Assert.True(ManageComment.ReplaceCommentSnapshotImage(comment, png));
+            BC_ViewPoint viewpoint = comment.GetViewPoint();
+            Assert.True((bool)Call("SetView", true, viewpoint, false));
+            Assert.True(viewpoint.MoveComponentIteratorToIfcGuid("0u4wgLe6n0ABVaiXyikbkA"));
+            Assert.True(viewpoint.GetComponent().IsSelected());
+
+            Call("ShowIssueData", true);
+            Get<UcIssueDetails>("ucIssueDetails").CommentsSelectedCommentIndex = 0;
+            Get<ToolStripButton>("tsButton_VPMakeDefault").PerformClick();
+            Assert.Same(viewpoint, issue.GetDefaultViewPoint());
+
+            Orient(XYZ.BasisX);
+            uiApp.ActiveUIDocument.Selection.SetElementIds(new ElementId[0]);
+            Globals.zoomToMode = ZoomToMode.FullZoom;
+            // The first zoom makes the manager's own 3D view (camera only); the second applies the
+            // components too. The external event runs each zoom.
+            for (int i = 0; i < 2; i++)
+            {
+                Call("dgvIssues_CellDoubleClick", Grid, new DataGridViewCellEventArgs(1, 1));
+                Application.DoEvents();
+            }
+            var active = (View3D)doc.ActiveView;
+            Assert.True(active.GetOrientation().ForwardDirection.DistanceTo(XYZ.BasisY) < 1e-6);
+            Assert.Equal(new[] { door.Id }, uiApp.ActiveUIDocument.Selection.GetElementIds());
+
+            Get<ToolStripButton>("tsButton_VPBoundingBox").PerformClick();
+            Application.DoEvents();
+            active = (View3D)doc.ActiveView;
+            Assert.True(active.IsSectionBoxActive);
+            Assert.True(active.GetSectionBox().Min.Z <= 0 && active.GetSectionBox().Max.Z >= 2.2);
+        }
+
+        // A file project has no approvers: the list's menu offers no approval, and the approval
+        // command refuses the change (IsOperationAllowed), leaving the issue as it was.
+        [Fact]
+        public void ApprovalRefusedOnAFileProject()
+        {
+            Select(1);
+            BC_Issue issue = IssueOfRow(1);
+            string modified = issue.GetModifiedOn();
+            var menu = (ContextMenuStrip)Call("ProcessRightClickOnItem", 1);
+            Assert.Null(MenuItem(menu, Globals.GUI_APPROVE));
+            var data = new RightClickEventData { ItemData = new List<ItemData> { new ItemData { Issue = issue, IssueIndex = 1 } } };
+            Call("itemApproveNow_Click", this, data);
+            Assert.Equal(BC_ApprovalStatus.approvalStatusUnchanged, issue.GetApprovalStatus());
+            Assert.Equal(modified, issue.GetModifiedOn());
+        }
+
+        [Fact]
+        public void ResolveFromTheContextMenuReachesTheIssue()
+        {
+            Select(0);
+            BC_Issue issue = IssueOfRow(0);
+            Assert.Equal(0u, issue.GetStatus());
+            var menu = (ContextMenuStrip)Call("ProcessRightClickOnItem", 0);
+            MenuItem(menu, Globals.GUI_RESOLVE).PerformClick();
+            Assert.Equal(1u, issue.GetStatus());
+        }
+    }
+}
