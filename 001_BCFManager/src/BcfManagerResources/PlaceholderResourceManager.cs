@@ -1,6 +1,7 @@
 // Stands in for the compiled image resources, which the first commit lacks: every image name the
-// code reads answers with a blank (transparent) bitmap, "Icon" with a blank icon, so every screen
-// can open. Other names answer null, as a ResourceManager does for a name it lacks.
+// code reads answers with a plain placeholder bitmap (a light grey square with a 1-pixel border, so
+// buttons stay visible), "Icon" with a blank icon, so every screen can open. Other names answer
+// null, as a ResourceManager does for a name it lacks.
 using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
@@ -48,7 +49,13 @@ namespace BcfManagerResources
                 if (cut < 0 || !int.TryParse(name.Substring(cut + 1), out size) || !SizedNames.Contains(name.Substring(0, cut)))
                     return null;
             }
-            return new Bitmap(size, size);
+            var bitmap = new Bitmap(size, size);
+            using (var g = Graphics.FromImage(bitmap))
+            {
+                g.Clear(Color.Gainsboro);
+                g.DrawRectangle(Pens.Gray, 0, 0, size - 1, size - 1);
+            }
+            return bitmap;
         }
 
         // An .ico file holding one 16x16 32-bit image whose pixels and mask are all zero.

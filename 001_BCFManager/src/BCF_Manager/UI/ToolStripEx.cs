@@ -30,6 +30,12 @@ namespace BCF_Manager
     /// </summary>
     internal class toolstripArrowRenderer : ToolStripSystemRenderer
     {
+        // The bar is transparent: the window shows through (the system renderer would fill it
+        // with the transparent colour, which Mono draws black).
+        protected override void OnRenderToolStripBackground(ToolStripRenderEventArgs e)
+        {
+        }
+
         protected override void OnRenderToolStripBorder(ToolStripRenderEventArgs e)
         {
         }
