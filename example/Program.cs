@@ -40,6 +40,9 @@ namespace BCFManager.Example
             // loads the language before it builds the ribbon; the ribbon's images are WPF, which
             // Mono lacks, so here only the settings and the language are loaded, the same way.
             Globals.ReadSettings();
+            // Statistics are sent off this machine: kept off, also for later reads of the settings.
+            Globals.bAllowStatisticsTracking = false;
+            Globals.SaveSettings();
             Globals.sLanguagePath = App_Interface.GetLanguageFilesPath();
             if (Globals.CheckLanguagesAreOk())
             {
