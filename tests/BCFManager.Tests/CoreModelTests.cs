@@ -9,6 +9,7 @@ namespace BCFManager.Tests
 {
     // The core model on file projects: BCF files read, changed, written and read again, the
     // issue filter, the rights of a file project and the error paths.
+    [Collection("Globals")]
     public class CoreModelTests : IDisposable
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());

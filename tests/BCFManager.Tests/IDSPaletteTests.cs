@@ -12,6 +12,7 @@ namespace BCFManager.Tests
 {
     // The IDS palette without its WPF view: the model and controller fed from the active project,
     // the filter of the palette (IFC classes of the model selection, search text) and the page of a set.
+    [Collection("Globals")]
     public class IDSPaletteTests
     {
         private static LocalizationMap Templates()
