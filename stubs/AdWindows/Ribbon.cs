@@ -1,7 +1,11 @@
-// Stand-in for the host's ribbon library (Autodesk.Windows in AdWindows.dll): the ribbon's tabs,
-// only the members the plug-in calls.
+// Stand-in for the hosts' ribbon library (Autodesk.Windows in AdWindows.dll, shared by Revit and
+// AutoCAD): the ribbon's tabs, panels and buttons, only the members the plug-in calls.
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Linq;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
 
 namespace Autodesk.Windows
 {
@@ -13,6 +17,11 @@ namespace Autodesk.Windows
     public class RibbonControl
     {
         public ObservableCollection<RibbonTab> Tabs { get; } = new ObservableCollection<RibbonTab>();
+
+        public RibbonTab FindTab(string id)
+        {
+            return Tabs.FirstOrDefault(t => t.Id == id);
+        }
     }
 
     public class RibbonTab : INotifyPropertyChanged
@@ -22,6 +31,10 @@ namespace Autodesk.Windows
         public event PropertyChangedEventHandler PropertyChanged;
 
         public string Id { get; set; }
+
+        public bool IsActive { get; set; }
+
+        public ObservableCollection<RibbonPanel> Panels { get; } = new ObservableCollection<RibbonPanel>();
 
         public string Title
         {
@@ -34,5 +47,40 @@ namespace Autodesk.Windows
                 PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Title)));
             }
         }
+    }
+
+    public class RibbonPanel
+    {
+        public RibbonPanelSource Source { get; set; }
+    }
+
+    public class RibbonPanelSource
+    {
+        public string Title { get; set; }
+
+        public ObservableCollection<RibbonItem> Items { get; } = new ObservableCollection<RibbonItem>();
+    }
+
+    public enum RibbonItemSize
+    {
+        Standard,
+        Large
+    }
+
+    public class RibbonItem
+    {
+        public string Text { get; set; }
+        public bool ShowText { get; set; }
+        public bool ShowImage { get; set; }
+        public ImageSource Image { get; set; }
+        public ImageSource LargeImage { get; set; }
+        public RibbonItemSize Size { get; set; }
+    }
+
+    public class RibbonButton : RibbonItem
+    {
+        public Orientation Orientation { get; set; }
+        public ICommand CommandHandler { get; set; }
+        public object CommandParameter { get; set; }
     }
 }

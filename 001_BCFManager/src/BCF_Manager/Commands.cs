@@ -2,9 +2,7 @@ using System;
 
 using Autodesk.AutoCAD.Windows;
 using Autodesk.AutoCAD.Runtime;
-using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.ApplicationServices.Core;
-using Autodesk.AutoCAD.DatabaseServices;
 using AP = Autodesk.AutoCAD.ApplicationServices;
 using System.Windows.Forms;
 
@@ -61,7 +59,7 @@ namespace BCF_Manager
                 m_ps.KeepFocus = true;
 
                 myPalette = new DlgMain();
-                myPalette.Initialize();
+                // no Initialize(): the constructor has already set the control up (SetupForm)
                 myPalette.SetMandatoryStarSpacing(true);
 
                 m_ps.Add("BCF Manager", myPalette);

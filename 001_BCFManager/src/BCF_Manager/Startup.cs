@@ -8,8 +8,6 @@ using Autodesk.AutoCAD.Runtime;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.Windows;
 
-using BCFManagerControlLib;
-
 namespace BCF_Manager
 {
     public class Startup : IExtensionApplication
