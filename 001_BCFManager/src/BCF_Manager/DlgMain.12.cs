@@ -700,9 +700,16 @@ namespace BCF_Manager
 
         /// <summary>
         /// Sorts by the clicked column; clicking the sort column again reverses the direction.
+        /// A right click opens the column chooser.
         /// </summary>
         private void dgvIssues_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
+            if (e.Button == MouseButtons.Right)
+            {
+                ctxIssueGridColumnSelect.Show(Cursor.Position);
+                return;
+            }
+
             if (e.Button != MouseButtons.Left || dgvIssues.Columns[e.ColumnIndex].SortMode == DataGridViewColumnSortMode.NotSortable)
             {
                 return;
@@ -838,6 +845,9 @@ namespace BCF_Manager
                 column.Visible = !column.Visible;
                 UpdateIssueGridColumnContextMenuItemStates(GetActiveProject());
             }
+
+            // Mono's grid raises no ColumnStateChanged for visibility, so the layout is saved here.
+            SaveIssueGridColumnStates();
         }
 
         #endregion
