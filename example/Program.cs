@@ -90,6 +90,8 @@ namespace BCFManager.Example
             var window = new Form { Text = "BCF Manager", ClientSize = new System.Drawing.Size(1000, 700) };
             dlgMain.Dock = DockStyle.Fill;
             window.Controls.Add(dlgMain);
+            // ApplicationCommand.DocumentClosing: closing the last document offers to save the issues.
+            window.FormClosing += (s, e) => App_Interface.SaveOnExit.Invoke();
             window.Show();
             return window;
         }

@@ -486,6 +486,9 @@ namespace BCF_Manager
         /// </summary>
         internal void ListViewItem_SetSpacing(ListView listview, short leftPadding, short topPadding)
         {
+            // Asking for the handle before the list sits in a window would make it outside the
+            // window (Mono); the spacing is set again once the list is shown.
+            if (!listview.IsHandleCreated) return;
             // 0x1035 = LVM_SETICONSPACING
             NativeMethods.SendMessage(listview.Handle, 0x1035, IntPtr.Zero, MakeLong(leftPadding, topPadding));
         }
