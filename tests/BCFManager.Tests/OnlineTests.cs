@@ -2,14 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using BCF_DOTNET;
 using BCF_Manager;
+using BCFManager.Example;
 using Xunit;
 
 namespace BCFManager.Tests
 {
     // The online side against the BCF server stand-in, started in-process on a free loopback port.
+    [Collection("Globals")]
     public class OnlineTests : IDisposable
     {
         private readonly BcfServer.Server server;
@@ -114,6 +119,48 @@ namespace BCFManager.Tests
             Connect("lead@example.com", used);
             ex = Assert.ThrowsAny<Exception>(() => Connect("lead@example.com", used));
             Assert.Contains("BC_Exception: 29 ", ex.Message);
+        }
+
+        [Fact]
+        public void ConnectFromTheMainWindowChangeAnIssueAndPublish()
+        {
+            var seed = Connect("lead@example.com").GetActiveProject().CreateIssue();
+            seed.SetTitle("Wall too thin");
+            seed.Publish();
+
+            BCFLicenseManager.Properties.Settings.Default["BCFLicenseServiceURL"] = "http://127.0.0.1:9/BCFLicenseService.svc";
+            Program.StartHost();
+            Globals.mWS_Params.User_email_OFFLINE = "lead@example.com";
+            Globals.SaveSettings();
+            using (Form window = Program.ShowMainWindow())
+            {
+                var dlg = window.Controls.OfType<DlgMain>().Single();
+                T Get<T>(object o, string field) => (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+                Application.DoEvents();
+                using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
+                {
+                    // The connect dialog, as a user fills it: the space, Connect, the project, OK.
+                    timer.Tick += (s, e) =>
+                    {
+                        var connect = Application.OpenForms.OfType<DlgConnect>().FirstOrDefault(f => f.Visible);
+                        if (connect == null) return;
+                        timer.Stop();
+                        Get<ComboBox>(connect, "cmb_WS").Text = space;
+                        Get<Button>(connect, "btnConnect").PerformClick();
+                        Get<ListView>(connect, "lvProjects").Items[0].Selected = true;
+                        Get<Button>(connect, "btnOK").PerformClick();
+                    };
+                    timer.Start();
+                    Get<ToolStripSplitButton>(dlg, "tsSplitButton_Connect").PerformButtonClick();
+                }
+                BC_Issue issue = Globals.mDataModel.GetActiveProject().GetIssueByIndex(0);
+                issue.SetTitle("Wall far too thin");
+                issue.IncludeInPublish(true);
+                Get<ToolStripSplitButton>(dlg, "tsSplitButton_Publish").PerformButtonClick();
+            }
+
+            var other = Connect("rev@example.com").GetActiveProject();
+            Assert.Equal("Wall far too thin", other.GetIssueByIndex(0).GetTitle());
         }
     }
 }
