@@ -153,6 +153,8 @@ namespace BCFManager.Tests
                     timer.Start();
                     Get<ToolStripSplitButton>(dlg, "tsSplitButton_Connect").PerformButtonClick();
                 }
+                // The server's add-on version is newer: the update-available button shows.
+                Assert.True(Get<ToolStripButton>(dlg, "tsButton_NewVersion").Available);
                 BC_Issue issue = Globals.mDataModel.GetActiveProject().GetIssueByIndex(0);
                 issue.SetTitle("Wall far too thin");
                 issue.IncludeInPublish(true);
