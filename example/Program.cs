@@ -38,7 +38,7 @@ namespace BCFManager.Example
 
             // ApplicationCommand.OnStartup. Its CommandContainer.BuildRibbon reads the settings and
             // loads the language before it builds the ribbon; the ribbon's images are WPF, which
-            // Mono lacks, so here only the settings and the language are loaded, the same way.
+            // Mono lacks, so here the settings, the language and the buttons are made the same way.
             Globals.ReadSettings();
             Globals.sLanguagePath = App_Interface.GetLanguageFilesPath();
             if (Globals.CheckLanguagesAreOk())
@@ -48,6 +48,15 @@ namespace BCFManager.Example
                 PRIVIVEX.Localization.LoadLanguageTextFile(Globals.sLanguage.Equals("custom") ? SettingsLanguage.CUSTOM_LANGUAGE_PATH : SettingsLanguage.DEFAULT_LANGUAGE_PATH,
                     Globals.sLanguage, SettingsLanguage.DEFAULT_LANGUAGE_PATH);
             }
+            // The tab, panel and buttons, without images: the Misc menu posts the Settings
+            // button's command to the host by its name.
+            controlled.CreateRibbonTab("JaltaTra");
+            RibbonPanel panel = controlled.CreateRibbonPanel("JaltaTra", "BCF Manager");
+            string assembly = typeof(DlgMain).Assembly.Location;
+            panel.AddItem(new PushButtonData("JaltaTra BCF Manager", "BCF Manager", assembly, "BCF_Manager.ShowHideDockCommand"));
+            panel.AddItem(new PushButtonData("Settings", "Settings", assembly, "BCF_Manager.Settings"));
+            panel.AddItem(new PushButtonData("Info", "Info", assembly, "BCF_Manager.About"));
+            panel.AddItem(new PushButtonData("Help", "Help", assembly, "BCF_Manager.Help"));
             var handler = new RequestHandler();
             App_Interface.m_Handler = handler;
             App_Interface.m_ExEvent = ExternalEvent.Create(handler);

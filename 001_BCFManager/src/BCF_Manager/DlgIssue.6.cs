@@ -129,7 +129,7 @@ namespace BCF_Manager
             }
 
             bLabelDeadlineShown = !hasDeadline;
-            lblDeadlineValue.Visible = bLabelDeadlineShown && dtpDeadline.Visible;
+            lblDeadlineValue.Visible = bLabelDeadlineShown;
             btnClearDeadline.Enabled = hasDeadline && dtpDeadline.Enabled;
         }
 
@@ -375,6 +375,11 @@ namespace BCF_Manager
             }
 
             BC_Issue issue = issues[0];
+            if (issues.Count == 1 && issue.HasOwner())
+            {
+                SetAssignedUserByGuid(issue.GetOwner().GetGuid());
+            }
+
             txtSubjectTopic.Enabled = issue.IsOperationAllowed(BC_Operation.operationIssueChangeTitle);
             txtDescription.Enabled = issue.IsOperationAllowed(BC_Operation.operationIssueChangeDescription);
             cmbType.Enabled = issue.IsOperationAllowed(BC_Operation.operationIssueChangeType);
@@ -452,7 +457,8 @@ namespace BCF_Manager
                 return;
             }
 
-            bool ok = CurrentTitle().Length > 0;
+            // Several issues edited together keep their own titles (the title box is off).
+            bool ok = !txtSubjectTopic.Enabled || CurrentTitle().Length > 0;
             if (ok && Globals.mWS_Params.IsEnabled && copyToDoStatus == Globals.IssueCreationStatus.AddIssue)
             {
                 BC_Project project = Globals.mDataModel.GetActiveProject();
