@@ -84,6 +84,8 @@ namespace BCFManager.Tests
         private static void Close(DlgMain main)
         {
             Form window = main.FindForm();
+            // Closing offers to save the changes (SaveOnExit): the tests' changes are dropped first.
+            Globals.mDataModel?.Discard();
             window.Close();
             window.Dispose();
         }
