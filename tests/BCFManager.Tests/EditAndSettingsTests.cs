@@ -41,7 +41,7 @@ namespace BCFManager.Tests
         private static bool IsMessageBox(Form f) => f != null && f.GetType().Name == "MessageBoxForm";
 
         /// <summary>Runs open (which shows modal dialogs) while the steps, one a tick, act on the top form.</summary>
-        private static void Drive(Action open, params Func<Form, bool>[] steps)
+        internal static void Drive(Action open, params Func<Form, bool>[] steps)
         {
             int next = 0;
             DateTime deadline = DateTime.Now.AddSeconds(30);

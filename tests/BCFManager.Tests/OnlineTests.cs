@@ -52,6 +52,37 @@ namespace BCFManager.Tests
             return manager;
         }
 
+        private static T Get<T>(object o, string field) => (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+
+        // The main window, connected to the stand-in as a user does it through the connect dialog.
+        private Form ShowConnectedMainWindow()
+        {
+            BCFLicenseManager.Properties.Settings.Default["BCFLicenseServiceURL"] = "http://127.0.0.1:9/BCFLicenseService.svc";
+            Program.StartHost();
+            Globals.mWS_Params.User_email_OFFLINE = "lead@example.com";
+            Globals.SaveSettings();
+            Form window = Program.ShowMainWindow();
+            var dlg = window.Controls.OfType<DlgMain>().Single();
+            Application.DoEvents();
+            using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                // The connect dialog, as a user fills it: the space, Connect, the project, OK.
+                timer.Tick += (s, e) =>
+                {
+                    var connect = Application.OpenForms.OfType<DlgConnect>().FirstOrDefault(f => f.Visible);
+                    if (connect == null) return;
+                    timer.Stop();
+                    Get<ComboBox>(connect, "cmb_WS").Text = space;
+                    Get<Button>(connect, "btnConnect").PerformClick();
+                    Get<ListView>(connect, "lvProjects").Items[0].Selected = true;
+                    Get<Button>(connect, "btnOK").PerformClick();
+                };
+                timer.Start();
+                Get<ToolStripSplitButton>(dlg, "tsSplitButton_Connect").PerformButtonClick();
+            }
+            return window;
+        }
+
         [Fact]
         public void PublishedIssueIsReadBackByASecondConnection()
         {
@@ -128,31 +159,9 @@ namespace BCFManager.Tests
             seed.SetTitle("Wall too thin");
             seed.Publish();
 
-            BCFLicenseManager.Properties.Settings.Default["BCFLicenseServiceURL"] = "http://127.0.0.1:9/BCFLicenseService.svc";
-            Program.StartHost();
-            Globals.mWS_Params.User_email_OFFLINE = "lead@example.com";
-            Globals.SaveSettings();
-            using (Form window = Program.ShowMainWindow())
+            using (Form window = ShowConnectedMainWindow())
             {
                 var dlg = window.Controls.OfType<DlgMain>().Single();
-                T Get<T>(object o, string field) => (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-                Application.DoEvents();
-                using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
-                {
-                    // The connect dialog, as a user fills it: the space, Connect, the project, OK.
-                    timer.Tick += (s, e) =>
-                    {
-                        var connect = Application.OpenForms.OfType<DlgConnect>().FirstOrDefault(f => f.Visible);
-                        if (connect == null) return;
-                        timer.Stop();
-                        Get<ComboBox>(connect, "cmb_WS").Text = space;
-                        Get<Button>(connect, "btnConnect").PerformClick();
-                        Get<ListView>(connect, "lvProjects").Items[0].Selected = true;
-                        Get<Button>(connect, "btnOK").PerformClick();
-                    };
-                    timer.Start();
-                    Get<ToolStripSplitButton>(dlg, "tsSplitButton_Connect").PerformButtonClick();
-                }
                 // The server's add-on version is newer: the update-available button shows.
                 Assert.True(Get<ToolStripButton>(dlg, "tsButton_NewVersion").Available);
                 BC_Issue issue = Globals.mDataModel.GetActiveProject().GetIssueByIndex(0);
@@ -163,6 +172,49 @@ namespace BCFManager.Tests
 
             var other = Connect("rev@example.com").GetActiveProject();
             Assert.Equal("Wall far too thin", other.GetIssueByIndex(0).GetTitle());
+        }
+
+        [Fact]
+        public void MultiEditChangesOnlyTheFieldChangedOnEachIssue()
+        {
+            var lead = Connect("lead@example.com").GetActiveProject();
+            foreach (string title in new[] { "Wall too thin", "Door too narrow" })
+            {
+                var seed = lead.CreateIssue();
+                seed.SetTitle(title);
+                seed.SetDescription(title + "?");
+                seed.SetPriority((uint)title.Length % 3);
+                seed.SetOwnerByIndex(lead.GetUserIndexByGuid("rev@example.com"));
+                seed.Publish();
+            }
+
+            using (Form window = ShowConnectedMainWindow())
+            {
+                var dlg = window.Controls.OfType<DlgMain>().Single();
+                BC_Project project = Globals.mDataModel.GetActiveProject();
+                var before = Enumerable.Range(0, 2).Select(i => project.GetIssueByIndex((uint)i)).Select(i => new { i, t = i.GetTitle(), d = i.GetDescription(), p = i.GetPriority(), o = i.GetOwner().GetEmail() }).ToList();
+                // Both issues selected in the view shown (tiles or the table).
+                var tiles = Get<ListView>(dlg, "lvIssueTiles");
+                if (Globals._isTileView)
+                    tiles.Items[0].Selected = tiles.Items[1].Selected = true;
+                else
+                    Get<DataGridView>(dlg, "dgvIssues").SelectAll();
+                EditAndSettingsTests.Drive(dlg.EditSelectedIssues, f =>
+                {
+                    if (!(f is DlgIssue))
+                        return false;
+                    Get<ComboBox>(f, "cmbType").Text = "Info";
+                    Get<Button>(f, "btnOk").PerformClick();
+                    return true;
+                });
+
+                foreach (var b in before)
+                {
+                    Assert.Equal("Info", project.GetFieldById(BC_FieldId.fieldIdType).GetOptionByIndex(b.i.GetIssueType()).GetLabel());
+                    Assert.Equal(new object[] { b.t, b.d, b.p, b.o }, new object[] { b.i.GetTitle(), b.i.GetDescription(), b.i.GetPriority(), b.i.GetOwner().GetEmail() });
+                }
+                Globals.mDataModel.Discard();
+            }
         }
     }
 }
