@@ -81,6 +81,68 @@ namespace BCFManager.Tests
 
         private static TC Control<TC>(Control form, string name) => (TC)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
 
+        // Answers the next modal window (a message box, a dialog) with the result.
+        private static void Answer(DialogResult result)
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
+                if (form == null) return;
+                timer.Dispose();
+                form.DialogResult = result;
+            };
+            timer.Start();
+        }
+
+        // The quick-edit panel's status button and owner list change the selected issue.
+        [Fact]
+        public void QuickEditResolvesAndAssigns()
+        {
+            Select(0);
+            BC_Issue issue = IssueOfRow(0);
+            var quick = Get<UcQuickEditIssues>("ucQuickEditIssues");
+            Control<Button>(quick, "btnActionResolve").PerformClick();
+            Assert.Equal(1u, issue.GetStatus());
+            var owners = Control<ComboBox>(quick, "cbbAssignableUsers");
+            owners.SelectedIndex = owners.Items.Count - 1;
+            Assert.True(issue.HasOwner());
+        }
+
+        // The comment editor saves on Return; deleting asks first (answered Yes).
+        [Fact]
+        public void CommentEditedThenDeleted()
+        {
+            Select(1);
+            BC_Issue issue = IssueOfRow(1);
+            var quick = Get<UcQuickComment>("ucQuickComment");
+            quick.Controls.OfType<TextBox>().Single().Text = "Frist";
+            Control<Button>(quick, "btnSend").PerformClick();
+            Call("ShowIssueData", true);
+            Get<UcIssueDetails>("ucIssueDetails").CommentsSelectedCommentIndex = 0;
+            Application.DoEvents();
+            var edit = Get<UcEditComment>("ucEditComment");
+            Control<TextBox>(edit, "edCommentText").Text = "First";
+            typeof(UcEditComment).GetMethod("HandleKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(edit, new object[] { null, new KeyEventArgs(Keys.Return) });
+            Assert.Equal("First", issue.GetCommentByIndex(0).GetText());
+            Answer(DialogResult.Yes);
+            Call("DeleteComment");
+            Assert.Equal(0, issue.GetNumberOfComments());
+        }
+
+        // The auto-sync menu item switches the setting and its icon, and back.
+        [Fact]
+        public void AutoSyncSwitchedOnAndOff()
+        {
+            bool before = Globals.isAutoSyncEnabled;
+            var item = Get<ToolStripMenuItem>("tsMenuItem_AutoSync");
+            item.PerformClick();
+            Assert.NotEqual(before, Globals.isAutoSyncEnabled);
+            Assert.Equal(Globals.isAutoSyncEnabled ? 0 : 1, item.ImageIndex);
+            item.PerformClick();
+            Assert.Equal(before, Globals.isAutoSyncEnabled);
+        }
+
         [Fact]
         public void FilterDialogNarrowsTheListAndResetWidensIt()
         {
