@@ -78,7 +78,10 @@ namespace BCFManager.Tests
             uiApp = Program.StartHost();
             Globals.mDataModel?.Discard();
             Form window = Program.ShowMainWindow();
-            return (DlgMain)window.Controls[0];
+            var main = (DlgMain)window.Controls[0];
+            // The tests work on the list (a first start shows the tiles).
+            ((ToolStripMenuItem)typeof(DlgMain).GetField("tsMenuItem_View_List", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main)).PerformClick();
+            return main;
         }
 
         private static void Close(DlgMain main)

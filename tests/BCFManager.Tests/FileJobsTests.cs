@@ -43,6 +43,8 @@ namespace BCFManager.Tests
             _window?.Dispose();
             _window = Program.ShowMainWindow();
             _dlg = _window.Controls.OfType<DlgMain>().Single();
+            // The tests work on the list (a first start shows the tiles).
+            Get<ToolStripMenuItem>("tsMenuItem_View_List").PerformClick();
             Application.DoEvents();
         }
 

@@ -19,6 +19,8 @@ namespace BCFManager.Tests
             string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Privivex");
             if (Directory.Exists(folder))
                 Directory.Delete(folder, true);
+            // Mono's file dialogs open in the desktop folder, which a fresh machine may lack.
+            Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "Desktop"));
         }
     }
 }

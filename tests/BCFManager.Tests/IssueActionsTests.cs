@@ -29,6 +29,8 @@ namespace BCFManager.Tests
             uiApp = Program.StartHost();
             window = Program.ShowMainWindow();
             dlg = window.Controls.OfType<DlgMain>().Single();
+            // The tests work on the list (a first start shows the tiles).
+            Get<ToolStripMenuItem>("tsMenuItem_View_List").PerformClick();
             Get<ToolStripButton>("tsButton_NewOfflineProject").PerformClick();
             project = Globals.mDataModel.GetActiveProject();
             for (uint status = 0; status < 3; status++)
