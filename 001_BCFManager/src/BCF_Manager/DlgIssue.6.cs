@@ -168,21 +168,30 @@ namespace BCF_Manager
         #region Filling the controls
 
         /// <summary>
-        /// Lists the users who can be made owner; in a project without users (offline) a name is typed.
+        /// The project's users that pass the test, by name as the lists show them.
         /// </summary>
-        private void FillAssigned(ref BC_Project project, ref List<BC_Issue> issues, Globals.IssueCreationStatus todoStatus)
+        private static List<BC_ListItem> SortedUsers(BC_Project project, Func<BC_User, bool> test)
         {
             var itemList = new List<BC_ListItem>();
             for (uint i = 0; i < project.GetNumberOfUsers(); i++)
             {
                 BC_User user = project.GetUserByIndex(i);
-                if (user.CanBecomeOwner())
+                if (test(user))
                 {
                     itemList.Add(new BC_ListItem(Globals.GetUserName(project, i), i, user.GetGuid()));
                 }
             }
 
             itemList.Sort(new BC_ListItem_UnderscoreAwareComparer());
+            return itemList;
+        }
+
+        /// <summary>
+        /// Lists the users who can be made owner; in a project without users (offline) a name is typed.
+        /// </summary>
+        private void FillAssigned(ref BC_Project project, ref List<BC_Issue> issues, Globals.IssueCreationStatus todoStatus)
+        {
+            List<BC_ListItem> itemList = SortedUsers(project, user => user.CanBecomeOwner());
             cmbAssignedTo.Items.Clear();
             cmbAssignedTo.Items.AddRange(itemList.Cast<object>().ToArray());
             cmbAssignedTo.DisplayMember = "Label";
@@ -252,17 +261,7 @@ namespace BCF_Manager
         private void FillNotifications(ref BC_Project project, ref List<BC_Issue> issues)
         {
             cmbNotification.Items.Clear();
-            var itemList = new List<BC_ListItem>();
-            for (uint i = 0; i < project.GetNumberOfUsers(); i++)
-            {
-                BC_User user = project.GetUserByIndex(i);
-                if (user.CanBeNotified())
-                {
-                    itemList.Add(new BC_ListItem(Globals.GetUserName(project, i), i, user.GetGuid()));
-                }
-            }
-
-            itemList.Sort(new BC_ListItem_UnderscoreAwareComparer());
+            List<BC_ListItem> itemList = SortedUsers(project, user => user.CanBeNotified());
             cmbNotification.Items.AddRange(itemList.Cast<object>().ToArray());
             currentSelectedNotifications = new bool[itemList.Count];
 
@@ -307,17 +306,7 @@ namespace BCF_Manager
         private void FillApprovals(ref BC_Project project, ref List<BC_Issue> issues, Globals.IssueCreationStatus todoStatus)
         {
             cmbApprovers.Items.Clear();
-            var itemList = new List<BC_ListItem>();
-            for (uint i = 0; i < project.GetNumberOfUsers(); i++)
-            {
-                BC_User user = project.GetUserByIndex(i);
-                if (user.CanBecomeOwner())
-                {
-                    itemList.Add(new BC_ListItem(Globals.GetUserName(project, i), i, user.GetGuid()));
-                }
-            }
-
-            itemList.Sort(new BC_ListItem_UnderscoreAwareComparer());
+            List<BC_ListItem> itemList = SortedUsers(project, user => user.CanBecomeOwner());
             cmbApprovers.Items.AddRange(itemList.Cast<object>().ToArray());
             currentSelectedApprovers = new BC_AddOnApprover[itemList.Count];
             originalSelectedApprovers = new List<bool>();
