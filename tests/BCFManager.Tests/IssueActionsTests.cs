@@ -230,6 +230,75 @@ namespace BCFManager.Tests
             Assert.True(active.GetSectionBox().Min.Z <= 0 && active.GetSectionBox().Max.Z >= 2.2);
         }
 
+        // A comment on issue 1 with a viewpoint of the stand-in view (a door and a wall selected), chosen in the details.
+        private BC_ViewPoint CommentWithViewpoint(out BC_Issue issue)
+        {
+            Document doc = uiApp.ActiveUIDocument.Document;
+            uiApp.ActiveUIDocument.Selection.SetElementIds(new FilteredElementCollector(doc).Where(e => e.Name == "Door 1" || e.Name == "Wall 2").Select(e => e.Id).ToList());
+            Globals.sLinkObjects = Globals.COMPONENT_OPTION_SELECTED;
+            Select(1);
+            issue = IssueOfRow(1);
+            BC_Comment comment = issue.CreateComment();
+            using (var image = new System.Drawing.Bitmap(4, 3))
+            using (var stream = new System.IO.MemoryStream())
+            {
+                image.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                Assert.True(ManageComment.ReplaceCommentSnapshotImage(comment, stream.ToArray()));
+            }
+            Assert.True((bool)Call("SetView", true, comment.GetViewPoint(), false));
+            Get<UcIssueDetails>("ucIssueDetails").ReloadIssueData();
+            Get<UcIssueDetails>("ucIssueDetails").CommentsSelectedCommentIndex = 0;
+            return comment.GetViewPoint();
+        }
+
+        // The info dialog lists the viewpoint's components; choosing their rows selects them in the model.
+        [Fact]
+        public void ViewpointInfoSelectsItsComponentsInTheModel()
+        {
+            CommentWithViewpoint(out _);
+            uiApp.ActiveUIDocument.Selection.SetElementIds(new ElementId[0]);
+            int rows = -1;
+            OnDialog<DlgIFCinfo>(form =>
+            {
+                var grid = Control<DataGridView>(form, "dgvIFC");
+                rows = grid.RowCount;
+                grid.SelectAll();
+                form.Close();
+            });
+            Get<ToolStripButton>("tsButton_VPViewpointInfo").PerformClick();
+            Assert.Equal(2, rows);
+            Assert.Equal(new[] { "Door 1", "Wall 2" }, uiApp.ActiveUIDocument.Selection.GetElementIds().Select(id => uiApp.ActiveUIDocument.Document.GetElement(id).Name).OrderBy(n => n));
+        }
+
+        // Quick zoom, chosen from the zoom menu, turns the stand-in's view to the viewpoint's camera.
+        [Fact]
+        public void QuickZoomTurnsTheView()
+        {
+            Document doc = uiApp.ActiveUIDocument.Document;
+            void Orient(XYZ forward)
+            {
+                using (var t = new Transaction(doc, "camera")) { t.Start(); ((View3D)doc.ActiveView).SetOrientation(new ViewOrientation3D(new XYZ(4, -20, 1), XYZ.BasisZ, forward)); t.Commit(); }
+            }
+            Orient(XYZ.BasisY);
+            CommentWithViewpoint(out _);
+            Orient(XYZ.BasisX);
+            var zoom = Get<ToolStripSplitButton>("tsSplitButton_VPZoomTo");
+            Get<ToolStripMenuItem>("tsMenu_VPQuickZoom").PerformClick();
+            Assert.Equal(ZoomToMode.QuickZoom, Globals.zoomToMode);
+            zoom.PerformClick();
+            Application.DoEvents();
+            Assert.True(((View3D)doc.ActiveView).GetOrientation().ForwardDirection.DistanceTo(XYZ.BasisY) < 1e-6);
+        }
+
+        [Fact]
+        public void DeletedViewpointLeavesTheComment()
+        {
+            CommentWithViewpoint(out BC_Issue issue);
+            Get<ToolStripButton>("tsButton_VPDelete").PerformClick();
+            Assert.False(issue.GetCommentByIndex(0).HasViewPoint());
+            Assert.Equal(1, issue.GetNumberOfComments());
+        }
+
         // A file project has no approvers: the list's menu offers no approval, and the approval
         // command refuses the change (IsOperationAllowed), leaving the issue as it was.
         [Fact]
