@@ -6,7 +6,8 @@
 //   known user, which /auth/token turns into a bearer token and a refresh token;
 // - GET /bcf/2.1/projects/{id}/users: the members and their roles (project_leader, editor,
 //   reviewer, viewer), which decide the rights it hands out and enforces;
-// - GET /addon/version: the add-on version the server was started with.
+// - GET /addon/version: the add-on version the server was started with;
+// - the topic fields notified_users (member ids) and favorites (set numbers), kept as sent.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -42,7 +43,7 @@ namespace BcfServer
             ["stage"] = new JArray("Design", "Construction"),
             ["snippet_type"] = new JArray(),
         };
-        private static readonly string[] s_topicFields = { "topic_type", "topic_status", "title", "priority", "labels", "assigned_to", "stage", "description", "due_date" };
+        private static readonly string[] s_topicFields = { "topic_type", "topic_status", "title", "priority", "labels", "assigned_to", "stage", "description", "due_date", "notified_users", "favorites" };
 
         private readonly HttpListener m_listener = new HttpListener();
         private readonly string m_base, m_version;

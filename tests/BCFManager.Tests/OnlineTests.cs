@@ -174,6 +174,54 @@ namespace BCFManager.Tests
             Assert.Equal("Wall far too thin", other.GetIssueByIndex(0).GetTitle());
         }
 
+        // A red favourite from the list's menu and a user picked in the notify list go to the
+        // server with the topic; the red favourites filter shows the marked issue alone.
+        [Fact]
+        public void FavouriteAndNotifiedUserArePublished()
+        {
+            var lead = Connect("lead@example.com").GetActiveProject();
+            foreach (string title in new[] { "Wall too thin", "Door too narrow" })
+            {
+                var seed = lead.CreateIssue();
+                seed.SetTitle(title);
+                seed.Publish();
+            }
+
+            string marked;
+            using (Form window = ShowConnectedMainWindow())
+            {
+                var dlg = window.Controls.OfType<DlgMain>().Single();
+                Get<ToolStripMenuItem>(dlg, "tsMenuItem_View_List").PerformClick();
+                var grid = Get<DataGridView>(dlg, "dgvIssues");
+                grid.ClearSelection();
+                grid.CurrentCell = grid.Rows[0].Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+                grid.Rows[0].Selected = true;
+                Application.DoEvents();
+                MethodInfo method(string name) => typeof(DlgMain).GetMethods(BindingFlags.NonPublic | BindingFlags.Instance).First(m => m.Name == name);
+                BC_Issue issue = ((List<BC_Issue>)method("GetSelectedIssues").Invoke(dlg, new object[] { true })).Single();
+                marked = issue.GetTitle();
+
+                var menu = (ContextMenuStrip)method("ProcessRightClickOnItem").Invoke(dlg, new object[] { 0 });
+                menu.Items.Cast<ToolStripItem>().Single(i => i.Text == PRIVIVEX.Localization.GetText(Globals.GUI_MENU_SET_RED_FAVORITE)).PerformClick();
+                var notify = Get<UcSelectNotifiedUsers>(dlg, "ucSelectNotifiedUsers");
+                Assert.True(notify.Enabled);
+                var users = Get<ComboBox>(notify, "cbbNotify");
+                users.SelectedIndex = users.Items.Cast<object>().ToList().FindIndex(u => u.ToString().Contains("Rob"));
+
+                Get<ToolStripMenuItem>(dlg, "tsMenuItemFavoritesRed").PerformClick();
+                Assert.Equal(new[] { marked }, grid.Rows.Cast<DataGridViewRow>().Where(r => r.Visible).Select(r => (string)r.Cells["issueTitle"].Value));
+                Get<ToolStripMenuItem>(dlg, "tsMenuItemFavoritesRed").PerformClick();
+
+                issue.IncludeInPublish(true);
+                Get<ToolStripSplitButton>(dlg, "tsSplitButton_Publish").PerformButtonClick();
+            }
+
+            var other = Connect("rev@example.com").GetActiveProject();
+            var read = Enumerable.Range(0, 2).Select(i => other.GetIssueByIndex((uint)i)).Single(i => i.GetTitle() == marked);
+            Assert.True(Globals.IssueIsInFavoritesSet(read, (uint)BC_FavoriteSet.FavoritesSetRed));
+            Assert.Equal("rev@example.com", read.GetNotifiedUserByIndex(0).GetEmail());
+        }
+
         [Fact]
         public void MultiEditChangesOnlyTheFieldChangedOnEachIssue()
         {

@@ -124,9 +124,9 @@ namespace BCF_DOTNET
 
         /// <summary>
         /// Rights on a server project: the project's actions, and the topic actions given (the
-        /// project's for issues in general, a topic's own for that topic). Fields a BCF server
-        /// does not hold (visibility, custom fields, approvers, notifications, favourites) are not
-        /// allowed.
+        /// project's for issues in general, a topic's own for that topic). Notified users and
+        /// favourites go with the topic, so they need its update right. Fields a BCF server does
+        /// not hold (visibility, custom fields, approvers) are not allowed.
         /// </summary>
         internal bool IsAllowedOnline(BC_Operation operation, List<string> topicActions)
         {
@@ -141,6 +141,9 @@ namespace BCF_DOTNET
                 case BC_Operation.operationIssueChangeDescription:
                 case BC_Operation.operationIssueChangeStatus:
                 case BC_Operation.operationIssueChangeType:
+                case BC_Operation.operationIssueCreateNotifiedUser:
+                case BC_Operation.operationIssueRemoveNotifiedUser:
+                case BC_Operation.operationIssueCreateFavoritesSet:
                     return topicActions.Contains("update");
                 default: return false;
             }

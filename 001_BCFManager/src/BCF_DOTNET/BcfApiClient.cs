@@ -213,6 +213,8 @@ namespace BCF_DOTNET
                 ["stage"] = Label(project.m_milestones, issue.m_milestone),
                 ["description"] = issue.m_description,
                 ["due_date"] = issue.m_deadline.HasValue ? Date(issue.m_deadline.Value) : null,
+                ["notified_users"] = new JArray(issue.m_notified.Select(u => u.GetGuid())),
+                ["favorites"] = new JArray(issue.m_favorites),
             };
         }
 
@@ -238,6 +240,10 @@ namespace BCF_DOTNET
             issue.m_owner = (string)topic["assigned_to"] ?? string.Empty;
             issue.m_deadline = Date(topic["due_date"]);
             issue.m_serverModified = (string)topic["modified_date"];
+            issue.m_notified.Clear();
+            foreach (string user in Strings(topic["notified_users"])) issue.m_notified.Add(project.AddUser(user, user));
+            issue.m_favorites.Clear();
+            issue.m_favorites.AddRange((topic["favorites"] ?? new JArray()).Select(f => (uint)f));
             var authorization = topic["authorization"];
             issue.m_topicActions = Strings(authorization?["topic_actions"]);
             issue.m_topicStatus = Strings(authorization?["topic_status"]);
