@@ -7,7 +7,8 @@
 // - GET /bcf/2.1/projects/{id}/users: the members and their roles (project_leader, editor,
 //   reviewer, viewer), which decide the rights it hands out and enforces;
 // - GET /addon/version: the add-on version the server was started with;
-// - the topic fields notified_users (member ids) and favorites (set numbers), kept as sent.
+// - the topic fields notified_users (member ids), favorites (set numbers) and approvers (member
+//   ids with their approval status), kept as sent.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -43,7 +44,7 @@ namespace BcfServer
             ["stage"] = new JArray("Design", "Construction"),
             ["snippet_type"] = new JArray(),
         };
-        private static readonly string[] s_topicFields = { "topic_type", "topic_status", "title", "priority", "labels", "assigned_to", "stage", "description", "due_date", "notified_users", "favorites" };
+        private static readonly string[] s_topicFields = { "topic_type", "topic_status", "title", "priority", "labels", "assigned_to", "stage", "description", "due_date", "notified_users", "favorites", "approvers" };
 
         private readonly HttpListener m_listener = new HttpListener();
         private readonly string m_base, m_version;

@@ -83,6 +83,27 @@ namespace BCFManager.Tests
             return window;
         }
 
+        // The first row of the list selected, as a click on it does.
+        private static BC_Issue SelectFirstRow(DlgMain dlg)
+        {
+            Get<ToolStripMenuItem>(dlg, "tsMenuItem_View_List").PerformClick();
+            var grid = Get<DataGridView>(dlg, "dgvIssues");
+            grid.ClearSelection();
+            grid.CurrentCell = grid.Rows[0].Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+            grid.Rows[0].Selected = true;
+            Application.DoEvents();
+            return ((List<BC_Issue>)Method("GetSelectedIssues").Invoke(dlg, new object[] { true })).Single();
+        }
+
+        private static MethodInfo Method(string name) => typeof(DlgMain).GetMethods(BindingFlags.NonPublic | BindingFlags.Instance).First(m => m.Name == name);
+
+        // The entry of the list's right-click menu with the text of the key.
+        private static void ClickInRowMenu(DlgMain dlg, string key)
+        {
+            var menu = (ContextMenuStrip)Method("ProcessRightClickOnItem").Invoke(dlg, new object[] { 0 });
+            menu.Items.Cast<ToolStripItem>().Single(i => i.Text == PRIVIVEX.Localization.GetText(key)).PerformClick();
+        }
+
         [Fact]
         public void PublishedIssueIsReadBackByASecondConnection()
         {
@@ -174,6 +195,32 @@ namespace BCFManager.Tests
             Assert.Equal("Wall far too thin", other.GetIssueByIndex(0).GetTitle());
         }
 
+        // The approver approves the resolved issue from the list's menu; the approval reaches the
+        // server with the topic.
+        [Fact]
+        public void ApprovalFromTheListMenuIsPublished()
+        {
+            var lead = Connect("lead@example.com").GetActiveProject();
+            var seed = lead.CreateIssue();
+            seed.SetTitle("Wall too thin");
+            seed.SetStatus(BC_IssueStatus.IssueStatusResolved);
+            seed.AddApproverByIndex(lead.GetUserIndexByGuid("lead@example.com"));
+            seed.Publish();
+
+            using (Form window = ShowConnectedMainWindow())
+            {
+                var dlg = window.Controls.OfType<DlgMain>().Single();
+                BC_Issue issue = SelectFirstRow(dlg);
+                ClickInRowMenu(dlg, Globals.GUI_APPROVE);
+                Assert.Equal(BC_ApprovalStatus.approvalStatusApproved, issue.GetApprovalStatus());
+                issue.IncludeInPublish(true);
+                Get<ToolStripSplitButton>(dlg, "tsSplitButton_Publish").PerformButtonClick();
+            }
+
+            var read = Connect("rev@example.com").GetActiveProject().GetIssueByIndex(0);
+            Assert.Equal(BC_ApprovalStatus.approvalStatusApproved, read.GetApproverByIndex(0).m_status);
+        }
+
         // A red favourite from the list's menu and a user picked in the notify list go to the
         // server with the topic; the red favourites filter shows the marked issue alone.
         [Fact]
@@ -191,25 +238,16 @@ namespace BCFManager.Tests
             using (Form window = ShowConnectedMainWindow())
             {
                 var dlg = window.Controls.OfType<DlgMain>().Single();
-                Get<ToolStripMenuItem>(dlg, "tsMenuItem_View_List").PerformClick();
-                var grid = Get<DataGridView>(dlg, "dgvIssues");
-                grid.ClearSelection();
-                grid.CurrentCell = grid.Rows[0].Cells.Cast<DataGridViewCell>().First(c => c.Visible);
-                grid.Rows[0].Selected = true;
-                Application.DoEvents();
-                MethodInfo method(string name) => typeof(DlgMain).GetMethods(BindingFlags.NonPublic | BindingFlags.Instance).First(m => m.Name == name);
-                BC_Issue issue = ((List<BC_Issue>)method("GetSelectedIssues").Invoke(dlg, new object[] { true })).Single();
+                BC_Issue issue = SelectFirstRow(dlg);
                 marked = issue.GetTitle();
-
-                var menu = (ContextMenuStrip)method("ProcessRightClickOnItem").Invoke(dlg, new object[] { 0 });
-                menu.Items.Cast<ToolStripItem>().Single(i => i.Text == PRIVIVEX.Localization.GetText(Globals.GUI_MENU_SET_RED_FAVORITE)).PerformClick();
+                ClickInRowMenu(dlg, Globals.GUI_MENU_SET_RED_FAVORITE);
                 var notify = Get<UcSelectNotifiedUsers>(dlg, "ucSelectNotifiedUsers");
                 Assert.True(notify.Enabled);
                 var users = Get<ComboBox>(notify, "cbbNotify");
                 users.SelectedIndex = users.Items.Cast<object>().ToList().FindIndex(u => u.ToString().Contains("Rob"));
 
                 Get<ToolStripMenuItem>(dlg, "tsMenuItemFavoritesRed").PerformClick();
-                Assert.Equal(new[] { marked }, grid.Rows.Cast<DataGridViewRow>().Where(r => r.Visible).Select(r => (string)r.Cells["issueTitle"].Value));
+                Assert.Equal(new[] { marked }, Get<DataGridView>(dlg, "dgvIssues").Rows.Cast<DataGridViewRow>().Where(r => r.Visible).Select(r => (string)r.Cells["issueTitle"].Value));
                 Get<ToolStripMenuItem>(dlg, "tsMenuItemFavoritesRed").PerformClick();
 
                 issue.IncludeInPublish(true);

@@ -114,6 +114,7 @@ namespace BCF_DOTNET
             Fill(m_labels, extensions["topic_label"], false);
             m_topicActions = BcfApiClient.Strings(extensions["topic_actions"]);
             m_commentActions = BcfApiClient.Strings(extensions["comment_actions"]);
+            m_fields[BC_FieldId.fieldIdApprovers].m_enabled = true;
             m_users.Clear();
             foreach (var u in client.Get(ServerPath + "/users"))
                 m_users.Add(new BC_User(this, (string)u["id"], (string)u["id"], (string)u["name"] ?? (string)u["id"])
@@ -124,9 +125,9 @@ namespace BCF_DOTNET
 
         /// <summary>
         /// Rights on a server project: the project's actions, and the topic actions given (the
-        /// project's for issues in general, a topic's own for that topic). Notified users and
-        /// favourites go with the topic, so they need its update right. Fields a BCF server does
-        /// not hold (visibility, custom fields, approvers) are not allowed.
+        /// project's for issues in general, a topic's own for that topic). Notified users,
+        /// approvers and favourites go with the topic, so they need its update right. Fields a
+        /// BCF server does not hold (visibility, custom fields) are not allowed.
         /// </summary>
         internal bool IsAllowedOnline(BC_Operation operation, List<string> topicActions)
         {
@@ -144,6 +145,8 @@ namespace BCF_DOTNET
                 case BC_Operation.operationIssueCreateNotifiedUser:
                 case BC_Operation.operationIssueRemoveNotifiedUser:
                 case BC_Operation.operationIssueCreateFavoritesSet:
+                case BC_Operation.operationIssueCreateApprover:
+                case BC_Operation.operationIssueRemoveApprover:
                     return topicActions.Contains("update");
                 default: return false;
             }

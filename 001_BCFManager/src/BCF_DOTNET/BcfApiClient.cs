@@ -215,6 +215,7 @@ namespace BCF_DOTNET
                 ["due_date"] = issue.m_deadline.HasValue ? Date(issue.m_deadline.Value) : null,
                 ["notified_users"] = new JArray(issue.m_notified.Select(u => u.GetGuid())),
                 ["favorites"] = new JArray(issue.m_favorites),
+                ["approvers"] = new JArray(issue.m_approvers.Select(a => new JObject { ["user_id"] = a.m_pUser.GetGuid(), ["status"] = (int)a.m_status })),
             };
         }
 
@@ -244,6 +245,9 @@ namespace BCF_DOTNET
             foreach (string user in Strings(topic["notified_users"])) issue.m_notified.Add(project.AddUser(user, user));
             issue.m_favorites.Clear();
             issue.m_favorites.AddRange((topic["favorites"] ?? new JArray()).Select(f => (uint)f));
+            issue.m_approvers.Clear();
+            foreach (var approver in topic["approvers"] ?? new JArray())
+                issue.m_approvers.Add(new BC_Approver(project.AddUser((string)approver["user_id"], (string)approver["user_id"])) { m_status = (BC_ApprovalStatus)(int)approver["status"] });
             var authorization = topic["authorization"];
             issue.m_topicActions = Strings(authorization?["topic_actions"]);
             issue.m_topicStatus = Strings(authorization?["topic_status"]);
