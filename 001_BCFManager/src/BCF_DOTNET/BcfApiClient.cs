@@ -35,7 +35,7 @@ namespace BCF_DOTNET
             m_api = baseUrl + "/bcf/2.1";
         }
 
-        /// <summary>An HTTP client that goes through the manager's proxy when one is forced.</summary>
+        /// <summary>An HTTP client that goes through the manager's proxy when one is set.</summary>
         internal static HttpClient CreateHttp(BC_ProjectManager manager)
         {
             var handler = new HttpClientHandler();
@@ -43,9 +43,7 @@ namespace BCF_DOTNET
             {
                 var proxy = new WebProxy(manager.m_proxyServer, (int)manager.m_proxyPort);
                 if (!string.IsNullOrEmpty(manager.m_proxyUser)) proxy.Credentials = new NetworkCredential(manager.m_proxyUser, manager.m_proxyPassword);
-                // A proxy that is only set is used where the system uses one; a forced one always.
-                if (manager.m_proxyForced) handler.Proxy = proxy;
-                else if (WebRequest.DefaultWebProxy != null) WebRequest.DefaultWebProxy.Credentials = proxy.Credentials;
+                handler.Proxy = proxy;
             }
             return new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(30) };
         }

@@ -612,6 +612,9 @@ namespace BCF_Manager
         private void SaveOwner(ref List<BC_Issue> issues, ref BC_Project project, Globals.IssueCreationStatus todoStatus)
         {
             uint userIndex = CurrentUserIndex();
+            // A name typed in the editable box (offline) becomes a user of the project.
+            if (userIndex == uint.MaxValue && CurrentUserName().Length > 0)
+                userIndex = (uint)project.m_users.IndexOf(project.AddUser(CurrentUserName(), CurrentUserName()));
             foreach (BC_Issue issue in issues)
             {
                 if (userIndex != uint.MaxValue)

@@ -15,7 +15,7 @@ namespace BCF_Manager
         {
             // The help URL is the help-centre base with the current language code appended, so the
             // page opens in the user's language.
-            var sHelpUrl = Globals.TEXT_URL_JALTATRA_HELPCENTER + Globals.sLanguage; //#lizard forgives
+            var sHelpUrl = Globals.TEXT_URL_JALTATRA_HELPCENTER + SettingsLanguage.GetUrlApplicationLanguageCode(); //#lizard forgives
 
             try
             {
