@@ -116,6 +116,7 @@ namespace BCFManager.Tests
             var issue = project.CreateIssue();
             issue.SetTitle("Duct hits beam");
             issue.SetPriority(3); // High
+            issue.AddLabelByIndex(0); // the label list has no empty entry: 0 is a label
             issue.CreateComment().SetText("Please move the duct");
             issue.IncludeInPublish(true);
             Assert.True(Globals.IssuePublishNow(issue, new Dictionary<string, BC_Issue>(), false));
@@ -128,6 +129,7 @@ namespace BCFManager.Tests
             Assert.Equal("Duct hits beam", read.GetTitle());
             Assert.Equal("High", other.GetIssuePriorityLabelByIndex(read.GetPriority()));
             Assert.Equal("Please move the duct", read.GetCommentByIndex(0).GetText());
+            Assert.Equal("Architecture", other.GetIssueLabelLabelByIndex(read.GetLabelByIndex(0)));
             Assert.Equal("lead@example.com", read.GetCreator());
             Assert.False(read.IsOperationAllowed(BC_Operation.operationIssueChangeTitle));
             Assert.True(read.IsOperationAllowed(BC_Operation.operationIssueCreateComment));
@@ -154,6 +156,39 @@ namespace BCFManager.Tests
             // The server kept the leader's title.
             reviewer.Reload();
             Assert.Equal("Wall too thin", reviewer.GetTitle());
+        }
+
+        // A reviewer may comment but not change the topic: the comment goes on its own.
+        [Fact]
+        public void ReviewersCommentIsPublished()
+        {
+            var seed = Connect("lead@example.com").GetActiveProject().CreateIssue();
+            seed.SetTitle("Wall too thin");
+            seed.Publish();
+
+            var reviewer = Connect("rev@example.com").GetActiveProject().GetIssueByIndex(0);
+            reviewer.CreateComment().SetText("Fine by me");
+            Assert.True(Globals.IssuePublishNow(reviewer, new Dictionary<string, BC_Issue>(), false));
+            Assert.Equal("Fine by me", Connect("lead@example.com").GetActiveProject().GetIssueByIndex(0).GetCommentByIndex(0).GetText());
+        }
+
+        // The plug-in's own version (7.2) against a server that offers 7.0: no newer version.
+        [Fact]
+        public void VersionCheckWithAnOlderServerFindsNoNewerVersion()
+        {
+            int port = FreePort();
+            var older = new BcfServer.Server(port, "7.0.0.0");
+            older.AddMember(older.AddProject("Tower"), "lead@example.com", "Lea Lead", "project_leader");
+            older.Start();
+            try
+            {
+                var manager = new BC_ProjectManager("", Globals.GetAssemblyFileVersion(), "Rvt");
+                manager.SetActiveUser("lead@example.com", "lead@example.com");
+                manager.Connect("127.0.0.1:" + port, "", false);
+                for (int i = 0; i < 50 && manager.GetVersionCheckStatus() <= 1; i++) Thread.Sleep(100);
+                Assert.Equal(2u, manager.GetVersionCheckStatus());
+            }
+            finally { older.Stop(); }
         }
 
         [Fact]

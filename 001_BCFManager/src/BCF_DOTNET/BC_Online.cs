@@ -195,6 +195,7 @@ namespace BCF_DOTNET
         internal List<string> m_topicActions, m_topicStatus;
         internal string m_serverModified;
         private bool m_published, m_overwrite;
+        private JObject m_serverTopic; // the topic as the server has it
         private readonly Dictionary<string, string> m_serverComments = new Dictionary<string, string>(); // guid -> text on the server
         private readonly HashSet<string> m_serverViewPoints = new HashSet<string>();
 
@@ -207,6 +208,7 @@ namespace BCF_DOTNET
         {
             var client = m_project.m_manager.Client;
             BcfApiClient.ReadTopic(this, topic);
+            m_serverTopic = BcfApiClient.Topic(this);
             m_comments.Clear();
             m_viewPoints.Clear();
             m_serverComments.Clear();
@@ -231,7 +233,7 @@ namespace BCF_DOTNET
         }
 
         /// <summary>
-        /// Sends the changes: the topic (new or changed), new and removed viewpoints, new,
+        /// Sends the changes: the topic (when new or changed), new and removed viewpoints, new,
         /// changed and removed comments, then reads it back. A failure is kept as the issue's
         /// error: the topic changed on the server since it was loaded (unless
         /// OverwriteServerChanges), refused (access denied), gone (deleted), no connection.
@@ -253,7 +255,8 @@ namespace BCF_DOTNET
                         m_error = new BC_Error(BC_MessageCode.messageCodePublishFailedModified, "topic " + m_guid + " changed on the server");
                         return;
                     }
-                    answer = client.Send(HttpMethod.Put, TopicPath, BcfApiClient.Topic(this));
+                    var topic = BcfApiClient.Topic(this);
+                    answer = JToken.DeepEquals(topic, m_serverTopic) ? current : client.Send(HttpMethod.Put, TopicPath, topic);
                 }
                 else answer = client.Send(HttpMethod.Post, m_project.ServerPath + "/topics", BcfApiClient.Topic(this));
                 m_published = true;

@@ -191,7 +191,7 @@ namespace BCF_DOTNET
             return DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal, out time) ? time : (DateTime?)null;
         }
 
-        private static string Label(List<BC_Enumeration> list, uint index) => index > 0 && index < list.Count ? list[(int)index].GetLabel() : null;
+        private static string Label(List<BC_Enumeration> list, uint index) => index < list.Count && list[(int)index].GetLabel().Length > 0 ? list[(int)index].GetLabel() : null;
 
         internal static List<string> Strings(JToken token) => token == null ? new List<string>() : token.Select(t => (string)t).ToList();
 
