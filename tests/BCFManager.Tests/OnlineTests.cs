@@ -230,6 +230,25 @@ namespace BCFManager.Tests
             Assert.Equal("Wall far too thin", other.GetIssueByIndex(0).GetTitle());
         }
 
+        // Discarding all unpublished changes removes an issue that never reached the server.
+        [Fact]
+        public void DiscardRemovesAnUnpublishedIssue()
+        {
+            var seed = Connect("lead@example.com").GetActiveProject().CreateIssue();
+            seed.SetTitle("Wall too thin");
+            seed.Publish();
+
+            using (Form window = ShowConnectedMainWindow())
+            {
+                BC_Project project = Globals.mDataModel.GetActiveProject();
+                project.CreateIssue().SetTitle("Door too narrow");
+                window.Controls.OfType<DlgMain>().Single().DiscardAndReloadIssues();
+                Assert.Equal("Wall too thin", project.GetIssueByIndex(0).GetTitle());
+                Assert.Equal(1u, project.GetNumberOfIssues());
+                Assert.False(project.HasChanges());
+            }
+        }
+
         // The approver approves the resolved issue from the list's menu; the approval reaches the
         // server with the topic.
         [Fact]

@@ -148,13 +148,13 @@ namespace BCF_DOTNET
             return issue;
         }
 
-        public bool CanRemoveIssueByIndex(uint index) => GetIssueByIndex(index) != null && m_file;
+        public bool CanRemoveIssueByIndex(uint index) => !GetIssueByIndex(index).IsPublished(); // a file project publishes none
 
         public void RemoveIssueByIndex(uint index)
         {
             GetIssueByIndex(index);
             m_issues.RemoveAt((int)index);
-            m_changed = true;
+            m_changed |= m_file; // an unpublished issue of a server project leaves nothing to send
         }
 
         public bool HasChanges() => m_changed || m_issues.Exists(i => i.HasChanges());
