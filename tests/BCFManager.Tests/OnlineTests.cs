@@ -324,6 +324,7 @@ namespace BCFManager.Tests
                 seed.SetTitle(title);
                 seed.SetDescription(title + "?");
                 seed.SetPriority((uint)title.Length % 3);
+                seed.SetMilestone((uint)title.Length % 3 + 1); // Construction, Design
                 seed.SetOwnerByIndex(lead.GetUserIndexByGuid("rev@example.com"));
                 seed.Publish();
             }
@@ -332,7 +333,7 @@ namespace BCFManager.Tests
             {
                 var dlg = window.Controls.OfType<DlgMain>().Single();
                 BC_Project project = Globals.mDataModel.GetActiveProject();
-                var before = Enumerable.Range(0, 2).Select(i => project.GetIssueByIndex((uint)i)).Select(i => new { i, t = i.GetTitle(), d = i.GetDescription(), p = i.GetPriority(), o = i.GetOwner().GetEmail() }).ToList();
+                var before = Enumerable.Range(0, 2).Select(i => project.GetIssueByIndex((uint)i)).Select(i => new { i, t = i.GetTitle(), d = i.GetDescription(), p = i.GetPriority(), o = i.GetOwner().GetEmail(), m = i.GetMilestone() }).ToList();
                 // Both issues selected in the view shown (tiles or the table).
                 var tiles = Get<ListView>(dlg, "lvIssueTiles");
                 if (Globals._isTileView)
@@ -351,7 +352,7 @@ namespace BCFManager.Tests
                 foreach (var b in before)
                 {
                     Assert.Equal("Info", project.GetFieldById(BC_FieldId.fieldIdType).GetOptionByIndex(b.i.GetIssueType()).GetLabel());
-                    Assert.Equal(new object[] { b.t, b.d, b.p, b.o }, new object[] { b.i.GetTitle(), b.i.GetDescription(), b.i.GetPriority(), b.i.GetOwner().GetEmail() });
+                    Assert.Equal(new object[] { b.t, b.d, b.p, b.o, b.m }, new object[] { b.i.GetTitle(), b.i.GetDescription(), b.i.GetPriority(), b.i.GetOwner().GetEmail(), b.i.GetMilestone() });
                 }
                 Globals.mDataModel.Discard();
             }

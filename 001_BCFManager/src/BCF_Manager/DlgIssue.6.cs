@@ -574,7 +574,8 @@ namespace BCF_Manager
         private void SaveMilestone(ref List<BC_Issue> issues, ref BC_Project project)
         {
             uint milestone = CurrentMilestone();
-            if (milestone == uint.MaxValue || !Globals.mWS_Params.IsEnabled)
+            // A multi-edit writes the milestone only when the user changed it.
+            if (milestone == uint.MaxValue || issues.Count > 1 && milestone == uiOrgMilestone || !Globals.mWS_Params.IsEnabled)
             {
                 return;
             }
