@@ -116,6 +116,7 @@ namespace BCFManager.Tests
             var issue = project.CreateIssue();
             issue.SetTitle("Duct hits beam");
             issue.SetPriority(3); // High
+            issue.AddLabelByIndex(0); // the label list has no empty entry: 0 is a label
             issue.CreateComment().SetText("Please move the duct");
             issue.IncludeInPublish(true);
             Assert.True(Globals.IssuePublishNow(issue, new Dictionary<string, BC_Issue>(), false));
@@ -128,6 +129,7 @@ namespace BCFManager.Tests
             Assert.Equal("Duct hits beam", read.GetTitle());
             Assert.Equal("High", other.GetIssuePriorityLabelByIndex(read.GetPriority()));
             Assert.Equal("Please move the duct", read.GetCommentByIndex(0).GetText());
+            Assert.Equal("Architecture", other.GetIssueLabelLabelByIndex(read.GetLabelByIndex(0)));
             Assert.Equal("lead@example.com", read.GetCreator());
             Assert.False(read.IsOperationAllowed(BC_Operation.operationIssueChangeTitle));
             Assert.True(read.IsOperationAllowed(BC_Operation.operationIssueCreateComment));
@@ -154,6 +156,39 @@ namespace BCFManager.Tests
             // The server kept the leader's title.
             reviewer.Reload();
             Assert.Equal("Wall too thin", reviewer.GetTitle());
+        }
+
+        // A reviewer may comment but not change the topic: the comment goes on its own.
+        [Fact]
+        public void ReviewersCommentIsPublished()
+        {
+            var seed = Connect("lead@example.com").GetActiveProject().CreateIssue();
+            seed.SetTitle("Wall too thin");
+            seed.Publish();
+
+            var reviewer = Connect("rev@example.com").GetActiveProject().GetIssueByIndex(0);
+            reviewer.CreateComment().SetText("Fine by me");
+            Assert.True(Globals.IssuePublishNow(reviewer, new Dictionary<string, BC_Issue>(), false));
+            Assert.Equal("Fine by me", Connect("lead@example.com").GetActiveProject().GetIssueByIndex(0).GetCommentByIndex(0).GetText());
+        }
+
+        // The plug-in's own version (7.2) against a server that offers 7.0: no newer version.
+        [Fact]
+        public void VersionCheckWithAnOlderServerFindsNoNewerVersion()
+        {
+            int port = FreePort();
+            var older = new BcfServer.Server(port, "7.0.0.0");
+            older.AddMember(older.AddProject("Tower"), "lead@example.com", "Lea Lead", "project_leader");
+            older.Start();
+            try
+            {
+                var manager = new BC_ProjectManager("", Globals.GetAssemblyFileVersion(), "Rvt");
+                manager.SetActiveUser("lead@example.com", "lead@example.com");
+                manager.Connect("127.0.0.1:" + port, "", false);
+                for (int i = 0; i < 50 && manager.GetVersionCheckStatus() <= 1; i++) Thread.Sleep(100);
+                Assert.Equal(2u, manager.GetVersionCheckStatus());
+            }
+            finally { older.Stop(); }
         }
 
         [Fact]
@@ -193,6 +228,25 @@ namespace BCFManager.Tests
 
             var other = Connect("rev@example.com").GetActiveProject();
             Assert.Equal("Wall far too thin", other.GetIssueByIndex(0).GetTitle());
+        }
+
+        // Discarding all unpublished changes removes an issue that never reached the server.
+        [Fact]
+        public void DiscardRemovesAnUnpublishedIssue()
+        {
+            var seed = Connect("lead@example.com").GetActiveProject().CreateIssue();
+            seed.SetTitle("Wall too thin");
+            seed.Publish();
+
+            using (Form window = ShowConnectedMainWindow())
+            {
+                BC_Project project = Globals.mDataModel.GetActiveProject();
+                project.CreateIssue().SetTitle("Door too narrow");
+                window.Controls.OfType<DlgMain>().Single().DiscardAndReloadIssues();
+                Assert.Equal("Wall too thin", project.GetIssueByIndex(0).GetTitle());
+                Assert.Equal(1u, project.GetNumberOfIssues());
+                Assert.False(project.HasChanges());
+            }
         }
 
         // The approver approves the resolved issue from the list's menu; the approval reaches the
@@ -270,6 +324,7 @@ namespace BCFManager.Tests
                 seed.SetTitle(title);
                 seed.SetDescription(title + "?");
                 seed.SetPriority((uint)title.Length % 3);
+                seed.SetMilestone((uint)title.Length % 3 + 1); // Construction, Design
                 seed.SetOwnerByIndex(lead.GetUserIndexByGuid("rev@example.com"));
                 seed.Publish();
             }
@@ -278,7 +333,7 @@ namespace BCFManager.Tests
             {
                 var dlg = window.Controls.OfType<DlgMain>().Single();
                 BC_Project project = Globals.mDataModel.GetActiveProject();
-                var before = Enumerable.Range(0, 2).Select(i => project.GetIssueByIndex((uint)i)).Select(i => new { i, t = i.GetTitle(), d = i.GetDescription(), p = i.GetPriority(), o = i.GetOwner().GetEmail() }).ToList();
+                var before = Enumerable.Range(0, 2).Select(i => project.GetIssueByIndex((uint)i)).Select(i => new { i, t = i.GetTitle(), d = i.GetDescription(), p = i.GetPriority(), o = i.GetOwner().GetEmail(), m = i.GetMilestone() }).ToList();
                 // Both issues selected in the view shown (tiles or the table).
                 var tiles = Get<ListView>(dlg, "lvIssueTiles");
                 if (Globals._isTileView)
@@ -297,7 +352,7 @@ namespace BCFManager.Tests
                 foreach (var b in before)
                 {
                     Assert.Equal("Info", project.GetFieldById(BC_FieldId.fieldIdType).GetOptionByIndex(b.i.GetIssueType()).GetLabel());
-                    Assert.Equal(new object[] { b.t, b.d, b.p, b.o }, new object[] { b.i.GetTitle(), b.i.GetDescription(), b.i.GetPriority(), b.i.GetOwner().GetEmail() });
+                    Assert.Equal(new object[] { b.t, b.d, b.p, b.o, b.m }, new object[] { b.i.GetTitle(), b.i.GetDescription(), b.i.GetPriority(), b.i.GetOwner().GetEmail(), b.i.GetMilestone() });
                 }
                 Globals.mDataModel.Discard();
             }

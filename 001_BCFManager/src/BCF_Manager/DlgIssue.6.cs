@@ -574,7 +574,8 @@ namespace BCF_Manager
         private void SaveMilestone(ref List<BC_Issue> issues, ref BC_Project project)
         {
             uint milestone = CurrentMilestone();
-            if (milestone == uint.MaxValue || !Globals.mWS_Params.IsEnabled)
+            // A multi-edit writes the milestone only when the user changed it.
+            if (milestone == uint.MaxValue || issues.Count > 1 && milestone == uiOrgMilestone || !Globals.mWS_Params.IsEnabled)
             {
                 return;
             }
@@ -612,6 +613,9 @@ namespace BCF_Manager
         private void SaveOwner(ref List<BC_Issue> issues, ref BC_Project project, Globals.IssueCreationStatus todoStatus)
         {
             uint userIndex = CurrentUserIndex();
+            // A name typed in the editable box (offline) becomes a user of the project.
+            if (userIndex == uint.MaxValue && CurrentUserName().Length > 0)
+                userIndex = (uint)project.m_users.IndexOf(project.AddUser(CurrentUserName(), CurrentUserName()));
             foreach (BC_Issue issue in issues)
             {
                 if (userIndex != uint.MaxValue)
