@@ -60,6 +60,22 @@ namespace BCFManager.Tests
             }
         }
 
+        // The main bar is as wide as the window, and its right-aligned items lie inside it.
+        [Fact]
+        public void MainToolbarKeepsItsRightAlignedItemsInsideTheWindow()
+        {
+            Program.StartHost();
+            using (Form window = Program.ShowMainWindow())
+            {
+                Application.DoEvents();
+                var tsMain = (ToolStrip)window.Controls.Find("tsMain", true)[0];
+                Assert.True(tsMain.Right <= window.ClientSize.Width, tsMain.Right + " > " + window.ClientSize.Width);
+                var right = tsMain.Items.Cast<ToolStripItem>().Where(i => i.Alignment == ToolStripItemAlignment.Right && i.Available).ToList();
+                Assert.NotEmpty(right);
+                Assert.All(right, i => Assert.True(i.Placement == ToolStripItemPlacement.Main && i.Bounds.Right <= tsMain.Width, i.Name + " " + i.Bounds));
+            }
+        }
+
         [Fact]
         public void SettingsAndAboutCommandsOpenTheirDialogs()
         {

@@ -138,7 +138,5 @@ namespace BCF_Manager
 		private UcEditComment ucEditComment;
 		private UcSelectNotifiedUsers ucSelectNotifiedUsers;
 		private System.Windows.Forms.Label lblMiddleSectionBottomLine;
-		private System.Drawing.SizeF AutoScaleDimensions;
-		private System.Drawing.Size ClientSize;
 	}
 }
