@@ -31,13 +31,18 @@ namespace BCF_Manager
     internal class toolstripArrowRenderer : ToolStripSystemRenderer
     {
         // The bar is transparent: the window shows through (the system renderer would fill it
-        // with the transparent colour, which Mono draws black).
+        // with the transparent colour, which Mono draws black). Its drop-downs are drawn as the
+        // other menus.
         protected override void OnRenderToolStripBackground(ToolStripRenderEventArgs e)
         {
+            if (e.ToolStrip is ToolStripDropDown)
+                base.OnRenderToolStripBackground(e);
         }
 
         protected override void OnRenderToolStripBorder(ToolStripRenderEventArgs e)
         {
+            if (e.ToolStrip is ToolStripDropDown)
+                base.OnRenderToolStripBorder(e);
         }
 
         protected override void OnRenderArrow(ToolStripArrowRenderEventArgs e)
