@@ -330,6 +330,10 @@ namespace BCF_Manager
 
         private void SetActiveSection(ActiveSection section, bool force)
         {
+            // The comment editor stands in the quick info's place while a chosen comment is active.
+            bool editComment = section == ActiveSection.CommentsSection && ucEditComment.Comment != null;
+            ucEditComment.Visible = editComment;
+            ucQuickIssueInfo.Visible = !editComment;
             if (!force && mActiveSection == section)
             {
                 return;
