@@ -195,6 +195,35 @@ namespace BCFManager.Tests
             Assert.Equal("Wall far too thin", other.GetIssueByIndex(0).GetTitle());
         }
 
+        // Another client renames the issue on the server: choosing it with auto-sync on pulls the
+        // new title into the list row.
+        [Fact]
+        public void AutoSyncPullShowsTheReloadedTitleInTheListRow()
+        {
+            var seed = Connect("lead@example.com").GetActiveProject().CreateIssue();
+            seed.SetTitle("Wall too thin");
+            seed.Publish();
+
+            using (Form window = ShowConnectedMainWindow())
+            {
+                var dlg = window.Controls.OfType<DlgMain>().Single();
+                var renamed = Connect("lead@example.com").GetActiveProject().GetIssueByIndex(0);
+                renamed.SetTitle("Wall far too thin");
+                renamed.Publish();
+                var autoSync = Get<ToolStripMenuItem>(dlg, "tsMenuItem_AutoSync");
+                autoSync.PerformClick();
+                try
+                {
+                    Assert.Equal("Wall far too thin", SelectFirstRow(dlg).GetTitle());
+                    Assert.Equal("Wall far too thin", Get<DataGridView>(dlg, "dgvIssues").Rows[0].Cells["issueTitle"].Value);
+                }
+                finally
+                {
+                    autoSync.PerformClick();
+                }
+            }
+        }
+
         // The approver approves the resolved issue from the list's menu; the approval reaches the
         // server with the topic.
         [Fact]

@@ -473,7 +473,11 @@ namespace BCF_Manager
                 }
             }
 
-            UpdateIssuesInDataTable(issues.ToList(), issueIndices.ToList());
+            // Reloaded issues have no changes, so each row is filled here.
+            for (int i = 0; i < issues.Count; i++)
+            {
+                UpdateIssueInDataTable(issues[i], issueIndices[i]);
+            }
             ucIssueDetails.RefreshDetails();
             RefreshIssueView(false);
         }
