@@ -398,6 +398,8 @@ namespace BCF_Manager
             }
 
             ShowIssueData(true);
+            List<BC_Issue> selectedIssues = GetSelectedIssues(true);
+            ucQuickIssueInfo.Issue = (selectedIssues.Count == 1) ? selectedIssues[0] : null;
         }
 
         internal void UpdateProjectState(bool connected)
