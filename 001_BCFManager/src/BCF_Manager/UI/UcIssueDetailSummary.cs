@@ -20,9 +20,11 @@ namespace BCF_Manager
         {
             (Globals.GUI_LBL_ISSUE_TITLE, i => i.GetTitle()),
             (Globals.GUI_LBL_ISSUE_ASSIGNED, i => i.HasOwner() ? i.GetOwner().GetEmail() : string.Empty),
-            (Globals.GUI_LBL_ISSUE_DEADLINE, i => i.GetDeadline()),
-            (Globals.GUI_COLUMN_CREATED, i => i.GetCreatedOn()),
-            (Globals.GUI_COLUMN_MODIFIED, i => i.GetModifiedOn()),
+            // Dates as in the issue list: the date part only; no deadline (1970) stays empty, and an
+            // issue never modified shows its creation date.
+            (Globals.GUI_LBL_ISSUE_DEADLINE, i => i.GetEpochDeadline() > 0 ? i.GetDeadline().Substring(0, 10) : string.Empty),
+            (Globals.GUI_COLUMN_CREATED, i => i.GetCreatedOn().Substring(0, 10)),
+            (Globals.GUI_COLUMN_MODIFIED, i => (i.GetEpochModifiedOn() > 0 ? i.GetModifiedOn() : i.GetCreatedOn()).Substring(0, 10)),
             (Globals.GUI_LBL_ISSUE_DESCRIPTION, i => i.GetDescription()),
         };
 
