@@ -330,6 +330,10 @@ namespace BCF_Manager
 
         private void SetActiveSection(ActiveSection section, bool force)
         {
+            // The comment editor stands in the quick info's place while a chosen comment is active.
+            bool editComment = section == ActiveSection.CommentsSection && ucEditComment.Comment != null;
+            ucEditComment.Visible = editComment;
+            ucQuickIssueInfo.Visible = !editComment;
             if (!force && mActiveSection == section)
             {
                 return;
@@ -394,6 +398,8 @@ namespace BCF_Manager
             }
 
             ShowIssueData(true);
+            List<BC_Issue> selectedIssues = GetSelectedIssues(true);
+            ucQuickIssueInfo.Issue = (selectedIssues.Count == 1) ? selectedIssues[0] : null;
         }
 
         internal void UpdateProjectState(bool connected)
@@ -469,7 +475,11 @@ namespace BCF_Manager
                 }
             }
 
-            UpdateIssuesInDataTable(issues.ToList(), issueIndices.ToList());
+            // Reloaded issues have no changes, so each row is filled here.
+            for (int i = 0; i < issues.Count; i++)
+            {
+                UpdateIssueInDataTable(issues[i], issueIndices[i]);
+            }
             ucIssueDetails.RefreshDetails();
             RefreshIssueView(false);
         }
