@@ -20,4 +20,12 @@ namespace MSHTML
     {
         IHTMLElement srcElement { get; }
     }
+
+    public delegate bool HTMLDocumentEvents2_onclickEventHandler(IHTMLEventObj pEvtObj);
+
+    // The document's events: a click on the page.
+    public interface HTMLDocumentEvents2_Event
+    {
+        event HTMLDocumentEvents2_onclickEventHandler onclick;
+    }
 }

@@ -457,6 +457,28 @@ namespace BCF_Manager
             return true;
         }
 
+        /// <summary>
+        /// A new page is loaded: unless suspended, the filter and selection styles go into it, and
+        /// its clicks reach OnClickHTMLDocumentEventHandler, hooked once per document.
+        /// </summary>
+        private void IDSBrowser_OnLoadCompleted(object sender, System.Windows.Navigation.NavigationEventArgs e)
+        {
+            if (_IDSBrowser_OnLoadCompleted_Suspended)
+            {
+                return;
+            }
+
+            OnFilterByParameterChanged();
+            UpdateModelSpecificationSelection();
+
+            var document = IDSDocument;
+            if (document != null && !_onClickDocuments.Contains(document))
+            {
+                ((HTMLDocumentEvents2_Event)document).onclick += OnClickHTMLDocumentEventHandler;
+                _onClickDocuments.Add(document);
+            }
+        }
+
         public void ApplyZoomLevel()
         {
             // The zoom goes through WebBrowser's private COM field, found by name. If that field
