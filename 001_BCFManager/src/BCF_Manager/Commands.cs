@@ -59,7 +59,7 @@ namespace BCF_Manager
                 m_ps.KeepFocus = true;
 
                 myPalette = new DlgMain();
-                // no Initialize(): the constructor has already set the control up (SetupForm)
+                myPalette.Initialize();
                 myPalette.SetMandatoryStarSpacing(true);
 
                 m_ps.Add("BCF Manager", myPalette);

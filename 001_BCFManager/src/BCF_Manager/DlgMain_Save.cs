@@ -566,6 +566,37 @@ namespace BCF_Manager
         #endregion ZOOM_MESSAGES
 
         #region LOCALIZATION
+        /// <summary>
+        /// For a host that has no Revit ribbon to do it (AutoCAD): reads the settings and loads the
+        /// language as CommandContainer.BuildRibbon does, then sets the texts that the constructor
+        /// set in that language, the offline project's with it.
+        /// </summary>
+        public void Initialize()
+        {
+            Globals.ReadSettings();
+            Globals.sLanguagePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\";
+            if (Globals.CheckLanguagesAreOk())
+            {
+                if (string.IsNullOrEmpty(Globals.sLanguage))
+                {
+                    Globals.sLanguage = "en";
+                }
+                try
+                {
+                    string languageDefaultPath = SettingsLanguage.DEFAULT_LANGUAGE_PATH;
+                    PRIVIVEX.Localization.LoadLanguageTextFile(Globals.sLanguage.Equals("custom") ? SettingsLanguage.CUSTOM_LANGUAGE_PATH : languageDefaultPath,
+                        Globals.sLanguage, languageDefaultPath);
+                }
+                catch (Exception ex)
+                {
+                    Globals.HandleException(ex);
+                }
+            }
+            TranslateCaptions();
+            tsButton_ShowIDSPalette.ToolTipText = PRIVIVEX.Localization.GetText(Globals.GUI_TLTP_SHOW_IDS_SPECIFICATIONS_PALETTE);
+            CreateOfflineProject();
+        }
+
         private void TranslateCaptions()
         {
             // The window title is fixed and not taken from the localization table.
