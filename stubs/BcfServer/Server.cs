@@ -8,7 +8,10 @@
 //   reviewer, viewer), which decide the rights it hands out and enforces;
 // - GET /addon/version: the add-on version the server was started with;
 // - the topic fields notified_users (member ids), favorites (set numbers) and approvers (member
-//   ids with their approval status), kept as sent.
+//   ids with their approval status), kept as sent;
+// - GET /bcf/2.1/projects/{id}/ids-specification-sets: the project's IDS specification sets, as
+//   given (AddIDSSpecificationSets), and .../features: featureIDSEditor for a project that has sets;
+// - GET /server/versions: the versions of its web service and database (its own).
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -33,6 +36,7 @@ namespace BcfServer
             public readonly List<JObject> Topics = new List<JObject>();
             public readonly Dictionary<string, List<JObject>> Comments = new Dictionary<string, List<JObject>>(), ViewPoints = new Dictionary<string, List<JObject>>();
             public int NextIndex = 1;
+            public readonly JArray IDSSpecificationSets = new JArray();
         }
 
         private static readonly JObject s_valueLists = new JObject
@@ -77,6 +81,19 @@ namespace BcfServer
                 m_users[email] = name;
                 m_projects.Find(p => p.Id == projectId).Roles[email] = role;
             }
+        }
+
+        /// <summary>
+        /// Gives projects IDS specification sets: a JSON object naming projects by title, each with
+        /// an array of sets (id, title, specifications with name, description, applicability and
+        /// requirements; a facet has type, name, qualifier and values).
+        /// </summary>
+        public void AddIDSSpecificationSets(string json)
+        {
+            lock (this)
+                foreach (var entry in JObject.Parse(json).Properties())
+                    foreach (var project in m_projects.Where(p => p.Name == entry.Name))
+                        foreach (var set in entry.Value) project.IDSSpecificationSets.Add(set.DeepClone());
         }
 
         public void Start()
@@ -168,6 +185,9 @@ namespace BcfServer
                     return Token(Form(request));
                 case "GET /addon/version":
                     return new JObject { ["version"] = m_version, ["download_url"] = string.Empty };
+                case "GET /server/versions":
+                    string own = typeof(Server).Assembly.GetName().Version.ToString();
+                    return new JObject { ["web_service"] = own, ["database"] = "in-memory " + own };
             }
             string user;
             string authorization = request.Headers["Authorization"] ?? string.Empty;
@@ -195,6 +215,10 @@ namespace BcfServer
                 extensions["comment_actions"] = new JArray(role == "viewer" ? new string[0] : new[] { "update" });
                 return extensions;
             }
+            if (parts.Length == 3 && parts[2] == "ids-specification-sets" && method == "GET")
+                return project.IDSSpecificationSets;
+            if (parts.Length == 3 && parts[2] == "features" && method == "GET")
+                return new JArray(project.IDSSpecificationSets.Count > 0 ? new[] { "featureIDSEditor" } : new string[0]);
             if (parts.Length == 3 && parts[2] == "users" && method == "GET")
                 return new JArray(project.Roles.Select(r => new JObject { ["id"] = r.Key, ["name"] = m_users[r.Key], ["role"] = r.Value }));
             if (parts.Length < 3 || parts[2] != "topics") throw new HttpError(404, path);

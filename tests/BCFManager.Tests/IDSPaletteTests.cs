@@ -11,10 +11,30 @@ using Xunit;
 namespace BCFManager.Tests
 {
     // The IDS palette without its WPF view: the model and controller fed from the active project,
-    // the filter of the palette (IFC classes of the model selection, search text) and the page of a set.
+    // whose sets come from the BCF server stand-in, the filter of the palette (IFC classes of the
+    // model selection, search text) and the page of a set.
     [Collection("Globals")]
-    public class IDSPaletteTests
+    public class IDSPaletteTests : IDisposable
     {
+        private readonly BcfServer.Server server;
+        private readonly string space;
+
+        public IDSPaletteTests()
+        {
+            int port = OnlineTests.FreePort();
+            space = "127.0.0.1:" + port;
+            server = new BcfServer.Server(port, "1.0");
+            server.AddMember(server.AddProject("Tower"), "lead@example.com", "Lea Lead", "project_leader");
+            server.AddIDSSpecificationSets(OnlineTests.IDSSets);
+            server.Start();
+        }
+
+        public void Dispose()
+        {
+            Globals.mDataModel.Discard();
+            server.Stop();
+        }
+
         private static LocalizationMap Templates()
         {
             var map = new LocalizationMap();
@@ -44,18 +64,17 @@ namespace BCFManager.Tests
             return set;
         }
 
-        // The active project of the data model with two specification sets, and a palette model
-        // whose notices are recorded as the view model receives them.
-        private static BC_Project ActiveProject(IDSPaletteModel model, List<string> notices)
+        // The active project of the data model, connected to the server's project with two
+        // specification sets, and a palette model whose notices are recorded as the view model
+        // receives them.
+        private BC_Project ActiveProject(IDSPaletteModel model, List<string> notices)
         {
             Globals.mDataModel = BC_ProjectManager.GetInstance("", "1.0", "test");
-            uint index = Globals.mDataModel.CreateFileProject();
-            Globals.mDataModel.SelectProjectByIndex(index);
-            var project = Globals.mDataModel.GetProjectByIndex(index);
-            project.m_idsSpecificationSets.Add(Set(7, "Architecture", Specification("Walls", Facet(BC_IDSFacetType.facetEntity, "IFCWALL"))));
-            project.m_idsSpecificationSets.Add(Set(9, "Structure", Specification("Beams", Facet(BC_IDSFacetType.facetEntity, "IFCBEAM"))));
+            Globals.mDataModel.SetActiveUser("lead@example.com", "");
+            Globals.mDataModel.Connect(space, "", false);
+            Globals.mDataModel.SelectProjectByIndex(0);
             model.Bind(new DNETPropertyChangedCallback(args => notices.Add(args.PropertyChanged)));
-            return project;
+            return Globals.mDataModel.GetActiveProject();
         }
 
         [Fact]
@@ -94,19 +113,20 @@ namespace BCFManager.Tests
             var project = ActiveProject(model, notices);
             controller.ConnectedToProject(true);
             model.SetSelectedIDSSpecificationSetId(7);
-            project.m_idsSpecificationSets[0].m_specifications.Add(Specification("Slabs"));
             notices.Clear();
 
+            project.Refresh();
             controller.Synchronize();
 
             Assert.Equal(new[] { "GeneratedHTML" }, notices);
-            Assert.Contains("<h3>Slabs</h3>", model.GeneratedHTML());
+            Assert.Contains("<h3>Walls</h3>", model.GeneratedHTML());
 
-            project.m_idsSpecificationSets.RemoveAt(1);
+            server.AddIDSSpecificationSets("{ Tower: [ { id: 11, title: 'MEP' } ] }");
+            project.Refresh();
             controller.Synchronize();
 
             Assert.Equal("IsConnected", notices.Last());
-            Assert.Equal(1u, model.GetSpecificationSetCount());
+            Assert.Equal(3u, model.GetSpecificationSetCount());
         }
 
         // The model selection gives IFC classes as the host names them; a specification with no

@@ -17,6 +17,10 @@ namespace BCFManager.Tests
     [Collection("Globals")]
     public class OnlineTests : IDisposable
     {
+        // The IDS specification sets of the project Tower, as a file given to the server holds them.
+        internal const string IDSSets = "{ Tower: [ { id: 7, title: 'Architecture', specifications: [ { name: 'Walls', applicability: [ { type: 'entity', name: 'IFCWALL' } ] } ] },"
+            + " { id: 9, title: 'Structure', specifications: [ { name: 'Beams', applicability: [ { type: 'entity', name: 'IFCBEAM' } ] } ] } ] }";
+
         private readonly BcfServer.Server server;
         private readonly string space;
 
@@ -28,12 +32,13 @@ namespace BCFManager.Tests
             string project = server.AddProject("Tower");
             server.AddMember(project, "lead@example.com", "Lea Lead", "project_leader");
             server.AddMember(project, "rev@example.com", "Rob Review", "reviewer");
+            server.AddIDSSpecificationSets(IDSSets);
             server.Start();
         }
 
         public void Dispose() => server.Stop();
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -193,6 +198,24 @@ namespace BCFManager.Tests
 
             var other = Connect("rev@example.com").GetActiveProject();
             Assert.Equal("Wall far too thin", other.GetIssueByIndex(0).GetTitle());
+        }
+
+        // The IDS specification sets and the IDS feature come from the server with the project,
+        // and so do the server's versions that Info shows; offline there are none.
+        [Fact]
+        public void ConnectFromTheMainWindowLoadsTheIDSSetsFeatureAndServerVersions()
+        {
+            using (ShowConnectedMainWindow())
+            {
+                var sets = Globals.mDataModel.GetActiveProject().m_idsSpecificationSets;
+                Assert.Equal(new[] { "Architecture", "Structure" }, sets.Select(s => s.m_title));
+                Assert.Equal("IFCBEAM", sets[1].m_specifications.Single().m_applicability.Single().m_name);
+                Assert.True(Globals.IsIDSAvailable());
+                Assert.Equal(typeof(BcfServer.Server).Assembly.GetName().Version.ToString(), Globals.mDataModel.GetWSVersionString());
+            }
+            Globals.mDataModel.Discard();
+            Assert.False(Globals.IsIDSAvailable());
+            Assert.Equal("", Globals.mDataModel.GetDBVersionString());
         }
 
         // The approver approves the resolved issue from the list's menu; the approval reaches the

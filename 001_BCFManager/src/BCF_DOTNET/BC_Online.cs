@@ -13,6 +13,7 @@ namespace BCF_DOTNET
         internal BcfApiClient m_client;
         private uint m_versionCheckStatus;
         private string m_addOnDownloadUrl = string.Empty;
+        private JToken m_serverVersions;
 
         /// <summary>
         /// Connects to the space and lists its projects with their value lists, users and rights.
@@ -25,6 +26,7 @@ namespace BCF_DOTNET
             client.SignIn(switchUser ? null : refreshToken, m_activeUserEmail);
             var me = client.Get("/current-user");
             m_client = client;
+            m_serverVersions = client.GetPlain(client.m_base + "/server/versions");
             m_refreshToken = client.m_refreshToken;
             SetActiveUser((string)me["id"], (string)me["name"]);
             foreach (var p in client.Get("/projects"))
@@ -86,6 +88,9 @@ namespace BCF_DOTNET
         public string GetAddOnDownloadUrl() => m_addOnDownloadUrl;
 
         internal BcfApiClient Client => m_client ?? throw BC_Exception.NoServer("server project");
+
+        /// <summary>A version the connected server reported of itself (web_service, database); empty offline.</summary>
+        private string ServerVersion(string name) => IsOnlineMode() ? (string)m_serverVersions[name] ?? string.Empty : string.Empty;
     }
 
     internal partial class BC_Project
@@ -172,6 +177,7 @@ namespace BCF_DOTNET
         internal void LoadTopics(bool refresh)
         {
             if (m_file || (m_topicsLoaded && !refresh)) return;
+            LoadIDS();
             var topics = m_manager.Client.Get(ServerPath + "/topics?includeAuthorization=true" + Filter());
             var kept = m_issues.Where(i => i.m_changed).ToList();
             m_issues.Clear();
@@ -184,6 +190,21 @@ namespace BCF_DOTNET
             }
             m_issues.AddRange(kept);
             m_topicsLoaded = true;
+        }
+
+        /// <summary>
+        /// The project's IDS specification sets, and the features the server has active for it
+        /// (kept by the manager, as those of the project being selected or refreshed).
+        /// </summary>
+        private void LoadIDS()
+        {
+            var client = m_manager.Client;
+            m_idsSpecificationSets.Clear();
+            m_idsSpecificationSets.AddRange(client.Get(ServerPath + "/ids-specification-sets").Select(BcfApiClient.ReadIDSSpecificationSet));
+            m_manager.m_features.Clear();
+            BC_FeatureId id;
+            foreach (string name in BcfApiClient.Strings(client.Get(ServerPath + "/features")))
+                if (Enum.TryParse(name, out id)) m_manager.m_features[id] = new BC_Feature(true);
         }
 
         /// <summary>Runs the topics query of a server project again; a file project has none.</summary>

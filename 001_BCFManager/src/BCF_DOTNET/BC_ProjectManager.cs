@@ -21,7 +21,7 @@ namespace BCF_DOTNET
         private BC_ConnectMode m_connectMode;
         private uint m_timestampFlags;
         private string m_timestampFormat = "%YEAR%-%MONTH%-%DAY%T%HOUR%:%MIN%:%SEC%";
-        private readonly Dictionary<BC_FeatureId, BC_Feature> m_features = new Dictionary<BC_FeatureId, BC_Feature>();
+        internal readonly Dictionary<BC_FeatureId, BC_Feature> m_features = new Dictionary<BC_FeatureId, BC_Feature>();
         private int m_componentsUpperLimit = int.MaxValue, m_componentsWarnLimit = int.MaxValue;
 
         // Proxy settings, kept for the online connection.
@@ -76,6 +76,7 @@ namespace BCF_DOTNET
             m_projects.Clear();
             m_activeProject = -1;
             m_client = null;
+            m_features.Clear();
         }
 
         public void SetActiveUser(string email, string name)
@@ -145,8 +146,8 @@ namespace BCF_DOTNET
         public bool IsOnlineMode() => GetActiveProject() != null && !GetActiveProject().IsFileProject();
 
         public string GetAPIVersionString() => m_version;
-        public string GetWSVersionString() => string.Empty;
-        public string GetDBVersionString() => string.Empty;
+        public string GetWSVersionString() => ServerVersion("web_service");
+        public string GetDBVersionString() => ServerVersion("database");
         public string GetRefreshToken() => m_refreshToken;
 
         public void SetConnectData(string url, BC_ConnectMode mode)

@@ -253,6 +253,36 @@ namespace BCF_DOTNET
             issue.m_topicStatus = Strings(authorization?["topic_status"]);
         }
 
+        /// <summary>
+        /// An IDS specification set as the server sends it: id, title and specifications with name,
+        /// description, applicability and requirements; a facet has type (entity, attribute,
+        /// property, classification, material, partOf), name, qualifier and values.
+        /// </summary>
+        internal static BC_IDSSpecificationSet ReadIDSSpecificationSet(JToken json)
+        {
+            var set = new BC_IDSSpecificationSet { m_id = (long)json["id"], m_title = (string)json["title"] ?? string.Empty };
+            foreach (var s in json["specifications"] ?? new JArray())
+            {
+                var specification = new BC_IDSSpecification { m_name = (string)s["name"] ?? string.Empty, m_description = (string)s["description"] ?? string.Empty };
+                specification.m_applicability.AddRange((s["applicability"] ?? new JArray()).Select(ReadIDSFacet));
+                specification.m_requirements.AddRange((s["requirements"] ?? new JArray()).Select(ReadIDSFacet));
+                set.m_specifications.Add(specification);
+            }
+            return set;
+        }
+
+        private static BC_IDSFacet ReadIDSFacet(JToken json)
+        {
+            var facet = new BC_IDSFacet
+            {
+                m_type = (BC_IDSFacetType)Enum.Parse(typeof(BC_IDSFacetType), "facet" + (string)json["type"], true),
+                m_name = (string)json["name"] ?? string.Empty,
+                m_qualifier = (string)json["qualifier"] ?? string.Empty,
+            };
+            facet.m_values.AddRange(Strings(json["values"]));
+            return facet;
+        }
+
         internal static JObject Comment(BC_Comment comment) => new JObject
         {
             ["guid"] = comment.m_guid,
