@@ -24,7 +24,8 @@ namespace BCFManager.Tests
             int port = OnlineTests.FreePort();
             space = "127.0.0.1:" + port;
             server = new BcfServer.Server(port, "1.0");
-            server.AddMember(server.AddProject("Tower"), "lead@example.com", "Lea Lead", "project_leader");
+            foreach (string title in new[] { "Tower", "Annex" })
+                server.AddMember(server.AddProject(title), "lead@example.com", "Lea Lead", "project_leader");
             server.AddIDSSpecificationSets(OnlineTests.IDSSets);
             server.Start();
         }
@@ -97,11 +98,16 @@ namespace BCFManager.Tests
             Assert.Contains("<h3>Beams</h3>", model.GeneratedHTML());
             Assert.Contains("class=\"ids-spec ids-spec-1-0\"", model.GeneratedHTML());
 
+            // Disconnected, or connected to a project without sets: its page at once.
             controller.ConnectedToProject(false);
-            controller.IDSSpecificationSetSelected();
 
             Assert.Equal(0u, model.GetSpecificationSetCount());
             Assert.Contains("<p>Connect to a project</p>", model.GeneratedHTML());
+
+            Globals.mDataModel.SelectProjectByIndex(1);
+            controller.ConnectedToProject(true);
+
+            Assert.EndsWith("<body></body></html>", model.GeneratedHTML());
         }
 
         [Fact]

@@ -22,11 +22,16 @@ namespace BCF_Manager
 
         public IDSQuerySystem GetQuerySystem() => m_querySystem;
 
-        /// <summary>Connected: the sets of the active project; disconnected: none.</summary>
+        /// <summary>
+        /// Connected: the sets of the active project; disconnected: none. With no set to select, the
+        /// page is made at once: the disconnected text, or the empty set page.
+        /// </summary>
         public void ConnectedToProject(bool connected)
         {
             LoadSpecificationSets(connected);
             m_model.SetConnected(connected);
+            if (m_model.m_specificationSets.Count == 0)
+                IDSSpecificationSetSelected();
         }
 
         /// <summary>
