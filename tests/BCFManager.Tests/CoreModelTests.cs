@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Text;
+using System.Xml.Linq;
 using BCF_DOTNET;
 using Xunit;
 
@@ -32,11 +34,12 @@ namespace BCFManager.Tests
         }
 
         // A file as another BCF tool writes it: one topic, a comment on its viewpoint, components
-        // in the layout of the version (2.1: selection/visibility/colouring lists; 2.0: attributes).
-        private string BuildFile(bool v21)
+        // (Door 1 selected, Wall 1 hidden, as the example's model has them) in the layout of the
+        // version (2.1: selection/visibility/colouring lists; 2.0: attributes).
+        internal static string BuildFile(string dir, bool v21)
         {
             string path = Path.Combine(dir, v21 ? "in.bcf" : "in.bcfzip");
-            const string topic = "3ad5e1c4-0000-4000-8000-000000000001", vp = "3ad5e1c4-0000-4000-8000-0000000000aa";
+            const string vp = "3ad5e1c4-0000-4000-8000-0000000000aa";
             using (var zip = ZipFile.Open(path, ZipArchiveMode.Create))
             {
                 Entry(zip, "bcf.version", "<Version VersionId=\"" + (v21 ? "2.1" : "2.0") + "\"><DetailedVersion>x</DetailedVersion></Version>");
@@ -51,13 +54,20 @@ namespace BCFManager.Tests
                     "<Description>Level 2</Description></Topic><Comment Guid=\"c1\"><Date>2020-03-05T00:00:00Z</Date><Author>b@example.com</Author><Comment>Moved</Comment>" +
                     "<Viewpoint Guid=\"" + vp + "\"/></Comment><Viewpoints Guid=\"" + vp + "\"><Viewpoint>viewpoint.bcfv</Viewpoint><Snapshot>snapshot.png</Snapshot></Viewpoints></Markup>");
                 Entry(zip, topic + "/viewpoint.bcfv", "<VisualizationInfo Guid=\"" + vp + "\"><Components>" + (v21
-                    ? "<Selection><Component IfcGuid=\"G1\"/></Selection><Visibility DefaultVisibility=\"true\"><Exceptions><Component IfcGuid=\"G2\"/></Exceptions></Visibility>"
-                    : "<Component IfcGuid=\"G1\" Selected=\"true\"/><Component IfcGuid=\"G2\" Visible=\"false\"/>") +
+                    ? "<Selection><Component IfcGuid=\"0u4wgLe6n0ABVaiXyikbkA\"/></Selection><Visibility DefaultVisibility=\"true\"><Exceptions><Component IfcGuid=\"2O2Fr$t4X7Zf8NOew3FLOH\"/></Exceptions></Visibility>"
+                    : "<Component IfcGuid=\"0u4wgLe6n0ABVaiXyikbkA\" Selected=\"true\"/><Component IfcGuid=\"2O2Fr$t4X7Zf8NOew3FLOH\" Visible=\"false\"/>") +
                     "</Components><PerspectiveCamera><CameraViewPoint><X>1</X><Y>2</Y><Z>3</Z></CameraViewPoint><CameraDirection><X>0</X><Y>1</Y><Z>0</Z></CameraDirection>" +
                     "<CameraUpVector><X>0</X><Y>0</Y><Z>1</Z></CameraUpVector><FieldOfView>60</FieldOfView></PerspectiveCamera></VisualizationInfo>");
                 Entry(zip, topic + "/snapshot.png", "PNGDATA");
             }
             return path;
+        }
+
+        private const string topic = "3ad5e1c4-0000-4000-8000-000000000001";
+
+        private static XElement Xml(string path, string entry)
+        {
+            using (ZipArchive zip = ZipFile.OpenRead(path)) return zip.GetEntry(entry) == null ? null : XElement.Load(zip.GetEntry(entry).Open());
         }
 
         [Theory]
@@ -66,7 +76,7 @@ namespace BCFManager.Tests
         public void BcfFile_LoadChangeSaveLoad_KeepsIssuesCommentsViewpoints(bool v21)
         {
             BC_Project project = NewProject(out _);
-            project.Load(BuildFile(v21));
+            project.Load(BuildFile(dir, v21));
             Assert.Equal("Tower", project.GetTitle());
             BC_Issue read = project.GetIssueByIndex(0);
             Assert.False(read.HasActiveError());
@@ -99,6 +109,26 @@ namespace BCFManager.Tests
             string saved = Path.Combine(dir, "out");
             project.Save(saved, v21 ? BC_BcfVersion.bcfVersion_2_1 : BC_BcfVersion.bcfVersion_2_0);
             Assert.False(project.HasChanges());
+            if (!v21)
+            {
+                // The BCF 2.0 layout: the extension schema named, a Header with a File, comments with
+                // their Status and Topic in the schema's order, viewpoints without a Guid.
+                Assert.Equal("extensions.xsd", (string)Xml(saved, "project.bcfp").Element("ExtensionSchema"));
+                XElement markup = Xml(saved, topic + "/markup.bcf");
+                Assert.NotNull(markup.Element("Header").Element("File"));
+                Assert.Equal(new[] { "Status", "Date", "Author", "Comment", "Topic", "Viewpoint" }, markup.Element("Comment").Elements().Select(e => e.Name.LocalName));
+                Assert.Null(Xml(saved, topic + "/viewpoint.bcfv").Attribute("Guid"));
+
+                // BCF 1.0 has no Viewpoints list: the topic's one viewpoint.bcfv is its comments' viewpoint.
+                string old = Path.Combine(dir, "old");
+                project.Save(old, BC_BcfVersion.bcfVersion_1_0);
+                Assert.Null(Xml(old, "bcf.version"));
+                Assert.Empty(Xml(old, topic + "/markup.bcf").Elements("Viewpoints"));
+                BC_Project oldProject = NewProject(out _);
+                oldProject.Load(old);
+                BC_Issue oldIssue = oldProject.GetIssueByIndex(0).GetTitle() == "Missing door" ? oldProject.GetIssueByIndex(0) : oldProject.GetIssueByIndex(1);
+                Assert.Equal(3u, oldIssue.GetCommentByIndex(0).GetViewPoint().GetNumberOfComponentsInSource());
+            }
 
             BC_Project again = NewProject(out _);
             again.Load(saved);

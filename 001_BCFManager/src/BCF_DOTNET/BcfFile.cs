@@ -10,10 +10,10 @@ namespace BCF_DOTNET
 {
     /// <summary>
     /// Reads and writes BCF files (buildingSMART BCF-XML): a zip holding bcf.version (2.0, 2.1),
-    /// project.bcfp, extensions.xsd (2.1: the value lists) and one folder per topic (named by
+    /// project.bcfp, extensions.xsd (the value lists) and one folder per topic (named by
     /// its guid) with markup.bcf, the viewpoints (.bcfv) and their snapshots (.png). BCF 1.0 has
-    /// no bcf.version. The drawing viewport of 2D views has no BCF element and is written as an
-    /// extra DrawingViewport element at the end of the viewpoint.
+    /// no bcf.version and one viewpoint a topic. The drawing viewport of 2D views has no BCF
+    /// element and is written as an extra DrawingViewport element at the end of the viewpoint.
     /// </summary>
     internal static class BcfFile
     {
@@ -293,9 +293,9 @@ namespace BCF_DOTNET
                             new XElement("DetailedVersion", id)));
                         Write(zip, "project.bcfp", new XElement("ProjectExtension",
                             new XElement("Project", new XAttribute("ProjectId", project.m_id), new XElement("Name", project.m_title)),
-                            v21 ? new XElement("ExtensionSchema", "extensions.xsd") : null));
+                            new XElement("ExtensionSchema", "extensions.xsd")));
+                        Write(zip, "extensions.xsd", Extensions(project, v21));
                     }
-                    if (v21) Write(zip, "extensions.xsd", Extensions(project));
                     foreach (var issue in project.m_issues)
                         if (!issue.IsDeleted()) WriteTopic(zip, issue, version);
                 }
@@ -319,7 +319,7 @@ namespace BCF_DOTNET
         private static XElement Point(string name, BC_3DPoint p) =>
             new XElement(name, new XElement("X", Num(p.GetX())), new XElement("Y", Num(p.GetY())), new XElement("Z", Num(p.GetZ())));
 
-        private static XElement Extensions(BC_Project project)
+        private static XElement Extensions(BC_Project project, bool v21)
         {
             Func<string, IEnumerable<string>, XElement> type = (name, values) =>
                 new XElement(Xs + "simpleType", new XAttribute("name", name),
@@ -331,7 +331,7 @@ namespace BCF_DOTNET
                     type("TopicStatus", s_status),
                     type("Priority", project.m_priorities.Select(e => e.GetLabel())),
                     type("TopicLabel", project.m_labels.Select(e => e.GetLabel())),
-                    type("Stage", project.m_milestones.Select(e => e.GetLabel())),
+                    v21 ? type("Stage", project.m_milestones.Select(e => e.GetLabel())) : null,
                     type("UserIdType", project.m_users.Select(u => u.GetEmail()))));
         }
 
@@ -368,28 +368,30 @@ namespace BCF_DOTNET
             {
                 topic.Add(issue.m_referenceLinks, new XElement("Title", issue.m_title));
             }
-            var markup = new XElement("Markup", issue.m_header, topic);
+            // Before 2.1 the Header with at least one File is required.
+            var markup = new XElement("Markup", issue.m_header ?? (v21 ? null : new XElement("Header", new XElement("File"))), topic);
             foreach (var c in issue.m_comments)
             {
+                // 1.0 and 2.0 comments hold Status and the Topic; 2.0 adds the viewpoint, the reply and the change.
                 var comment = new XElement("Comment", new XAttribute("Guid", c.m_guid));
+                if (!v21)
+                    comment.Add(Optional("VerbalStatus", c.m_verbalStatus), new XElement("Status", c.m_status ?? "Unknown"));
+                comment.Add(new XElement("Date", Date(c.m_date)), new XElement("Author", c.m_author), new XElement("Comment", c.m_text),
+                    v21 ? null : new XElement("Topic", new XAttribute("Guid", issue.m_guid)));
                 if (v2)
-                    comment.Add(new XElement("Date", Date(c.m_date)), new XElement("Author", c.m_author), new XElement("Comment", c.m_text),
-                        c.HasViewPoint() ? new XElement("Viewpoint", new XAttribute("Guid", c.m_viewPointGuid)) : null,
-                        c.m_replyTo,
+                    comment.Add(c.HasViewPoint() ? new XElement("Viewpoint", new XAttribute("Guid", c.m_viewPointGuid)) : null,
+                        v21 ? null : c.m_replyTo,
                         c.m_modifiedOn.HasValue ? new XElement("ModifiedDate", Date(c.m_modifiedOn.Value)) : null,
                         c.m_modifiedOn.HasValue ? Optional("ModifiedAuthor", c.m_modifier) : null);
-                else
-                    comment.Add(Optional("VerbalStatus", c.m_verbalStatus), new XElement("Status", c.m_status ?? "Unknown"),
-                        new XElement("Date", Date(c.m_date)), new XElement("Author", c.m_author), new XElement("Comment", c.m_text),
-                        new XElement("Topic", new XAttribute("Guid", issue.m_guid)));
                 markup.Add(comment);
             }
-            for (int i = 0; i < issue.m_viewPoints.Count; i++)
+            // BCF 1.0 has no Viewpoints list: one viewpoint.bcfv and snapshot.png, the default viewpoint's.
+            for (int i = 0; i < (v2 ? issue.m_viewPoints.Count : Math.Min(1, issue.m_viewPoints.Count)); i++)
             {
                 var viewPoint = issue.m_viewPoints[i];
                 string name = i == 0 ? "viewpoint" : viewPoint.m_guid;
                 string snapshot = viewPoint.HasSnapShot() ? (i == 0 ? "snapshot" : viewPoint.m_guid) + ".png" : null;
-                markup.Add(new XElement("Viewpoints", new XAttribute("Guid", viewPoint.m_guid),
+                if (v2) markup.Add(new XElement("Viewpoints", new XAttribute("Guid", viewPoint.m_guid),
                     new XElement("Viewpoint", name + ".bcfv"), Optional("Snapshot", snapshot),
                     v21 ? new XElement("Index", i) : null));
                 Write(zip, folder + name + ".bcfv", VisualizationInfo(viewPoint, version));
@@ -406,7 +408,7 @@ namespace BCF_DOTNET
 
         private static XElement VisualizationInfo(BC_ViewPoint viewPoint, BC_BcfVersion version)
         {
-            var root = new XElement("VisualizationInfo", version >= BC_BcfVersion.bcfVersion_2_0 ? new XAttribute("Guid", viewPoint.m_guid) : null);
+            var root = new XElement("VisualizationInfo", version == BC_BcfVersion.bcfVersion_2_1 ? new XAttribute("Guid", viewPoint.m_guid) : null);
             var components = viewPoint.m_components;
             if (components.Count > 0)
             {
