@@ -154,12 +154,15 @@ namespace BCFManager.Tests
             Assert.Equal(3u, v.GetNumberOfComponentsInSource());
             BC_Component c = v.GetComponent();
             Assert.True(v.MoveComponentIteratorToIfcGuid("A1"));
-            Assert.True(c.IsSelected() && c.IsVisible());
+            // 2.1 keeps the selection and colouring apart from the visibility: a visible default
+            // lists only the hidden components, and the selected and coloured ones are not hidden.
+            Assert.True(c.IsSelected());
+            Assert.Equal(!v21, c.IsVisible());
             Assert.True(v.MoveComponentIteratorToIfcGuid("A2"));
             Assert.False(c.IsSelected() || c.IsVisible());
             Assert.True(v.MoveComponentIteratorToIfcGuid("A3"));
             Assert.Equal("FF00FF00", c.GetColor());
-            Assert.True(c.IsVisible());
+            Assert.Equal(!v21, c.IsVisible());
             Assert.Equal(1u, v.GetNumberOfClippingPlanes());
             Assert.Equal(2, v.GetClippingPlaneByIndex(0).GetLocation().GetY());
             Assert.Equal(1, v.GetClippingPlaneByIndex(0).GetDirection().GetZ());

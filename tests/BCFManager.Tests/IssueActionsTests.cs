@@ -230,6 +230,36 @@ namespace BCFManager.Tests
             Assert.True(active.GetSectionBox().Min.Z <= 0 && active.GetSectionBox().Max.Z >= 2.2);
         }
 
+        // A BCF 2.1 viewpoint selecting Door 1 with only Wall 1 in the exceptions of a visible
+        // default: the full zoom hides Wall 1 alone and selects Door 1.
+        [Fact]
+        public void ZoomToABcf21ViewpointHidesOnlyItsVisibilityExceptions()
+        {
+            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName());
+            System.IO.Directory.CreateDirectory(dir);
+            project.Load(CoreModelTests.BuildFile(dir, true));
+            System.IO.Directory.Delete(dir, true);
+            // The file's snapshot is no image: the row shows a real one.
+            using (var image = new System.Drawing.Bitmap(4, 3))
+            using (var stream = new System.IO.MemoryStream())
+            {
+                image.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                project.GetIssueByIndex(3).GetDefaultViewPoint().GetSnapShot().SetImage(stream.ToArray(), (uint)stream.Length);
+            }
+            Call("ReloadIssues", true);
+            int row = Grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[Globals.ISSUE_COLUMNNAME_TITLE].Value == "Duct hits beam").Index;
+            Select(row);
+            Globals.zoomToMode = ZoomToMode.FullZoom;
+            for (int i = 0; i < 2; i++)
+            {
+                Call("dgvIssues_CellDoubleClick", Grid, new DataGridViewCellEventArgs(1, row));
+                Application.DoEvents();
+            }
+            Document doc = uiApp.ActiveUIDocument.Document;
+            Assert.Equal(new[] { "Wall 1" }, new FilteredElementCollector(doc).Where(e => e.IsHidden(doc.ActiveView)).Select(e => e.Name));
+            Assert.Equal(new[] { "Door 1" }, uiApp.ActiveUIDocument.Selection.GetElementIds().Select(id => doc.GetElement(id).Name));
+        }
+
         // A comment on issue 1 with a viewpoint of the stand-in view (a door and a wall selected), chosen in the details.
         private BC_ViewPoint CommentWithViewpoint(out BC_Issue issue)
         {

@@ -203,7 +203,9 @@ namespace BCF_DOTNET
             var visibility = El(components, "Visibility");
             if (El(components, "Selection") != null || visibility != null || El(components, "Coloring") != null)
             {
-                // BCF 2.1: selection, visibility (a default with exceptions) and colouring lists.
+                // BCF 2.1: selection, visibility (a default with exceptions) and colouring lists, read
+                // apart: Visible marks only the shown exceptions of a hidden default, as a view lists
+                // its visible components; selected and coloured components are shown anyway.
                 bool defaultVisible = (bool?)visibility?.Attribute("DefaultVisibility") ?? true;
                 var byGuid = new Dictionary<string, BC_ViewPoint.ComponentData>();
                 Func<XElement, BC_ViewPoint.ComponentData> get = e =>
@@ -212,7 +214,7 @@ namespace BCF_DOTNET
                     BC_ViewPoint.ComponentData data;
                     if (!byGuid.TryGetValue(guid, out data))
                     {
-                        data = new BC_ViewPoint.ComponentData { IfcGuid = guid, Visible = defaultVisible, OriginatingSystem = El(e, "OriginatingSystem")?.Value, AuthoringToolId = El(e, "AuthoringToolId")?.Value };
+                        data = new BC_ViewPoint.ComponentData { IfcGuid = guid, Visible = false, OriginatingSystem = El(e, "OriginatingSystem")?.Value, AuthoringToolId = El(e, "AuthoringToolId")?.Value };
                         byGuid.Add(guid, data);
                         viewPoint.m_components.Add(data);
                     }
@@ -414,13 +416,15 @@ namespace BCF_DOTNET
             {
                 if (version == BC_BcfVersion.bcfVersion_2_1)
                 {
-                    // Hidden components become the exceptions of a visible default; with none
-                    // hidden, the visible ones are the exceptions of a hidden default.
+                    // Hidden components become the exceptions of a visible default (the selected and
+                    // coloured ones are shown anyway); with none hidden, the visible ones are the
+                    // exceptions of a hidden default.
                     bool defaultVisible = components.Exists(c => !c.Visible);
+                    var exceptions = components.Where(c => c.Visible != defaultVisible && (c.Visible || !c.Selected && c.Color.Length == 0)).Select(c => Component(c)).ToList();
                     root.Add(new XElement("Components",
                         components.Exists(c => c.Selected) ? new XElement("Selection", components.Where(c => c.Selected).Select(c => Component(c))) : null,
                         new XElement("Visibility", new XAttribute("DefaultVisibility", defaultVisible),
-                            new XElement("Exceptions", components.Where(c => c.Visible != defaultVisible).Select(c => Component(c)))),
+                            exceptions.Count > 0 ? new XElement("Exceptions", exceptions) : null),
                         components.Exists(c => c.Color.Length > 0)
                             ? new XElement("Coloring", components.Where(c => c.Color.Length > 0).GroupBy(c => c.Color)
                                 .Select(g => new XElement("Color", new XAttribute("Color", g.Key), g.Select(c => Component(c)))))
