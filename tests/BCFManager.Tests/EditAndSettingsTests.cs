@@ -156,6 +156,8 @@ namespace BCFManager.Tests
                 Assert.Equal("First look", comment.GetText());
                 Assert.True(comment.HasViewPoint());
                 Assert.True(comment.GetViewPoint().HasSnapShot());
+                // Going on without the model view's snapshot keeps its camera: the viewpoint can be zoomed to.
+                Assert.Contains(project.GetProjectionTypeLabelByIndex(comment.GetViewPoint().GetProjectionType()), new[] { "Orthogonal", "Perspective" });
             }
             finally
             {

@@ -666,8 +666,10 @@ namespace BCF_Manager
                 return;
             }
 
+            // Without a snapshot the viewpoint still takes the view, where the view allows it.
             BC_ViewPoint viewPoint = comment.CreateViewPointWithSortedComponents();
-            if (mSetView != null && (tookSnapshot || completeViewpointWhenDone))
+            string message = string.Empty;
+            if (mSetView != null && (tookSnapshot || completeViewpointWhenDone || mOkToSetView == null || mOkToSetView(ref message, ref twoD)))
             {
                 mSetView(!twoD, viewPoint, chckSaveColored.Checked);
             }
