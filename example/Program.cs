@@ -44,13 +44,7 @@ namespace BCFManager.Example
             Globals.bAllowStatisticsTracking = false;
             Globals.SaveSettings();
             Globals.sLanguagePath = App_Interface.GetLanguageFilesPath();
-            if (Globals.CheckLanguagesAreOk())
-            {
-                if (string.IsNullOrEmpty(Globals.sLanguage))
-                    Globals.sLanguage = "en";
-                PRIVIVEX.Localization.LoadLanguageTextFile(Globals.sLanguage.Equals("custom") ? SettingsLanguage.CUSTOM_LANGUAGE_PATH : SettingsLanguage.DEFAULT_LANGUAGE_PATH,
-                    Globals.sLanguage, SettingsLanguage.DEFAULT_LANGUAGE_PATH);
-            }
+            Globals.LoadLanguage();
             // The tab, panel and buttons, without images: the Misc menu posts the Settings
             // button's command to the host by its name.
             controlled.CreateRibbonTab("JaltaTra");

@@ -575,23 +575,7 @@ namespace BCF_Manager
         {
             Globals.ReadSettings();
             Globals.sLanguagePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\";
-            if (Globals.CheckLanguagesAreOk())
-            {
-                if (string.IsNullOrEmpty(Globals.sLanguage))
-                {
-                    Globals.sLanguage = "en";
-                }
-                try
-                {
-                    string languageDefaultPath = SettingsLanguage.DEFAULT_LANGUAGE_PATH;
-                    PRIVIVEX.Localization.LoadLanguageTextFile(Globals.sLanguage.Equals("custom") ? SettingsLanguage.CUSTOM_LANGUAGE_PATH : languageDefaultPath,
-                        Globals.sLanguage, languageDefaultPath);
-                }
-                catch (Exception ex)
-                {
-                    Globals.HandleException(ex);
-                }
-            }
+            Globals.LoadLanguage();
             TranslateCaptions();
             tsButton_ShowIDSPalette.ToolTipText = PRIVIVEX.Localization.GetText(Globals.GUI_TLTP_SHOW_IDS_SPECIFICATIONS_PALETTE);
             CreateOfflineProject();

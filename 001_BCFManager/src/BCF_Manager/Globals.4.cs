@@ -690,6 +690,39 @@ namespace BCF_Manager {
         }
 
         /// <summary>
+        /// Loads the language file of the setting, when the language files pass the check; an empty
+        /// setting becomes "en". False when they fail it: the texts stay as they are.
+        /// </summary>
+        public static bool LoadLanguage()
+        {
+            if (!CheckLanguagesAreOk())
+            {
+                return false;
+            }
+            if (string.IsNullOrEmpty(sLanguage))
+            {
+                // An empty setting becomes "en". The help URL uses this value too.
+                sLanguage = "en";
+            }
+            try
+            {
+                string languageDefaultPath = SettingsLanguage.DEFAULT_LANGUAGE_PATH;
+                // Only the exact value "custom" switches to the custom path. The default
+                // path is passed as the last argument in both cases.
+                bool useCustomLanguage = (sLanguage.Equals("custom")) ? true : false;
+                PRIVIVEX.Localization.LoadLanguageTextFile(
+                    (useCustomLanguage) ? SettingsLanguage.CUSTOM_LANGUAGE_PATH : languageDefaultPath,
+                    sLanguage, languageDefaultPath);
+            }
+            catch (Exception ex)
+            {
+                // A load failure is only reported; the check still counts as passed.
+                HandleException(ex);
+            }
+            return true;
+        }
+
+        /// <summary>
         /// Checks only for an @ and the absence of ' and ;, not full address syntax. Throws on
         /// null.
         /// </summary>

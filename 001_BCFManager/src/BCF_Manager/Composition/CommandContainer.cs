@@ -88,30 +88,10 @@ namespace BCF_Manager.Composition
                 bool enableToolTips = false;
                 // If the language files fail this check, the labels keep their English literals
                 // and no tooltips are set.
-                if (Globals.CheckLanguagesAreOk())
+                if (Globals.LoadLanguage())
                 {
-                    if (string.IsNullOrEmpty(Globals.sLanguage))
-                    {
-                        // An empty setting becomes "en". The help URL below uses this value too.
-                        Globals.sLanguage = "en";
-                    }
-                    try
-                    {
-                        string languageDefaultPath = SettingsLanguage.DEFAULT_LANGUAGE_PATH;
-                        // Only the exact value "custom" switches to the custom path. The default
-                        // path is passed as the last argument in both cases.
-                        bool useCustomLanguage = (Globals.sLanguage.Equals("custom")) ? true : false;
-                        PRIVIVEX.Localization.LoadLanguageTextFile(
-                            (useCustomLanguage) ? SettingsLanguage.CUSTOM_LANGUAGE_PATH : languageDefaultPath,
-                            Globals.sLanguage, languageDefaultPath);
-                    }
-                    catch (Exception ex)
-                    {
-                        // A load failure is only reported. The GetText calls below still run and
-                        // tooltips are still enabled.
-                        Globals.HandleException(ex);
-                    }
-
+                    // A load failure was only reported. The GetText calls below still run and
+                    // tooltips are still enabled.
                     buttonSettings = PRIVIVEX.Localization.GetText(Globals.GUI_SETTINGS);
                     buttonInfo = PRIVIVEX.Localization.GetText(Globals.GUI_INFO);
                     buttonHelp = PRIVIVEX.Localization.GetText(Globals.GUI_HELP);
