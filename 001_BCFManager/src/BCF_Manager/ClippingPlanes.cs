@@ -120,12 +120,12 @@ namespace BCF_Manager
                 // The limits are collected in meters and divided by dScale at the end. With
                 // bResetPlanes, an axis with no matching plane gets ±100, which becomes about
                 // ±328.08 ft.
-                double minX = bResetPlanes ? -inOutExtend : bbox.Min.X;
-                double minY = bResetPlanes ? -inOutExtend : bbox.Min.Y;
-                double minZ = bResetPlanes ? -inOutExtend : bbox.Min.Z;
-                double maxX = bResetPlanes ? inOutExtend : bbox.Max.X;
-                double maxY = bResetPlanes ? inOutExtend : bbox.Max.Y;
-                double maxZ = bResetPlanes ? inOutExtend : bbox.Max.Z;
+                double minX = bResetPlanes ? -inOutExtend : bbox.Min.X * dScale;
+                double minY = bResetPlanes ? -inOutExtend : bbox.Min.Y * dScale;
+                double minZ = bResetPlanes ? -inOutExtend : bbox.Min.Z * dScale;
+                double maxX = bResetPlanes ? inOutExtend : bbox.Max.X * dScale;
+                double maxY = bResetPlanes ? inOutExtend : bbox.Max.Y * dScale;
+                double maxZ = bResetPlanes ? inOutExtend : bbox.Max.Z * dScale;
 
                 // Saved BCF clippine plane may be orientated
                 // horizontally (at an angle to North relevant)
@@ -176,7 +176,8 @@ namespace BCF_Manager
                                 try
                                 {
                                     Transform tr1 = Transform.Identity;
-                                    BC_3DPoint pDirLoc = new BC_3DPoint(planeAngleDirection.X, planeAngleDirection.Y, planeAngleDirection.Z);
+                                    XYZ dirUnrotated = Transform.CreateRotationAtPoint(XYZ.BasisZ, -northAngle, XYZ.Zero).OfVector(planeAngleDirection);
+                                    BC_3DPoint pDirLoc = new BC_3DPoint(dirUnrotated.X, dirUnrotated.Y, dirUnrotated.Z);
                                     BC_3DPoint pDefault = new BC_3DPoint(0, 0, 0);
                                     tr1.Origin = new XYZ(pDefault.GetX(), pDefault.GetY(), pDefault.GetZ());
                                     // BasisX is the reference direction turned by -90° about Z,
@@ -400,12 +401,12 @@ namespace BCF_Manager
 
                 // Minimum and maximum values for clipping box.
                 double inOutExtend = 100;
-                double minX = bResetPlanes ? -inOutExtend : bbox.Min.X;
-                double minY = bResetPlanes ? -inOutExtend : bbox.Min.Y;
-                double minZ = bResetPlanes ? -inOutExtend : bbox.Min.Z;
-                double maxX = bResetPlanes ? inOutExtend : bbox.Max.X;
-                double maxY = bResetPlanes ? inOutExtend : bbox.Max.Y;
-                double maxZ = bResetPlanes ? inOutExtend : bbox.Max.Z;
+                double minX = bResetPlanes ? -inOutExtend : bbox.Min.X * dScale;
+                double minY = bResetPlanes ? -inOutExtend : bbox.Min.Y * dScale;
+                double minZ = bResetPlanes ? -inOutExtend : bbox.Min.Z * dScale;
+                double maxX = bResetPlanes ? inOutExtend : bbox.Max.X * dScale;
+                double maxY = bResetPlanes ? inOutExtend : bbox.Max.Y * dScale;
+                double maxZ = bResetPlanes ? inOutExtend : bbox.Max.Z * dScale;
 
                 // Saved BCF clippine plane may be orientated
                 // horizontally (at an angle to North relevant)
