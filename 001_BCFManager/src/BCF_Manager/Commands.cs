@@ -10,8 +10,8 @@ namespace BCF_Manager
 {
     public class Commands : IExtensionApplication
     {
-        PaletteSet m_ps;
-        DlgMain myPalette;
+        static PaletteSet m_ps;
+        static DlgMain myPalette;
 
         [CommandMethod("JaltaTra")]
         public void Initialize()
