@@ -87,7 +87,7 @@ namespace BCF_Manager.ControlExtension
 					while ((WidthDifference > 0) && (iColumn < (ColumnWidths.Length - 1)))
 					{
 						iColumn++;
-						if (ColumnWidths[iColumn] < WidthDifference)
+						if (ColumnWidths[iColumn] - dgv.Columns[iColumn].MinimumWidth < WidthDifference)
 						{
 							int iMinWidth = dgv.Columns[iColumn].MinimumWidth;
 							WidthDifference -= ColumnWidths[iColumn] - iMinWidth;
