@@ -165,6 +165,30 @@ namespace BCF_Manager.ControlExtension
 			{
 				menuItem.Checked = false;
 				menuItem.ImageIndex = ((check == true) ? CHECK_ON_INDEX : MARK_OFF_INDEX);
+
+				ToolStripMenuItem itemTag = menuItem.Tag as ToolStripMenuItem;
+				if (itemTag != null)
+				{
+					itemTag.Checked = false;
+					itemTag.ImageIndex = menuItem.ImageIndex;
+				}
+
+				if (skipHandlers == false)
+				{
+					var handler = sEventHandlerList[menuItem] as ToolStripItemClickedEventHandler;
+					if (handler != null)
+					{
+						handler(menuItem, new ToolStripItemClickedEventArgs(menuItem));
+					}
+					else if (itemTag != null)
+					{
+						handler = sEventHandlerList[itemTag] as ToolStripItemClickedEventHandler;
+						if (handler != null)
+						{
+							handler(itemTag, new ToolStripItemClickedEventArgs(itemTag));
+						}
+					}
+				}
 			}
 			bToolStripMenuItem_CheckedChangedSkipHandlers = false;
 		}
