@@ -392,7 +392,7 @@ namespace BCF_Manager
 			// A web service value that, lowercased, equals the data model's not-connected message
 			// is also shown as the translated not-connected caption.
 			lblWSversion.Text = string.IsNullOrEmpty(sValueVersionWS) || sValueVersionWS.ToLower() == Globals.TEXT_NOT_CONNECTED_MESSAGE_FROM_DM ? PRIVIVEX.Localization.GetText(Globals.TEXT_NOT_CONNECTED) : sValueVersionWS;
-			lblDBversion.Text = string.IsNullOrEmpty(sValueVersionDBVersion) || sValueVersionWS.ToLower() == Globals.TEXT_NOT_CONNECTED_MESSAGE_FROM_DM ? PRIVIVEX.Localization.GetText(Globals.TEXT_NOT_CONNECTED) : sValueVersionDBVersion;
+			lblDBversion.Text = string.IsNullOrEmpty(sValueVersionDBVersion) || sValueVersionDBVersion.ToLower() == Globals.TEXT_NOT_CONNECTED_MESSAGE_FROM_DM ? PRIVIVEX.Localization.GetText(Globals.TEXT_NOT_CONNECTED) : sValueVersionDBVersion;
 			ShowDialog();
 			return System.Windows.Forms.DialogResult.OK;
 		}
