@@ -325,9 +325,9 @@ namespace BCF_Manager
             chckSaveColored.AccessibleName = "chckSaveColored";
             chckSaveColored.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             chckSaveColored.CheckAlign = ContentAlignment.MiddleRight;
-            chckSaveColored.Location = new System.Drawing.Point(512, 220);
+            chckSaveColored.Location = new System.Drawing.Point(512, 197);
             chckSaveColored.Name = "chckSaveColored";
-            chckSaveColored.Size = new System.Drawing.Size(569, 17);
+            chckSaveColored.Size = new System.Drawing.Size(321, 17);
             chckSaveColored.TabIndex = 25;
             chckSaveColored.Text = "Save override colors";
             chckSaveColored.TextAlign = ContentAlignment.MiddleRight;
@@ -348,9 +348,9 @@ namespace BCF_Manager
             chckSaveSelection.AccessibleName = "chckSaveSelection";
             chckSaveSelection.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             chckSaveSelection.CheckAlign = ContentAlignment.MiddleRight;
-            chckSaveSelection.Location = new System.Drawing.Point(512, 197);
+            chckSaveSelection.Location = new System.Drawing.Point(841, 197);
             chckSaveSelection.Name = "chckSaveSelection";
-            chckSaveSelection.Size = new System.Drawing.Size(569, 17);
+            chckSaveSelection.Size = new System.Drawing.Size(240, 17);
             chckSaveSelection.TabIndex = 24;
             chckSaveSelection.Text = "Save selection as selected components";
             chckSaveSelection.TextAlign = ContentAlignment.MiddleRight;
