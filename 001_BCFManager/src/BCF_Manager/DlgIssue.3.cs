@@ -570,6 +570,7 @@ namespace BCF_Manager
 
             lastUsedValues.uiVisibility = CurrentVisibility();
 
+            lastUsedValues.aApprovers.Clear();
             if (currentSelectedApprovers != null) {
                 for (int i = 0; i < currentSelectedApprovers.Length; i++) {
                     if (currentSelectedApprovers[i].Selected) {
@@ -739,8 +740,9 @@ namespace BCF_Manager
                     approver.Approved = false;
                 }
             }
-            else {
+            else if (currentSelectedApprovers != null) {
                 foreach (uint lastUsedApproverId in lastUsedValues.aApprovers) {
+                    if (lastUsedApproverId >= currentSelectedApprovers.Length) continue;
                     // Approvers are stored by their position in currentSelectedApprovers, so
                     // applying them relies on the same order and count as when they were saved.
                     currentSelectedApprovers[(int)lastUsedApproverId].Selected = true;
