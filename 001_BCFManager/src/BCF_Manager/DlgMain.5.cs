@@ -858,7 +858,7 @@ namespace BCF_Manager
 
 					if (issueIndices.Count == 1)
 					{
-						uint issueIndex = GetSelectedIssueIndexFromListView();
+						uint issueIndex = Globals._isTileView ? GetSelectedIssueIndexFromTileView() : GetSelectedIssueIndexFromListView();
 						if (issueIndex != UInt32.MaxValue)
 						{
 							BCF_DOTNET.BC_Issue issue = GetIssueByIssueIndex(issueIndex);
@@ -884,7 +884,7 @@ namespace BCF_Manager
 					}
 
 
-					SetButtonsForListViewItemSelection();
+					SetButtonsForItemSelection();
 				}
 				catch (Exception ex)
 				{
