@@ -1060,12 +1060,12 @@ namespace BCF_Manager
 
                         UpdateIssueInDataTable(bcIssue, ii);
 
-                        // Any issue that was not reloaded is removed if the project allows it.
-                        // This covers unchanged issues, unpublished ones and failed reloads, so an
-                        // issue survives only if it was reloaded or cannot be removed.
+                        // An unpublished issue that was not reloaded is removed if the project allows it.
+                        // Published issues are kept, so an issue is removed only if it is unpublished
+                        // and can be removed.
                         if (!reloadIssue)
                         {
-                            if (bcProject.CanRemoveIssueByIndex(ii))
+                            if (!isPublished && bcProject.CanRemoveIssueByIndex(ii))
                                 DeleteIssue(ii);
                         }
                         else
