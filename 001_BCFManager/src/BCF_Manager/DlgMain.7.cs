@@ -790,9 +790,9 @@ namespace BCF_Manager
                 else
                 {
                     // Find the refresh token from the existing MRU list and store this one in the project:
-                    if (string.IsNullOrEmpty(GetRefreshTokenFromProjectMRUs(piMRU.sService, piMRU.sUsername)))
+                    if (string.IsNullOrEmpty(piMRU.sRefreshToken))
                     {
-                        piMRU.sRefreshToken = string.Empty;
+                        piMRU.sRefreshToken = GetRefreshTokenFromProjectMRUs(piMRU.sService, piMRU.sUsername);
                     }
                 }
 
