@@ -59,7 +59,7 @@ namespace BCF_Manager
                     IsInFavoritesSetGreen = lastGreenFavValue
                 });
                 // Per-issue flags start as all false. Flags this loop never sets, such as
-                // OverwritePublish, PutOnHold, PublishNow, DiscardReload and Reload, stay false
+                // PutOnHold, PublishNow, DiscardReload and Reload, stay false
                 // for every issue. Their entries therefore show only when the selection is empty.
                 ContextMenuItemsVisible item = default(ContextMenuItemsVisible);
                 bool hasPublishProblem = publishIssueProblems.ContainsKey(selectedIssues[i].GetGuid());
@@ -79,11 +79,11 @@ namespace BCF_Manager
                 if (issue.HasChanges())
                 {
                     // An issue with a recorded publish problem never gets AllowPublish, even when
-                    // it has changes that are not in the publish. The error-code comparison has no
-                    // effect on the menu.
+                    // it has changes that are not in the publish. The error-code comparison decides
+                    // whether the overwrite-publish entry is offered.
                     if (hasPublishProblem)
                     {
-                        _ = issue.GetActiveError().GetCode() == BC_MessageCode.messageCodePublishFailedModified;
+                        item.OverwritePublish = issue.GetActiveError().GetCode() == BC_MessageCode.messageCodePublishFailedModified;
                     }
                     else if (!issue.IsIncludedInPublish())
                     {
