@@ -37,6 +37,7 @@ namespace BCF_Manager
             cbLinkObjects.Items.Add(Globals.LINK_OBJECTS_NONE);
             // Preselects the entry whose text matches the saved setting.
             cbLinkObjects.Text = Globals.sLinkObjects;
+            cancelled = true;
             ShowDialog();
             if (cancelled)
                 return System.Windows.Forms.DialogResult.Cancel;
