@@ -41,6 +41,7 @@ namespace BCF_Manager
 
             txtUrl.Text = sUrl;
 
+            m_bCancelled = true;
             DialogResult diResult = this.ShowDialog();
             // The flag from the button handlers decides the outcome, not the value ShowDialog
             // returned.
@@ -207,7 +208,7 @@ namespace BCF_Manager
         private void NormalizeUrl()
         {
             string sUrl = txtUrl.Text;
-            if (!sUrl.ToLower().StartsWith("http://"))
+            if (!sUrl.Contains("://") && !System.IO.File.Exists(sUrl))
             {
                 txtUrl.Text = "http://" + sUrl;
             }
