@@ -40,7 +40,7 @@ namespace BCF_Manager
 				var builtInCategoriesType = typeof(BuiltInCategory);
 				// Categories outside BuiltInCategory are dropped, and so are categories with no
 				// mapped IFC class.
-				var ifcClasses = selection.Select((eid) => doc.GetElement(eid).Category.Id.Value)
+				var ifcClasses = selection.Select((eid) => (int)doc.GetElement(eid).Category.Id.Value)
 					.Where((cat) => Enum.IsDefined(builtInCategoriesType, cat))
 					.Distinct()
 					.Cast<BuiltInCategory>()
@@ -83,34 +83,40 @@ namespace BCF_Manager
 					var exporter = new IFCCategoryClassExporter();
 					// The custom exporter becomes the active IFC server only for this one export.
 					svc.AddServer(exporter);
-					svc.SetActiveServer(exporter.GetServerId());
-
-					// export a temporary file using the custom IFC exporter
-					var trans = new Autodesk.Revit.DB.Transaction(doc, "IFCCategoryClassExporter");
-					// Changes made during the export are rolled back so the document stays
-					// unmodified.
-					trans.Start();
-					var tempFilePath = Path.GetTempFileName();
-					doc.Export(Path.GetDirectoryName(tempFilePath), Path.GetFileName(tempFilePath), new IFCExportOptions()
+					var tempFilePath = string.Empty;
+					try
 					{
-						FileVersion = IFCVersion.IFC2x3CV2,
-					});
-					trans.RollBack();
+						svc.SetActiveServer(exporter.GetServerId());
 
-					// The map comes from the exporter's own record of classes, not from the
-					// exported file.
-					_ifcClassByCategory = exporter.IFCClassByCategory;
+						// export a temporary file using the custom IFC exporter
+						using var trans = new Autodesk.Revit.DB.Transaction(doc, "IFCCategoryClassExporter");
+						// Changes made during the export are rolled back so the document stays
+						// unmodified.
+						trans.Start();
+						tempFilePath = Path.GetTempFileName();
+						doc.Export(Path.GetDirectoryName(tempFilePath), Path.GetFileName(tempFilePath), new IFCExportOptions()
+						{
+							FileVersion = IFCVersion.IFC2x3CV2,
+						});
+						trans.RollBack();
 
-					// resume the original IFC exporter
-					svc.SetActiveServer(currentServerId);
-					// The previous server is restored before the custom one is removed; an
-					// exception earlier in the block skips this restore.
-					svc.RemoveServer(exporter.GetServerId());
-
-					// temp file clean up
-					if (File.Exists(tempFilePath))
+						// The map comes from the exporter's own record of classes, not from the
+						// exported file.
+						_ifcClassByCategory = exporter.IFCClassByCategory;
+					}
+					finally
 					{
-						File.Delete(tempFilePath);
+						// resume the original IFC exporter
+						svc.SetActiveServer(currentServerId);
+						// The previous server is restored before the custom one is removed, also
+						// when the export throws.
+						svc.RemoveServer(exporter.GetServerId());
+
+						// temp file clean up
+						if (File.Exists(tempFilePath))
+						{
+							File.Delete(tempFilePath);
+						}
 					}
 				}
 				catch (Exception) { }
