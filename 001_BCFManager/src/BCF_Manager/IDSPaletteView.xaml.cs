@@ -218,7 +218,7 @@ namespace BCF_Manager
             if (_viewModel.IsFilteredByModelSelection)
             {
                 // A new model selection invalidates the class filter taken from the previous one.
-                _viewModel.FilterByIFCClasses = null;
+                _viewModel.FilterByIFCClasses = Array.Empty<string>();
             }
 
             // The toggle is enabled only when at least one element is selected and the project is
