@@ -233,8 +233,9 @@ namespace BCF_Manager
                 Image image = null;
 
                 using (MemoryStream stream = new MemoryStream(imageData))
+                using (Image source = Image.FromStream(stream))
                 {
-                    image = Image.FromStream(stream);
+                    image = new Bitmap(source);
                 }
 
                 string filepath = Globals.sSnapshotTempPath + Guid.NewGuid().ToString("D") + ".png";
@@ -291,7 +292,7 @@ namespace BCF_Manager
                     }
 
 
-                    if (System.IO.File.Exists(filepath) && System.IO.File.GetLastWriteTime(filepath) > lastTimeWrite)
+                    if (System.IO.File.Exists(filepath) && System.IO.File.GetLastWriteTimeUtc(filepath) > lastTimeWrite)
                     {
                         // Load image from file
                         try
