@@ -375,8 +375,12 @@ namespace BCF_Manager
                 if (Name == null)
                     throw new Exception(XmlHelpers.EX_HAS_NO_ATTRIBUTES);
 
+                bool isEmptyGroup = reader.IsEmptyElement;
                 reader.ReadStartElement();
                 reader.SkipWS();
+                // An empty group element has no children and no end tag.
+                if (isEmptyGroup)
+                    return;
 
                 do
                 {
@@ -409,6 +413,13 @@ namespace BCF_Manager
                             DataGridColumnState cs = new DataGridColumnState();
                             cs.ReadXml(reader);
                             storage[name] = cs;
+                        }
+                        else
+                        {
+                            // Other types are not restored; the whole <Setting> element is passed over.
+                            reader.Skip();
+                            reader.SkipWS();
+                            continue;
                         }
 
 
