@@ -209,6 +209,8 @@ namespace BCF_Manager
 
         private void edCommentText_KeyUp(object sender, KeyEventArgs e)
         {
+            if (e.KeyCode == Keys.Return)
+                return;
             HandleKey(sender, e);
         }
 
