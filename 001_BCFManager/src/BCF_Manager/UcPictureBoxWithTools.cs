@@ -125,6 +125,7 @@ namespace BCF_Manager
 
         protected override void OnResize(EventArgs e)
         {
+            base.OnResize(e);
             this.Invalidate();
         }
 
