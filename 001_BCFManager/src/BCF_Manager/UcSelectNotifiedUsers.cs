@@ -205,13 +205,13 @@ namespace BCF_Manager
 				};
 
 				// Users are sorted by last name, then name, then email. Keys that match ignoring
-				// case collapse into one entry, and the later user index replaces the earlier one.
+				// case are told apart by the user index, so every user keeps its own entry.
 				var key = user.GetLastName();
 				if (key == string.Empty)
 					key = user.GetName();
 				if (key == string.Empty)
 					key = user.GetEmail();
-				itemsNotifiableUsers[key] = item;
+				itemsNotifiableUsers[key + "\t" + u] = item;
 			}
 
 			var itemsList = itemsNotifiableUsers.Keys.OrderBy(k => k).Select(k => itemsNotifiableUsers[k]).ToArray();
