@@ -71,7 +71,10 @@ namespace ImagePreview
 				// already end with a path separator or the file is looked for beside the folder.
 				using (FileStream fileStream = new FileStream((string)PreviewForm.ConcatStrings(A_1, AppSettingsHost.PreviewSettings.FILE_SNAPSHOT), FileMode.Open, FileAccess.Read))
 				{
-					PreviewForm.SetPictureImage(this.pictPreview, PreviewForm.LoadImageFromStream(fileStream));
+					using (Image image = (Image)PreviewForm.LoadImageFromStream(fileStream))
+					{
+						PreviewForm.SetPictureImage(this.pictPreview, new Bitmap(image));
+					}
 					PreviewForm.InvalidateControl(this.pictPreview);
 				}
 			}
