@@ -374,9 +374,9 @@ namespace JaltaTraIntegration
 
         public static uint FindIssueIndex(object p_name)
         {
-            // Stays 0 when the name is not found or any step throws, so a miss looks the same as a
-            // match at index 0.
-            uint l_uiIndex = 0;
+            // Stays uint.MaxValue when the name is not found or any step throws, so a miss cannot
+            // be taken for a real index.
+            uint l_uiIndex = uint.MaxValue;
 
             try
             {
@@ -393,8 +393,9 @@ namespace JaltaTraIntegration
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                LogException(e);
             }
 
             return l_uiIndex;
