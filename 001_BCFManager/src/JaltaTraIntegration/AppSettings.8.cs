@@ -366,7 +366,7 @@ namespace JaltaTraIntegration {
                 try {
                     var zeroDate = new DateTime(1970, 1, 1);
                     var time = zeroDate.AddSeconds(deadline * iSecondsInADay);
-                    var deadlineString = string.Format("0:{0}", time);
+                    var deadlineString = string.Format("{0:d}", time);
 
                     AppendLabeledValue(ref filterString, Translate(GUI_LBL_ISSUE_DEADLINE), deadlineString, quote);
                 }
