@@ -65,7 +65,8 @@ internal partial class PreviewForm : Form
 		try
 		{
 			using FileStream fileStream = new FileStream((string)ConcatStrings(folder, UiStrings.FILE_SNAPSHOT), FileMode.Open, FileAccess.Read);
-			SetPictureImage(pictPreview, LoadImageFromStream(fileStream));
+			using Image loadedImage = (Image)LoadImageFromStream(fileStream);
+			SetPictureImage(pictPreview, new Bitmap(loadedImage));
 			InvalidateControl(pictPreview);
 		}
 		catch (Exception exception)
