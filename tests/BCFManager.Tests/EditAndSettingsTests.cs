@@ -210,6 +210,37 @@ namespace BCFManager.Tests
         }
 
         [Fact]
+        public void TheNextNewIssueTakesTheLastUsedValuesOffline()
+        {
+            DlgMain main = OpenMainWindow(out _);
+            try
+            {
+                Drive(main.AddIssue, GoOnWithoutSnapshot, f =>
+                {
+                    F<TextBox>(f, "txtSubjectTopic").Text = "Beam clash";
+                    F<ComboBox>(f, "cmbPriority").Text = "High";
+                    F<Button>(f, "btnOk").PerformClick();
+                    return true;
+                });
+
+                string priority = null;
+                Drive(main.AddIssue, GoOnWithoutSnapshot, f =>
+                {
+                    F<Button>(f, "btnApplyValues").PerformClick();
+                    priority = F<ComboBox>(f, "cmbPriority").Text;
+                    F<Button>(f, "btnCancel").PerformClick();
+                    return true;
+                });
+
+                Assert.Equal("High", priority);
+            }
+            finally
+            {
+                Close(main);
+            }
+        }
+
+        [Fact]
         public void NewIssueWithoutTitleIsRefused()
         {
             DlgMain main = OpenMainWindow(out _);

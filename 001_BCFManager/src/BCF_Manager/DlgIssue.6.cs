@@ -337,7 +337,7 @@ namespace BCF_Manager
         private void RefreshApprovers()
         {
             var names = new List<string>();
-            for (int i = 0; i < currentSelectedApprovers.Length; i++)
+            for (int i = 0; i < (currentSelectedApprovers?.Length ?? 0); i++)
             {
                 if (currentSelectedApprovers[i].Selected)
                 {
