@@ -26,7 +26,7 @@ namespace BCF_Manager
 			// If the selection is empty, or the palette is filtered by model selection, clear IFC Classes.
 			if (selection?.Count == 0 || ApplicationCommand.IDSPaletteView.ViewModel.IsFilteredByModelSelection)
 			{
-				ApplicationCommand.IDSPaletteView.ViewModel.FilterByIFCClasses = null;
+				ApplicationCommand.IDSPaletteView.ViewModel.FilterByIFCClasses = Array.Empty<string>();
 				return;
 			}
 
