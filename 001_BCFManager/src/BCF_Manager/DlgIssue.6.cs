@@ -720,8 +720,9 @@ namespace BCF_Manager
             }
 
             using (var stream = new MemoryStream(File.ReadAllBytes(mPicturePath)))
+            using (Image source = Image.FromStream(stream))
             {
-                currentImage = Image.FromStream(stream);
+                currentImage = new Bitmap(source);
             }
 
             pictPreview.Image = currentImage;

@@ -320,8 +320,9 @@ namespace BCF_Manager
                 byte[] data = new byte[size];
                 snapShot.GetImage(data, size);
                 using (var stream = new System.IO.MemoryStream(data))
+                using (Image source = Image.FromStream(stream))
                 {
-                    image = Image.FromStream(stream);
+                    image = new Bitmap(source);
                 }
             }
 

@@ -362,8 +362,9 @@ namespace BCF_Manager
                             using (FileStream fileStream = new FileStream(sSnapshotPath + Globals.FILE_SNAPSHOT,
                                                                           FileMode.Open,
                                                                           FileAccess.Read))
+                            using (Image source = Image.FromStream(fileStream))
                             {
-                                image = Image.FromStream(fileStream);
+                                image = new Bitmap(source);
                                 bHaveSnapshot = true;
                             }
                         }
@@ -757,8 +758,9 @@ namespace BCF_Manager
                     using (FileStream fileStream = new FileStream(sSnapshotPath + Globals.FILE_SNAPSHOT,
                                                                   FileMode.Open, 
                                                                   FileAccess.Read))
+                    using (Image source = Image.FromStream(fileStream))
                     {
-                        e.SnapshotImage = Image.FromStream(fileStream);
+                        e.SnapshotImage = new Bitmap(source);
                         e.IsHandled     = true;
                     }
                 }

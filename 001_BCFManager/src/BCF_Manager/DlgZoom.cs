@@ -38,8 +38,9 @@ namespace BCF_Manager
             try
             {
                 using (FileStream sBmp = new FileStream(sTempPicturePath + Globals.FILE_SNAPSHOT, FileMode.Open, FileAccess.Read))
+                using (Image source = Image.FromStream(sBmp))
                 {
-                    pictPreview.Image = Image.FromStream(sBmp);
+                    pictPreview.Image = new Bitmap(source);
                     pictPreview.Invalidate();
                 }
             }
