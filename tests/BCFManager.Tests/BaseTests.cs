@@ -51,11 +51,15 @@ namespace BCFManager.Tests
             title.Width = 240;
             title.DisplayIndex = 3;
             title.Visible = true;
+            // A group with no settings, and a setting of another type, are read over.
+            storage.CreateColumnSettingsGroup("Empty");
+            ((SettingsGroup)storage.CreateColumnSettingsGroup("Tiles"))["Rows"] = 4;
             Assert.True(storage.Save(null));
 
             // The e-mail address is matched without regard to case.
             var read = PersistentSettingsStorage.Get(root, PersistentSettingsStorage.GeneratePersistUserId("ann@example.org"), "p1");
-            Assert.True(read.Load(null));
+            var load = System.Threading.Tasks.Task.Run(() => read.Load(null));
+            Assert.True(load.Wait(10000) && load.Result);
             DataGridColumnState stored = ((DataGridColumnStateGroup)read[PersistentSettingsStorage.ISSUE_COLUMNS_STATE_GROUP])["Title"];
             Assert.Equal((240, 3, true), (stored.Width, stored.DisplayIndex, stored.Visible));
             Directory.Delete(root, true);
@@ -69,26 +73,37 @@ namespace BCFManager.Tests
             var view = (View3D)doc.ActiveView;
             var box = new BoundingBoxXYZ { Min = new XYZ(-1, -2, 0), Max = new XYZ(3, 4, 3), Transform = Transform.CreateRotationAtPoint(XYZ.BasisZ, 0.5, XYZ.Zero) };
             box.Transform.Origin = new XYZ(5, 2, 1);
-            using (var t = new Transaction(doc, "box"))
-            {
-                t.Start();
-                view.SetSectionBox(box);
-                t.Commit();
-            }
-            var viewpoint = new BC_ViewPoint(new BC_Issue(new BC_Project(BC_ProjectManager.GetInstance("", "1.0", "test")), "i"), "v");
             var coordinateBase = new XYZ(10, -4, 2);
+            // Without and with a north angle: the planes are turned by it, and turned back when read.
+            foreach (double northAngle in new[] { 0, 0.3 })
+            {
+                using (var t = new Transaction(doc, "box"))
+                {
+                    t.Start();
+                    view.SetSectionBox(box);
+                    t.Commit();
+                }
+                var viewpoint = new BC_ViewPoint(new BC_Issue(new BC_Project(BC_ProjectManager.GetInstance("", "1.0", "test")), "i"), "v");
 
-            Assert.True(ClippingPlanes.GetPlanesFromRevit(view, ref viewpoint, coordinateBase, 0));
-            Assert.Equal(6u, viewpoint.GetNumberOfClippingPlanes());
-            uint tilted = 9;
-            Assert.True(ClippingPlanes.SetPlanesToRevit(view, viewpoint, doc, ref tilted, coordinateBase, 0));
+                Assert.True(ClippingPlanes.GetPlanesFromRevit(view, ref viewpoint, coordinateBase, northAngle));
+                Assert.Equal(6u, viewpoint.GetNumberOfClippingPlanes());
+                uint tilted = 9;
+                Assert.True(ClippingPlanes.SetPlanesToRevit(view, viewpoint, doc, ref tilted, coordinateBase, northAngle));
 
-            // The same box in the model, though described from another origin.
-            BoundingBoxXYZ back = view.GetSectionBox();
-            Assert.Equal(0u, tilted);
-            Assert.True(back.Enabled);
-            Near(box.Transform.OfPoint(box.Min), back.Transform.OfPoint(back.Min));
-            Near(box.Transform.OfPoint(box.Max), back.Transform.OfPoint(back.Max));
+                // The same box in the model, though described from another origin.
+                BoundingBoxXYZ back = view.GetSectionBox();
+                Assert.Equal(0u, tilted);
+                Assert.True(back.Enabled);
+                Near(box.Transform.OfPoint(box.Min), back.Transform.OfPoint(back.Min));
+                Near(box.Transform.OfPoint(box.Max), back.Transform.OfPoint(back.Max));
+
+                // Kept planes (no reset): a viewpoint with only its top and bottom planes leaves the sides where they are.
+                for (uint plane = 4; plane > 0; plane--)
+                    viewpoint.RemoveClippingPlaneByIndex(plane - 1);
+                Assert.True(ClippingPlanes.SetPlanesToRevit(view, viewpoint, doc, ref tilted, coordinateBase, northAngle, false));
+                Near(back.Min, view.GetSectionBox().Min);
+                Near(back.Max, view.GetSectionBox().Max);
+            }
         }
 
         [Fact]
