@@ -120,6 +120,15 @@ namespace BCFManager.Tests
             Assert.Equal(new[] { "Crack in wall", "Door missing" }, Titles().OrderBy(t => t));
             Assert.Equal(path, Get<ToolStripSplitButton>("tsSplitButton_Open").DropDownItems[0].Text);
             Assert.Contains("Issue: " + Titles()[0], Descendants(Get<UcIssuesTitle>("ucIssuesTitle")).Select(c => c.Text));
+
+            // In the tiles, the tile chosen is the issue whose data the viewpoint buttons act on.
+            Get<ToolStripMenuItem>("tsMenuItem_View_Tile_Medium").PerformClick();
+            var tiles = Get<ListView>("lvIssueTiles");
+            int other = tiles.SelectedIndices.Contains(0) ? 1 : 0;
+            tiles.SelectedIndices.Clear();
+            tiles.SelectedIndices.Add(other);
+            Application.DoEvents();
+            Assert.Equal(((IssueTagObject)tiles.Items[other].Tag).IssueIndex, Get<uint>("_issueDataIssueIndex"));
         }
 
         private static IEnumerable<Control> Descendants(Control control) => new[] { control }.Concat(control.Controls.Cast<Control>().SelectMany(Descendants));
