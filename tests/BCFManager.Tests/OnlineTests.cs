@@ -283,6 +283,30 @@ namespace BCFManager.Tests
             }
         }
 
+        // Another client changed the issue on the server meanwhile: the publish fails, and the
+        // list's menu offers to overwrite the server's version.
+        [Fact]
+        public void AFailedPublishOfAnIssueChangedOnTheServerCanBeOverwritten()
+        {
+            var seed = Connect("lead@example.com").GetActiveProject().CreateIssue();
+            seed.SetTitle("Wall too thin");
+            seed.Publish();
+
+            using (Form window = ShowConnectedMainWindow())
+            {
+                var dlg = window.Controls.OfType<DlgMain>().Single();
+                var renamed = Connect("lead@example.com").GetActiveProject().GetIssueByIndex(0);
+                renamed.SetTitle("Wall far too thin");
+                renamed.Publish();
+                BC_Issue issue = SelectFirstRow(dlg);
+                issue.SetTitle("Wall is fine");
+                Assert.False(Globals.IssuePublishNow(issue, Get<Dictionary<string, BC_Issue>>(dlg, "publishIssueProblems"), false));
+                ClickInRowMenu(dlg, Globals.GUI_MENU_OVERWRITE_PUBLISH);
+            }
+
+            Assert.Equal("Wall is fine", Connect("rev@example.com").GetActiveProject().GetIssueByIndex(0).GetTitle());
+        }
+
         // The IDS specification sets and the IDS feature come from the server with the project,
         // and so do the server's versions that Info shows; offline there are none.
         [Fact]
