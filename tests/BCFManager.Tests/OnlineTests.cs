@@ -32,6 +32,7 @@ namespace BCFManager.Tests
             string project = server.AddProject("Tower");
             server.AddMember(project, "lead@example.com", "Lea Lead", "project_leader");
             server.AddMember(project, "rev@example.com", "Rob Review", "reviewer");
+            server.AddMember(project, "rob@example.org", "Rob Review", "editor");
             server.AddIDSSpecificationSets(IDSSets);
             server.Start();
         }
@@ -374,6 +375,8 @@ namespace BCFManager.Tests
                 var notify = Get<UcSelectNotifiedUsers>(dlg, "ucSelectNotifiedUsers");
                 Assert.True(notify.Enabled);
                 var users = Get<ComboBox>(notify, "cbbNotify");
+                // Namesakes are both listed.
+                Assert.Equal(2, users.Items.Cast<object>().Count(u => u.ToString().Contains("Rob")));
                 users.SelectedIndex = users.Items.Cast<object>().ToList().FindIndex(u => u.ToString().Contains("Rob"));
 
                 Get<ToolStripMenuItem>(dlg, "tsMenuItemFavoritesRed").PerformClick();
