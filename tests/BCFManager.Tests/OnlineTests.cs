@@ -226,6 +226,8 @@ namespace BCFManager.Tests
                 var dlg = window.Controls.OfType<DlgMain>().Single();
                 // The server's add-on version is newer: the update-available button shows.
                 Assert.True(Get<ToolStripButton>(dlg, "tsButton_NewVersion").Available);
+                // The recent projects list keeps the sign-in's refresh token for the next connect.
+                Assert.Equal(Globals.mDataModel.GetRefreshToken(), Globals.MRUs_Project[0].sRefreshToken);
                 BC_Issue issue = Globals.mDataModel.GetActiveProject().GetIssueByIndex(0);
                 issue.SetTitle("Wall far too thin");
                 issue.IncludeInPublish(true);
