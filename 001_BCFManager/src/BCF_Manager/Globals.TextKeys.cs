@@ -3,7 +3,7 @@ using Microsoft.Win32;
 
 namespace BCF_Manager
 {
-    // Globals members that the static constructor and the callers use and Globals.5.cs does not declare.
+    // Globals members that the static constructor and the callers use and Globals.Fields.cs does not declare.
     internal partial class Globals
     {
         public static IssueFilterView issueFilterView;
@@ -17,7 +17,7 @@ namespace BCF_Manager
 
         // Host version this build runs in; Command.CheckVersion compares the running host's version with it.
         public static string sVersionNeeded = App_Interface.VersionNeeded();
-        // Fixed English texts like the language-file messages in Globals.5.cs: shown by the version
+        // Fixed English texts like the language-file messages in Globals.Fields.cs: shown by the version
         // check before any language is loaded.
         public const string TEXT_VERSION_NOT_VALID = "This version of the plug-in only runs in host version ";
         public const string TEXT_BCF_MANAGER = GUI_JALTATRA_BCF_MANAGER;
