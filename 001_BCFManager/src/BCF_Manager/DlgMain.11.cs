@@ -145,23 +145,23 @@ namespace BCF_Manager
 
         private Color GetRowColor(DataRow dataRow)
         {
-            int result = 0;
-            Color result2 = colIssueStatusActive;
-            if (int.TryParse(dataRow.Field<string>("color"), out result))
+            int colorCode = 0;
+            Color rowColor = colIssueStatusActive;
+            if (int.TryParse(dataRow.Field<string>("color"), out colorCode))
             {
-                switch (result)
+                switch (colorCode)
                 {
                     case 1:
-                        result2 = colIssueStatusResolved;
+                        rowColor = colIssueStatusResolved;
                         break;
                     case 2:
-                        result2 = colIssueStatusToApprove;
+                        rowColor = colIssueStatusToApprove;
                         break;
                     case 3:
-                        result2 = colIssueStatusClosed;
+                        rowColor = colIssueStatusClosed;
                         break;
                     case 4:
-                        result2 = colIssueStatusDue;
+                        rowColor = colIssueStatusDue;
                         break;
                 }
             }
@@ -170,10 +170,10 @@ namespace BCF_Manager
             // that does not parse, keep the active colour.
             if (dataRow.Field<bool>("isDeleted"))
             {
-                result2 = Color.Red;
+                rowColor = Color.Red;
             }
 
-            return result2;
+            return rowColor;
         }
 
         private void ReloadTileImageCacheEntries(IList<uint> issueIndices)
@@ -183,9 +183,9 @@ namespace BCF_Manager
                 // Entries are only rebuilt for issues that still map to a row inside the current
                 // table. The index is then read back from that row rather than taken from the
                 // argument.
-                if (_dictIssueIndexToItemIndex.TryGetValue(issueIndex, out var iIndex) && iIndex < dataTable.Rows.Count && uint.TryParse(dataTable.Rows[iIndex].Field<string>(Globals.ISSUE_COLUMNNAME_INDEX), out var result))
+                if (_dictIssueIndexToItemIndex.TryGetValue(issueIndex, out var iIndex) && iIndex < dataTable.Rows.Count && uint.TryParse(dataTable.Rows[iIndex].Field<string>(Globals.ISSUE_COLUMNNAME_INDEX), out var rowIssueIndex))
                 {
-                    CacheIssueImage(result);
+                    CacheIssueImage(rowIssueIndex);
                 }
             }
         }
@@ -211,16 +211,16 @@ namespace BCF_Manager
                     if (snapShot.HasThumbnail())
                     {
                         uint thumbnailSize = snapShot.GetThumbnailSize();
-                        byte[] array = new byte[thumbnailSize];
-                        snapShot.GetThumbnail(array, thumbnailSize);
-                        pbIssueTile.Image = Globals.ByteArrayToImage(array);
+                        byte[] thumbnailBytes = new byte[thumbnailSize];
+                        snapShot.GetThumbnail(thumbnailBytes, thumbnailSize);
+                        pbIssueTile.Image = Globals.ByteArrayToImage(thumbnailBytes);
                     }
                     else if (snapShot.HasImage())
                     {
                         uint imageSize = snapShot.GetImageSize();
-                        byte[] array2 = new byte[imageSize];
-                        snapShot.GetImage(array2, imageSize);
-                        pbIssueTile.Image = Globals.ByteArrayToImage(array2);
+                        byte[] imageBytes = new byte[imageSize];
+                        snapShot.GetImage(imageBytes, imageSize);
+                        pbIssueTile.Image = Globals.ByteArrayToImage(imageBytes);
                     }
                 }
 
@@ -256,30 +256,30 @@ namespace BCF_Manager
                 DataRow dataRow = dataTable.Rows[Idx];
                 listViewItem.Text = GetListViewItemText(dataRow);
                 listViewItem.ForeColor = GetRowColor(dataRow);
-                uint result = 0u;
-                IssueTagObject issueTagObject = new IssueTagObject(result, 0);
+                uint issueIndex = 0u;
+                IssueTagObject issueTagObject = new IssueTagObject(issueIndex, 0);
                 // If the index cell does not parse, the tag keeps issue index 0 and cached image
                 // index 0.
-                if (uint.TryParse(dataRow.Field<string>(Globals.ISSUE_COLUMNNAME_INDEX), out result))
+                if (uint.TryParse(dataRow.Field<string>(Globals.ISSUE_COLUMNNAME_INDEX), out issueIndex))
                 {
                     try
                     {
-                        issueTagObject.IssueIndex = result;
-                        Image value;
-                        if (!tileThumbnailCache.TryGetValue((int)result, out value))
+                        issueTagObject.IssueIndex = issueIndex;
+                        Image cachedImage;
+                        if (!tileThumbnailCache.TryGetValue((int)issueIndex, out cachedImage))
                         {
                             // A deleted issue is only found here, on a cache miss. The row is then
                             // marked as deleted so that GetRowColor paints it red in both views.
-                            if (Globals.mDataModel.GetActiveProject().GetIssueByIndex(result).IsDeleted())
+                            if (Globals.mDataModel.GetActiveProject().GetIssueByIndex(issueIndex).IsDeleted())
                             {
                                 issueTagObject.IsDeleted = true;
                                 dataRow["isDeleted"] = bool.TrueString;
                             }
 
-                            CacheIssueImage(result);
+                            CacheIssueImage(issueIndex);
                         }
 
-                        issueTagObject.CachedImageIndex = (int)result;
+                        issueTagObject.CachedImageIndex = (int)issueIndex;
                     }
                     catch (Exception ex)
                     {
@@ -322,9 +322,9 @@ namespace BCF_Manager
             }
 
             firstCacheItem = e.StartIndex;
-            int num = e.EndIndex - e.StartIndex + 1;
-            cacheTiles = new ListViewItem[num];
-            for (int i = 0; i < num; i++)
+            int itemCount = e.EndIndex - e.StartIndex + 1;
+            cacheTiles = new ListViewItem[itemCount];
+            for (int i = 0; i < itemCount; i++)
             {
                 lvi = GetListViewItem(i + firstCacheItem);
                 cacheTiles[i] = lvi;
@@ -496,8 +496,8 @@ namespace BCF_Manager
             int width = lvIssueTiles.ClientSize.Width;
             // At least one column is used, so the spacing never divides by zero. For example, a
             // width of 500 with 150-pixel tiles gives 3 columns and 166-pixel spacing.
-            int num = Math.Max(width / (iTileWidth + 2 * iMarginHorizontal), 1);
-            ListViewItem_SetSpacing(lvIssueTiles, (short)(width / num), (short)(iTileHeight + iMarginVertical + lvIssueTiles.Font.Height));
+            int columnCount = Math.Max(width / (iTileWidth + 2 * iMarginHorizontal), 1);
+            ListViewItem_SetSpacing(lvIssueTiles, (short)(width / columnCount), (short)(iTileHeight + iMarginVertical + lvIssueTiles.Font.Height));
         }
 
         private void ShowIssueListView()
@@ -693,23 +693,23 @@ namespace BCF_Manager
 
         private void ShowIssueData(bool showMessageBox = true)
         {
-            uint num = 0u;
-            uint num2 = 0u;
+            uint issueIndex = 0u;
+            uint selectedCount = 0u;
             if (Globals._isTileView)
             {
-                num = GetSelectedIssueIndexFromTileView();
-                num2 = (uint)GetNumberOfSelectedItemsFromTileView();
+                issueIndex = GetSelectedIssueIndexFromTileView();
+                selectedCount = (uint)GetNumberOfSelectedItemsFromTileView();
             }
             else
             {
-                num = GetSelectedIssueIndexFromListView();
-                num2 = (uint)GetNumberOfSelectedItemsFromListView();
+                issueIndex = GetSelectedIssueIndexFromListView();
+                selectedCount = (uint)GetNumberOfSelectedItemsFromListView();
             }
 
             // Details are shown only when exactly one issue is selected.
-            if (num2 == 1)
+            if (selectedCount == 1)
             {
-                ShowIssueData(num, showMessageBox);
+                ShowIssueData(issueIndex, showMessageBox);
             }
         }
 
@@ -727,12 +727,11 @@ namespace BCF_Manager
         private void SetTileWidth(int iWidth)
         {
             lvIssueTiles.LargeImageList = new ImageList();
-            _ = iTileWidth;
             iTileWidth = iWidth;
             // The height keeps pbIssueTile's aspect ratio. For example, a 200x150 box with width
             // 160 gives height 120.
-            double num = (double)pbIssueTile.Width / (double)pbIssueTile.Height;
-            iTileHeight = (int)((double)iTileWidth / num);
+            double aspectRatio = (double)pbIssueTile.Width / (double)pbIssueTile.Height;
+            iTileHeight = (int)((double)iTileWidth / aspectRatio);
             lvIssueTiles.LargeImageList.ImageSize = new System.Drawing.Size(iTileWidth, iTileHeight);
             UpdateTileViewSpacing();
             // Changing the tile size invalidates both the item block and the thumbnails.
@@ -754,23 +753,23 @@ namespace BCF_Manager
         private void lvTiles_MouseClick(object sender, MouseEventArgs e)
         {
             ListViewItem itemAt = lvIssueTiles.GetItemAt(e.X, e.Y);
-            int num = -1;
+            int itemIndex = -1;
             if (itemAt != null)
             {
-                num = itemAt.Index;
+                itemIndex = itemAt.Index;
             }
 
-            if (num < 0 || num >= lvIssueTiles.Items.Count)
+            if (itemIndex < 0 || itemIndex >= lvIssueTiles.Items.Count)
             {
                 return;
             }
 
-            lvi = lvIssueTiles.Items[num];
+            lvi = lvIssueTiles.Items[itemIndex];
             if (Globals.mWS_Params.IsEnabled)
             {
                 if (e.Button == MouseButtons.Right)
                 {
-                    ContextMenuStrip contextMenuStrip = ProcessRightClickOnItem(num);
+                    ContextMenuStrip contextMenuStrip = ProcessRightClickOnItem(itemIndex);
                     System.Drawing.Point point = new System.Drawing.Point(e.X, e.Y);
                     System.Drawing.Point screen = new System.Drawing.Point(lvIssueTiles.PointToScreen(point).X, lvIssueTiles.PointToScreen(point).Y);
                     contextMenuStrip.Show(screen);
@@ -783,7 +782,7 @@ namespace BCF_Manager
                     // small icon size rather than by the drawn image. Only a click strictly inside
                     // it triggers the action and a redraw.
                     System.Drawing.Rectangle rectangle = new System.Drawing.Rectangle(lvi.Position.X + iTileWidth - smallIconSizeAsSize.Width + iMarginHorizontal - 7, lvi.Position.Y + iTileHeight - smallIconSizeAsSize.Height + iMarginHorizontal - 7, smallIconSizeAsSize.Width, smallIconSizeAsSize.Height);
-                    if (point.X > rectangle.Left && point.X < rectangle.Left + rectangle.Width && point.Y > rectangle.Top && point.Y < rectangle.Top + rectangle.Height && ProcessLeftClickOnItemActionIcon(num))
+                    if (point.X > rectangle.Left && point.X < rectangle.Left + rectangle.Width && point.Y > rectangle.Top && point.Y < rectangle.Top + rectangle.Height && ProcessLeftClickOnItemActionIcon(itemIndex))
                     {
                         lvIssueTiles.Invalidate();
                     }
@@ -957,16 +956,16 @@ namespace BCF_Manager
         /// </summary>
         private string EllipseText(string text, System.Drawing.Font font, int maxWidthInPixels)
         {
-            string text2 = text;
-            while (ellipseGraphics.MeasureString(text2, font).Width > maxWidthInPixels && text.Length > 0)
+            string fittedText = text;
+            while (ellipseGraphics.MeasureString(fittedText, font).Width > maxWidthInPixels && text.Length > 0)
             {
                 // Trailing spaces are trimmed after each cut, so the ellipsis never sits after a
                 // gap, as in "word ...".
                 text = text.Substring(0, text.Length - 1).TrimEnd();
-                text2 = text + "...";
+                fittedText = text + "...";
             }
 
-            return text2;
+            return fittedText;
         }
 
         private static void SetDoubleBuffered(Control control, bool bValue)
@@ -997,20 +996,20 @@ namespace BCF_Manager
                 }
 
                 item.MinimumWidth = (int)MIN_ISSUE_COLUMN_WIDTH_PX;
-                if (IssueGridColumnLayoutInfo.TryGetValue(item.Name, out var value))
+                if (IssueGridColumnLayoutInfo.TryGetValue(item.Name, out var layoutInfo))
                 {
-                    System.Drawing.Size size = TextRenderer.MeasureText(item.HeaderText, item.HeaderCell.InheritedStyle.Font);
-                    System.Drawing.Size size2 = TextRenderer.MeasureText(new string('n', (int)value.CellOptimalChars), item.HeaderCell.InheritedStyle.Font);
-                    value.HeaderOptimalWidth = (uint)(size.Width + item.HeaderCell.ContentBounds.Left * 2 + 2);
-                    value.CellOptimalWidth = (uint)(size2.Width + 2);
+                    System.Drawing.Size headerTextSize = TextRenderer.MeasureText(item.HeaderText, item.HeaderCell.InheritedStyle.Font);
+                    System.Drawing.Size cellTextSize = TextRenderer.MeasureText(new string('n', (int)layoutInfo.CellOptimalChars), item.HeaderCell.InheritedStyle.Font);
+                    layoutInfo.HeaderOptimalWidth = (uint)(headerTextSize.Width + item.HeaderCell.ContentBounds.Left * 2 + 2);
+                    layoutInfo.CellOptimalWidth = (uint)(cellTextSize.Width + 2);
                     // Columns that cannot grow get their optimal width as a minimum too, so they
                     // cannot be narrowed below it.
-                    if (!value.Growable)
+                    if (!layoutInfo.Growable)
                     {
-                        item.MinimumWidth = (int)value.OptimalWidth;
+                        item.MinimumWidth = (int)layoutInfo.OptimalWidth;
                     }
 
-                    item.Width = (int)value.OptimalWidth;
+                    item.Width = (int)layoutInfo.OptimalWidth;
                 }
             }
         }
