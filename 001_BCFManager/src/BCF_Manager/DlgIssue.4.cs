@@ -9,8 +9,8 @@ internal partial class DlgIssue : System.Windows.Forms.Form
         if (this.cmbType.SelectedItem != null)
         {
             // -1 from CurrentType means no valid type, so nothing is written.
-            int num = this.CurrentType();
-            if (num > -1)
+            int issueType = this.CurrentType();
+            if (issueType > -1)
             {
                 foreach (BC_Issue issue in issues)
                 {
@@ -22,9 +22,9 @@ internal partial class DlgIssue : System.Windows.Forms.Form
                         }
                         // The type is set only when it differs, to avoid writing a value that is
                         // already there.
-                        if (issue.GetIssueType() != num)
+                        if (issue.GetIssueType() != issueType)
                         {
-                            issue.SetIssueType((uint)num);
+                            issue.SetIssueType((uint)issueType);
                         }
                     }
                     catch (System.Exception e)
@@ -38,29 +38,29 @@ internal partial class DlgIssue : System.Windows.Forms.Form
 
     private void SaveCustomComboField(ref System.Collections.Generic.List<BC_Issue> issues, System.Windows.Forms.ComboBox customFieldComboBox, BC_FieldId id, BC_Operation operation)
     {
-        bool flag = issues.Count == 1;
-        int num = this.CurrentCustomFieldValue(customFieldComboBox);
-        if (num > -1)
+        bool isSingleIssue = issues.Count == 1;
+        int fieldValue = this.CurrentCustomFieldValue(customFieldComboBox);
+        if (fieldValue > -1)
         {
             // With a single issue the chosen value is written unconditionally. With several issues
             // it is written only where it differs or the field is unset, so unchanged issues are
             // not touched.
-            if (flag && issues[0].IsOperationAllowed(operation))
+            if (isSingleIssue && issues[0].IsOperationAllowed(operation))
             {
-                issues[0].SetCustomSelectFieldValueById(id, (uint)num);
+                issues[0].SetCustomSelectFieldValueById(id, (uint)fieldValue);
                 return;
             }
             if (customFieldComboBox.SelectedItem != null && customFieldComboBox.SelectedIndex > -1)
             {
-                uint num2 = (uint)num;
+                uint fieldValueToSet = (uint)fieldValue;
                 {
                     foreach (BC_Issue issue in issues)
                     {
                         try
                         {
-                            if (issue.IsOperationAllowed(operation) && (!issue.HasCustomSelectField(id) || issue.GetCustomSelectFieldValueById(id) != num2))
+                            if (issue.IsOperationAllowed(operation) && (!issue.HasCustomSelectField(id) || issue.GetCustomSelectFieldValueById(id) != fieldValueToSet))
                             {
-                                issue.SetCustomSelectFieldValueById(id, num2);
+                                issue.SetCustomSelectFieldValueById(id, fieldValueToSet);
                             }
                         }
                         catch (System.Exception e)
@@ -112,10 +112,10 @@ internal partial class DlgIssue : System.Windows.Forms.Form
         {
             try
             {
-                uint num = this.CurrentVisibility();
-                if (Globals.mWS_Params.IsEnabled && num >= 0 && issues[0].GetVisibility() != num)
+                uint visibility = this.CurrentVisibility();
+                if (Globals.mWS_Params.IsEnabled && visibility >= 0 && issues[0].GetVisibility() != visibility)
                 {
-                    issues[0].SetVisibility(num);
+                    issues[0].SetVisibility(visibility);
                 }
             }
             catch (System.Exception e)
@@ -193,18 +193,18 @@ internal partial class DlgIssue : System.Windows.Forms.Form
 
     private void SaveUsersToNotify(ref System.Collections.Generic.List<BC_Issue> issues)
     {
-        foreach (BC_Issue item in issues)
+        foreach (BC_Issue issue in issues)
         {
             // Notified users are replaced as a whole: all existing ones are removed, then the
             // checked entries are added. Both create and remove rights are required, so an issue
             // is never left half-updated.
-            if (!item.IsOperationAllowed(BC_Operation.operationIssueCreateNotifiedUser) || !item.IsOperationAllowed(BC_Operation.operationIssueRemoveNotifiedUser))
+            if (!issue.IsOperationAllowed(BC_Operation.operationIssueCreateNotifiedUser) || !issue.IsOperationAllowed(BC_Operation.operationIssueRemoveNotifiedUser))
             {
                 continue;
             }
-            if (item.GetNumberOfNotifiedUsers() > 0)
+            if (issue.GetNumberOfNotifiedUsers() > 0)
             {
-                item.RemoveAllNotifiedUsers();
+                issue.RemoveAllNotifiedUsers();
             }
             // currentSelectedNotifications is indexed in parallel with cmbNotification.Items; the
             // stored list index, not the position, identifies the user.
@@ -214,8 +214,8 @@ internal partial class DlgIssue : System.Windows.Forms.Form
                 {
                     try
                     {
-                        BC_ListItem bC_ListItem = (BC_ListItem)this.cmbNotification.Items[i];
-                        item.AddNotifiedUserByIndex(bC_ListItem.Index);
+                        BC_ListItem userItem = (BC_ListItem)this.cmbNotification.Items[i];
+                        issue.AddNotifiedUserByIndex(userItem.Index);
                     }
                     catch (System.Exception e)
                     {
@@ -241,17 +241,17 @@ internal partial class DlgIssue : System.Windows.Forms.Form
         {
             if (issue.IsOperationAllowed(BC_Operation.operationIssueCreateApprover) && issue.IsOperationAllowed(BC_Operation.operationIssueRemoveApprover))
             {
-                bool flag = true;
+                bool sameApprovers = true;
                 uint numberOfApprovers = issue.GetNumberOfApprovers();
-                System.Collections.Generic.List<uint> list = new System.Collections.Generic.List<uint>();
-                for (uint num = 0; num < this.currentSelectedApprovers.Length; num++)
+                System.Collections.Generic.List<uint> selectedUserIndices = new System.Collections.Generic.List<uint>();
+                for (uint approverIndex = 0; approverIndex < this.currentSelectedApprovers.Length; approverIndex++)
                 {
-                    if (this.currentSelectedApprovers[num].Selected)
+                    if (this.currentSelectedApprovers[approverIndex].Selected)
                     {
                         try
                         {
-                            BC_ListItem bC_ListItem = (BC_ListItem)this.cmbApprovers.Items[(int)num];
-                            list.Add(bC_ListItem.Index);
+                            BC_ListItem approverItem = (BC_ListItem)this.cmbApprovers.Items[(int)approverIndex];
+                            selectedUserIndices.Add(approverItem.Index);
                         }
                         catch (System.Exception e)
                         {
@@ -261,81 +261,81 @@ internal partial class DlgIssue : System.Windows.Forms.Form
                 }
                 // A count mismatch already proves the sets differ, so the per-approver search is
                 // skipped. Example: two selected and three on the issue means a rewrite.
-                if ((long)list.Count != (long)numberOfApprovers)
+                if (selectedUserIndices.Count != numberOfApprovers)
                 {
-                    flag = false;
+                    sameApprovers = false;
                 }
                 else
                 {
-                    for (uint num2 = 0u; num2 < numberOfApprovers && flag; num2++)
+                    for (uint issueApproverIndex = 0u; issueApproverIndex < numberOfApprovers && sameApprovers; issueApproverIndex++)
                     {
-                        BC_Approver approverByIndex = issue.GetApproverByIndex(num2);
+                        BC_Approver approverByIndex = issue.GetApproverByIndex(issueApproverIndex);
                         // Approvers on the issue are matched to combo entries through the
                         // project's user index, looked up by the user's GUID.
                         uint userIndexByGuid = project.GetUserIndexByGuid(approverByIndex.m_pUser.GetGuid());
-                        bool flag2 = false;
-                        foreach (uint item in list)
+                        bool found = false;
+                        foreach (uint item in selectedUserIndices)
                         {
                             if (item == userIndexByGuid)
                             {
-                                flag2 = true;
+                                found = true;
                                 break;
                             }
                         }
-                        if (!flag2)
+                        if (!found)
                         {
-                            flag = false;
+                            sameApprovers = false;
                         }
                     }
                 }
-                if (flag)
+                if (sameApprovers)
                 {
                     continue;
                 }
                 // Only the difference against the originally shown selection is applied: entries
                 // newly checked are added and entries newly unchecked are removed. Approvers whose
                 // checkbox did not change are left as they are.
-                for (uint num3 = 0u; num3 < this.currentSelectedApprovers.Length; num3++)
+                for (uint approverIndex = 0u; approverIndex < this.currentSelectedApprovers.Length; approverIndex++)
                 {
-                    if (this.currentSelectedApprovers[num3].Selected && !this.originalSelectedApprovers[(int)num3])
+                    if (this.currentSelectedApprovers[approverIndex].Selected && !this.originalSelectedApprovers[(int)approverIndex])
                     {
                         try
                         {
-                            BC_ListItem bC_ListItem2 = (BC_ListItem)this.cmbApprovers.Items[(int)num3];
-                            issue.AddApproverByIndex(bC_ListItem2.Index);
+                            BC_ListItem approverItem = (BC_ListItem)this.cmbApprovers.Items[(int)approverIndex];
+                            issue.AddApproverByIndex(approverItem.Index);
                         }
-                        catch (System.Exception e2)
+                        catch (System.Exception e)
                         {
-                            Globals.HandleException(e2);
+                            Globals.HandleException(e);
                         }
                     }
-                    if (this.currentSelectedApprovers[num3].Selected || !this.originalSelectedApprovers[(int)num3])
+                    if (this.currentSelectedApprovers[approverIndex].Selected || !this.originalSelectedApprovers[(int)approverIndex])
                     {
                         continue;
                     }
                     try
                     {
-                        BC_ListItem bC_ListItem3 = (BC_ListItem)this.cmbApprovers.Items[(int)num3];
-                        uint num4 = uint.MaxValue;
+                        BC_ListItem approverItem = (BC_ListItem)this.cmbApprovers.Items[(int)approverIndex];
+                        uint indexToRemove = uint.MaxValue;
                         // The index is searched anew on each removal, because removing an approver
                         // shifts the indexes of those after it.
-                        for (uint num5 = 0u; num5 < issue.GetNumberOfApprovers(); num5++)
+                        for (uint issueApproverIndex = 0u; issueApproverIndex < issue.GetNumberOfApprovers(); issueApproverIndex++)
                         {
-                            if (bC_ListItem3.GUID == issue.GetApproverByIndex(num5).m_pUser.GetGuid())
+                            if (approverItem.GUID == issue.GetApproverByIndex(issueApproverIndex).m_pUser.GetGuid())
                             {
-                                num4 = num5;
+                                indexToRemove = issueApproverIndex;
                             }
                         }
                         // uint.MaxValue marks that the user is not an approver on this issue, so
                         // there is nothing to remove.
-                        if (num4 != uint.MaxValue)
+                        if (indexToRemove != uint.MaxValue)
                         {
-                            issue.RemoveApproverByIndex(num4);
+                            issue.RemoveApproverByIndex(indexToRemove);
                         }
                     }
-                    catch (System.Exception e3)
+                    catch (System.Exception e)
                     {
-                        Globals.HandleException(e3);
+                        Globals.HandleException(e);
                     }
                 }
             }
