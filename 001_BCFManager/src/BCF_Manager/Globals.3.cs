@@ -732,7 +732,7 @@ namespace BCF_Manager
                 // When no user matches, the index is uint.MaxValue. The lookup that follows then
                 // depends on GetUserByIndex, and any exception ends in the catch with an empty
                 // role text.
-                uint userIndex = GetUserIndexByEmail((string)email, uint.MaxValue);
+                uint userIndex = GetUserIndexByEmail(email, uint.MaxValue);
                 BC_TeamMemberRole role = mDataModel.GetActiveProject().GetUserByIndex(userIndex).GetRole();
                 // A role not listed here leaves the text empty.
                 switch (role)

@@ -40,11 +40,11 @@ namespace BCF_Manager {
 
                 // Offsets center the crop window; they are zero on the kept dimension and
                 // fractions are truncated by the int casts below.
-                var p1 = (pb.Image.Width - newWidth) / 2;
-                var p2 = (pb.Image.Height - newHeight) / 2;
+                var offsetX = (pb.Image.Width - newWidth) / 2;
+                var offsetY = (pb.Image.Height - newHeight) / 2;
 
 
-                section = new Rectangle( new Point( (int)p1, (int)p2 ), new Size( (int)newWidth, (int)newHeight ) );
+                section = new Rectangle( new Point( (int)offsetX, (int)offsetY ), new Size( (int)newWidth, (int)newHeight ) );
 
 
                 // The previous image is replaced but not disposed here.
@@ -81,10 +81,10 @@ namespace BCF_Manager {
                 var newWidth = resized * size.Width;
                 var newHeight = resized * size.Height;
 
-                var p1 = (image.Width - newWidth) / 2;
-                var p2 = (image.Height - newHeight) / 2;
+                var offsetX = (image.Width - newWidth) / 2;
+                var offsetY = (image.Height - newHeight) / 2;
 
-                Rectangle section = new Rectangle(new Point((int)p1, (int)p2), new Size((int)newWidth, (int)newHeight));
+                Rectangle section = new Rectangle(new Point((int)offsetX, (int)offsetY), new Size((int)newWidth, (int)newHeight));
                 return CropImage((Bitmap)image, section);
             }
             catch (Exception ex)
