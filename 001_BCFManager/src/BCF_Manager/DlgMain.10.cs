@@ -68,9 +68,9 @@ public partial class DlgMain : UserControl
 				ucIssueDetails.Focus();
 			}
 		}
-		catch (Exception value)
+		catch (Exception ex)
 		{
-			Globals.HandleException(value);
+			Globals.HandleException(ex);
 		}
 	}
 
@@ -109,9 +109,9 @@ public partial class DlgMain : UserControl
 					});
 				}
 			}
-			catch (Exception value)
+			catch (Exception ex)
 			{
-				Globals.HandleException(value);
+				Globals.HandleException(ex);
 			}
 			finally
 			{
@@ -239,9 +239,9 @@ public partial class DlgMain : UserControl
 					return success;
 				});
 			}
-			catch (Exception value)
+			catch (Exception ex)
 			{
-				Globals.HandleException(value);
+				Globals.HandleException(ex);
 				MessageBox.Show(Localization.GetText(Globals.TEXT_ERROR_CREATING_SNAPSHOT), "JaltaTra BCF Manager", MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
 		}
@@ -341,9 +341,9 @@ public partial class DlgMain : UserControl
 				UseShellExecute = true
 			});
 		}
-		catch (Exception value)
+		catch (Exception ex)
 		{
-			Globals.HandleException(value);
+			Globals.HandleException(ex);
 		}
 	}
 
@@ -393,11 +393,11 @@ public partial class DlgMain : UserControl
 	/// </summary>
 	private void UpdateIssueUIAfterChanges(IList<BC_Issue> issues, IList<uint> issueIndices, bool updateActionButtons = false, bool sortIssues = false, bool refreshCommentsAndDetails = false, bool refreshIssueView = true)
 	{
-		List<BC_Issue> list = issues.ToList();
-		List<uint> list2 = issueIndices.ToList();
-		if (list.Count != 0)
+		List<BC_Issue> issueList = issues.ToList();
+		List<uint> issueIndexList = issueIndices.ToList();
+		if (issueList.Count != 0)
 		{
-			UpdateIssuesInDataTable(list, list2);
+			UpdateIssuesInDataTable(issueList, issueIndexList);
 			if (updateActionButtons)
 			{
 				ucQuickEditIssues.Issues = issues;
@@ -410,7 +410,7 @@ public partial class DlgMain : UserControl
 			{
 				ucIssueDetails.RefreshDetails();
 			}
-			SelectItemsByIssueIndices(list2);
+			SelectItemsByIssueIndices(issueIndexList);
 			if (refreshIssueView)
 			{
 				RefreshIssueView();
@@ -532,14 +532,14 @@ public partial class DlgMain : UserControl
 			{
 				try
 				{
-					BC_Comment bC_Comment = issue.CreateComment();
-					bC_Comment.SetText(e.Comment);
+					BC_Comment comment = issue.CreateComment();
+					comment.SetText(e.Comment);
 					// Each issue gets its own comment and viewpoint but shares the same image
 					// bytes. A failure on one issue is logged and the loop moves on to the rest.
-					BC_ViewPoint bC_ViewPoint = bC_Comment.CreateViewPointWithSortedComponents();
+					BC_ViewPoint viewPoint = comment.CreateViewPointWithSortedComponents();
 					if (App_Interface.hasModel && takeSnapshot)
-						SetView(!is2DView, bC_ViewPoint, Globals.saveComponentColor);
-					bC_ViewPoint.GetSnapShot().SetImage(data, (uint)data.Length);
+						SetView(!is2DView, viewPoint, Globals.saveComponentColor);
+					viewPoint.GetSnapShot().SetImage(data, (uint)data.Length);
 					anyCommentsWereAdded = true;
 				}
 				catch (Exception caughtEx)
@@ -674,9 +674,9 @@ public partial class DlgMain : UserControl
 				RefreshIssueView();
 				ShowIssueData(true);
 			}
-			catch (Exception value2)
+			catch (Exception ex)
 			{
-				Globals.HandleException(value2);
+				Globals.HandleException(ex);
 			}  
 		}
 	}
@@ -700,25 +700,25 @@ public partial class DlgMain : UserControl
 	private void UpdateIssueList(bool selectedOnly)
 	{
 		List<uint> issueIndices;
-		List<BC_Issue> list;
+		List<BC_Issue> issuesToUpdate;
 		if (selectedOnly)
 		{
-			list = GetSelectedIssues(includeClosedIssues: true);
+			issuesToUpdate = GetSelectedIssues(includeClosedIssues: true);
 			issueIndices = Globals._isTileView ? GetSelectedIssueIndicesFromTileView() : GetSelectedIssueIndicesFromListView();
 		}
 		else
 		{
-			list = GetAllVisibleIssues(includeClosedIssues: true);
+			issuesToUpdate = GetAllVisibleIssues(includeClosedIssues: true);
 			issueIndices = GetAllIssueIndices();
 		}
-		UpdateIssuesInDataTable(list, issueIndices);
+		UpdateIssuesInDataTable(issuesToUpdate, issueIndices);
 		SortIssues();
 		if (selectedOnly)
 		{
 			// Assumes at least one issue is selected. An empty selection would throw here.
-			uint itemIndex = issueIndices[0];
-			FocusOnItemByIssueIndex(itemIndex, false);
-			SelectItemByIssueIndex(itemIndex);
+			uint issueIndex = issueIndices[0];
+			FocusOnItemByIssueIndex(issueIndex, false);
+			SelectItemByIssueIndex(issueIndex);
 		}
 	}
 
