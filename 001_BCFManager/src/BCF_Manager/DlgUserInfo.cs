@@ -50,7 +50,7 @@ namespace BCF_Manager
 
         public DialogResult ShowForm()
         {
-            int num;
+            int roleIndex;
             Globals.ReadSettings();
             // The offline e-mail takes priority, then the activation e-mail, otherwise the field
             // stays empty.
@@ -133,14 +133,14 @@ namespace BCF_Manager
             {
                 Globals.mWS_Params.User_email = tbEmail.Text.Trim().ToLower();
                 Globals.activationEmail = tbEmail.Text.Trim().ToLower();
-                num = cbRoles.SelectedIndex;
+                roleIndex = cbRoles.SelectedIndex;
                 Globals.sFirstName = tbFirstname.Text.Trim();
                 Globals.sLastName = tbLastname.Text.Trim();
                 Globals.mWS_Params.User_email_OFFLINE = tbEmail.Text.Trim().ToLower();
                 Globals.sUserEmail = tbEmail.Text.Trim().ToLower();
                 // Index 0 is the placeholder. OK is disabled while it is selected, so no case is
                 // needed for it, and sRole would stay unchanged.
-                switch (num)
+                switch (roleIndex)
                 {
                     case 1:
                         {
@@ -238,11 +238,11 @@ namespace BCF_Manager
             // Only an OK click is validated. Cancel, Escape and the close box skip the check.
             if (okClicked)
             {
-                string str = tbEmail.Text.Trim();
+                string email = tbEmail.Text.Trim();
                 // The check uses the same trimmed text that is saved, so surrounding spaces never
                 // cause a rejection.
-                bool flag = (!Globals.UserNameIsValidEmail(str) ? false : true);
-                if (!flag)
+                bool emailIsValid = Globals.UserNameIsValidEmail(email);
+                if (!emailIsValid)
                 {
                     MessageBox.Show(PRIVIVEX.Localization.GetText(Globals.USERINFO_INVALID_EMAIL), PRIVIVEX.Localization.GetText(Globals.INFO_CAPTION), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     e.Cancel = true;
