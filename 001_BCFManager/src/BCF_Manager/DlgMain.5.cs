@@ -55,14 +55,14 @@ namespace BCF_Manager
 
 		private int GetNumberOfSelectedItemsFromTileView()
 		{
-			int num = lvIssueTiles.SelectedIndices.Count;
-			if (num == 0 && _hasVirtualSelection)
+			int selectedCount = lvIssueTiles.SelectedIndices.Count;
+			if (selectedCount == 0 && _hasVirtualSelection)
 			{
 				// The virtual range is inclusive at both ends, so a start of 3 and an end of 7
 				// counts 5 items. It is only used when the tile view has no real selection.
-				num = _virtualEndIndex - _virtualStartIndex + 1;
+				selectedCount = _virtualEndIndex - _virtualStartIndex + 1;
 			}
-			return num;
+			return selectedCount;
 		}
 
 		private List<int> GetSelectedItemIndicesFromTileView() {
@@ -381,16 +381,16 @@ namespace BCF_Manager
 				// Importing is tied to the same permission as creating an issue.
 				this.tsButton_ImportIssues.Enabled = this.tsButton_AddIssue.Enabled;
 				bool bIssuesAreSelected = false;
-				bool b = false;
+				bool canDeleteIssues = false;
 
 				if (selectedIssueIndexes.Count > 0) {
 					bIssuesAreSelected = true;
-					b = true;
+					canDeleteIssues = true;
 					// Delete is enabled only if every selected issue can be removed; one refusal
 					// disables it.
 					foreach (uint selectedIssueIndex in selectedIssueIndexes) {
-						if (!project.CanRemoveIssueByIndex((uint) selectedIssueIndex)) {
-							b = false;
+						if (!project.CanRemoveIssueByIndex(selectedIssueIndex)) {
+							canDeleteIssues = false;
 							break;
 						}
 					}
@@ -399,14 +399,14 @@ namespace BCF_Manager
 					// disabled.
 					if (AnyIssueDeleted(selectedIssueIndexes)) {
 						bIssuesAreSelected= false;
-						b = false;
+						canDeleteIssues = false;
 					}
 					this.tsButton_EditIssue.Enabled = bIssuesAreSelected;
 				}
 				else {
 					this.tsButton_EditIssue.Enabled = bIssuesAreSelected;
 				}
-				this.tsButton_DeleteIssue.Enabled = b;
+				this.tsButton_DeleteIssue.Enabled = canDeleteIssues;
 			}
 			catch (Exception ex) {
 				DisableButtonsForItemSelection();
