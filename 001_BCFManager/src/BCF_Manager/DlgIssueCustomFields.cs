@@ -84,14 +84,14 @@ namespace BCF_Manager
                     }
                 }
                 // sort list (the first option stays in place)
-                var array = arrayList.ToArray();
+                var sortedItems = arrayList.ToArray();
                 // Sorts only the entries after firstIndex and copies them back over the same
                 // positions, so a kept option 0 stays at the top. Example: labels [None, B, A]
                 // with firstIndex 1 become [None, A, B].
-                arrayList.Skip(firstIndex).Take(arrayList.Count - firstIndex).OrderBy(o => o, new BC_ListItem_UnderscoreAwareComparer()).ToArray().CopyTo(array, firstIndex);
+                arrayList.Skip(firstIndex).Take(arrayList.Count - firstIndex).OrderBy(o => o, new BC_ListItem_UnderscoreAwareComparer()).ToArray().CopyTo(sortedItems, firstIndex);
 
                 // fill combo box with the data
-                box.DataSource = array;
+                box.DataSource = sortedItems;
                 box.DisplayMember = "Label";
                 box.ValueMember = "Index";
                 int boxIndex = 0;
