@@ -181,14 +181,14 @@ namespace BCF_DOTNET
             {
                 case BC_Operation.operationIssueActionApprove:
                 case BC_Operation.operationIssueActionDisapprove:
-                    return m_status == (uint)BC_IssueStatus.IssueStatusResolved && MyApproval() != null;
+                    return m_status == BC_IssueStatus.IssueStatusResolved && MyApproval() != null;
                 default:
                     return m_project.IsOperationAllowed(operation);
             }
         }
 
         /// <summary>The right to set the status to the given value.</summary>
-        public bool IsOperationAllowed(BC_Operation operation, uint value) => IsOperationAllowed(operation) && value <= (uint)BC_IssueStatus.IssueStatusClosed
+        public bool IsOperationAllowed(BC_Operation operation, uint value) => IsOperationAllowed(operation) && value <= BC_IssueStatus.IssueStatusClosed
             && (m_topicStatus == null || m_topicStatus.Contains(BcfApiClient.s_status[value]));
 
         public bool HasChanges() => m_changed;

@@ -62,11 +62,11 @@ namespace BCF_DOTNET
             // Status: no status ticked shows every status.
             bool anyStatus = f.ShowActive || f.ShowResolved || f.ShowClosed || f.ShowToApprove;
             uint status = issue.GetStatus();
-            bool toApprove = status == (uint)BC_IssueStatus.IssueStatusResolved && issue.IsOperationAllowed(BC_Operation.operationIssueActionApprove)
+            bool toApprove = status == BC_IssueStatus.IssueStatusResolved && issue.IsOperationAllowed(BC_Operation.operationIssueActionApprove)
                              && issue.GetApprovalStatus() == BC_ApprovalStatus.approvalStatusUnchanged;
-            if (anyStatus && !((f.ShowActive && status == (uint)BC_IssueStatus.IssueStatusActive)
-                               || (f.ShowResolved && status == (uint)BC_IssueStatus.IssueStatusResolved)
-                               || (f.ShowClosed && status == (uint)BC_IssueStatus.IssueStatusClosed)
+            if (anyStatus && !((f.ShowActive && status == BC_IssueStatus.IssueStatusActive)
+                               || (f.ShowResolved && status == BC_IssueStatus.IssueStatusResolved)
+                               || (f.ShowClosed && status == BC_IssueStatus.IssueStatusClosed)
                                || (f.ShowToApprove && toApprove)))
                 return false;
             if (f.HideInvisibleForAll && issue.GetVisibility() != 0) return false;

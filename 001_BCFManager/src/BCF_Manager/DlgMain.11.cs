@@ -627,7 +627,7 @@ namespace BCF_Manager
             {
                 BC_Issue bC_Issue = activeProject.GetIssueByIndex(key);
                 // Status 2 is left out when closed issues are excluded.
-                if (includeClosedIssues || bC_Issue.GetStatus() != 2)
+                if (includeClosedIssues || bC_Issue.GetStatus() != BC_IssueStatus.IssueStatusClosed)
                 {
                     list.Add(bC_Issue);
                 }

@@ -864,7 +864,7 @@ namespace BCF_Manager
                         BC_Issue bcIssue = bcProject.GetIssueByIndex(issueIndex);
                         // Issues with status value 2 are left out only when includeClosedIssues is
                         // false.
-                        if (includeClosedIssues || bcIssue.GetStatus() != 2)
+                        if (includeClosedIssues || bcIssue.GetStatus() != BC_IssueStatus.IssueStatusClosed)
                         {
                             bcIssueList.Add(bcIssue);
                         }

@@ -534,20 +534,20 @@ namespace BCF_Manager {
             // Active is the fallback for any status code not listed.
             string issueStatus = Localization.GetText( STATUS_ACTIVE );
             switch ( status ) {
-                case (uint)BC_IssueStatus.IssueStatusActive:
+                case BC_IssueStatus.IssueStatusActive:
                     issueStatus = Localization.GetText( STATUS_ACTIVE );
                     break;
-                case (uint)BC_IssueStatus.IssueStatusResolved:
+                case BC_IssueStatus.IssueStatusResolved:
                     issueStatus = Localization.GetText( STATUS_RESOLVED );
                     break;
-                case (uint)BC_IssueStatus.IssueStatusClosed:
+                case BC_IssueStatus.IssueStatusClosed:
                     issueStatus = Localization.GetText( STATUS_CLOSED );
                     break;
             }
 
             // A resolved issue the current user may approve or disapprove shows its approval state
             // instead of "resolved".
-            if (status == (uint)BC_IssueStatus.IssueStatusResolved) {
+            if (status == BC_IssueStatus.IssueStatusResolved) {
                     if (issue.IsOperationAllowed(BC_Operation.operationIssueActionApprove) || issue.IsOperationAllowed(BC_Operation.operationIssueActionDisapprove)) {
                         switch (issue.GetApprovalStatus()) {
                         case BC_ApprovalStatus.approvalStatusUnchanged:

@@ -288,9 +288,9 @@ namespace BCF_Manager {
 					this.lblIssueStatus.Text = string.Format("{0}: {1}", PRIVIVEX.Localization.GetText(Globals.GUI_COLUMN_STATUS), uniqueStatusDisplay);
 
 					// Each change is allowed only if every selected issue permits it.
-					bool allowMarkActive = issues.All(i => { return i.IsOperationAllowed(BC_Operation.operationIssueChangeStatus, (uint)BC_IssueStatus.IssueStatusActive); });
-					bool allowMarkResolved = issues.All(i => { return i.IsOperationAllowed(BC_Operation.operationIssueChangeStatus, (uint)BC_IssueStatus.IssueStatusResolved); });
-					bool allowMarkClosed = issues.All(i => { return i.IsOperationAllowed(BC_Operation.operationIssueChangeStatus, (uint)BC_IssueStatus.IssueStatusClosed); }); switch (firstStatus) {
+					bool allowMarkActive = issues.All(i => { return i.IsOperationAllowed(BC_Operation.operationIssueChangeStatus, BC_IssueStatus.IssueStatusActive); });
+					bool allowMarkResolved = issues.All(i => { return i.IsOperationAllowed(BC_Operation.operationIssueChangeStatus, BC_IssueStatus.IssueStatusResolved); });
+					bool allowMarkClosed = issues.All(i => { return i.IsOperationAllowed(BC_Operation.operationIssueChangeStatus, BC_IssueStatus.IssueStatusClosed); }); switch (firstStatus) {
 						case BC_IssueStatus.IssueStatusActive:
 							this.btnActionClose.Visible = false;
 							this.btnActionReactivate.Visible = false;
