@@ -347,16 +347,16 @@ namespace BCF_Manager
             // The tag is always set by GetListViewItem. If the issue cannot be resolved, nothing
             // is drawn for the tile at all.
             IssueTagObject issueTagObject = (IssueTagObject)e.Item.Tag;
-            BC_Issue bC_Issue = null;
+            BC_Issue issue = null;
             try
             {
-                bC_Issue = Globals.mDataModel.GetActiveProject().GetIssueByIndex(issueTagObject.IssueIndex);
+                issue = Globals.mDataModel.GetActiveProject().GetIssueByIndex(issueTagObject.IssueIndex);
             }
             catch (Exception)
             {
             }
 
-            if (bC_Issue == null)
+            if (issue == null)
             {
                 return;
             }
@@ -396,12 +396,12 @@ namespace BCF_Manager
 
             // The publish marker is only shown for issues with changes. Error wins over sync or
             // check when the issue is included in publishing; otherwise the hold icon is shown.
-            if (bC_Issue.HasChanges())
+            if (issue.HasChanges())
             {
                 Image image;
-                if (bC_Issue.IsIncludedInPublish())
+                if (issue.IsIncludedInPublish())
                 {
-                    string key = bC_Issue.GetGuid();
+                    string key = issue.GetGuid();
                     image = ((!publishIssueProblems.ContainsKey(key)) ? ((!Globals.mWS_Params.IsEnabled) ? IconHelper.GetIconWithSuffix("Icon_Check") : IconHelper.GetIconWithSuffix("MainDialog_SyncSmall")) : IconHelper.GetIconWithSuffix("Icon_Error"));
                 }
                 else
@@ -421,9 +421,9 @@ namespace BCF_Manager
                 }
             }
 
-            if (Globals.mWS_Params.IsEnabled && Globals.IssueIsInAnyFavoritesSet(bC_Issue))
+            if (Globals.mWS_Params.IsEnabled && Globals.IssueIsInAnyFavoritesSet(issue))
             {
-                Image favoritesIcon = Globals.GetFavoritesIcon(bC_Issue, true);
+                Image favoritesIcon = Globals.GetFavoritesIcon(issue, true);
                 if (favoritesIcon != null)
                 {
                     // The favourite marker sits top-right, 6 pixels in from the right edge, level
@@ -621,19 +621,19 @@ namespace BCF_Manager
 
         internal List<BC_Issue> GetAllVisibleIssues(bool includeClosedIssues = true)
         {
-            List<BC_Issue> list = new List<BC_Issue>();
+            List<BC_Issue> visibleIssues = new List<BC_Issue>();
             BC_Project activeProject = Globals.mDataModel.GetActiveProject();
-            foreach (uint key in _dictIssueIndexToItemIndex.Keys)
+            foreach (uint issueIndex in _dictIssueIndexToItemIndex.Keys)
             {
-                BC_Issue bC_Issue = activeProject.GetIssueByIndex(key);
+                BC_Issue issue = activeProject.GetIssueByIndex(issueIndex);
                 // Status 2 is left out when closed issues are excluded.
-                if (includeClosedIssues || bC_Issue.GetStatus() != BC_IssueStatus.IssueStatusClosed)
+                if (includeClosedIssues || issue.GetStatus() != BC_IssueStatus.IssueStatusClosed)
                 {
-                    list.Add(bC_Issue);
+                    visibleIssues.Add(issue);
                 }
             }
 
-            return list;
+            return visibleIssues;
         }
 
         private void SelectAllIssuesInTileView()
