@@ -636,7 +636,7 @@ namespace BCF_Manager
             var bFound = false;
 
             sViewName = viewpoint.GetDrawingViewportViewName();
-            iViewType = (int)viewpoint.GetDrawingViewportViewType();
+            iViewType = viewpoint.GetDrawingViewportViewType();
 
             X1 = viewpoint.GetDrawingViewportViewLeftTop().GetX();
             Y1 = viewpoint.GetDrawingViewportViewLeftTop().GetY();

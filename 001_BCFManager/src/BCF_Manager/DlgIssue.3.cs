@@ -203,7 +203,7 @@ namespace BCF_Manager
                         txtDescription.Text = issues[0].GetDescription()
                                                   .Replace(Globals.NORMAL_LF, Globals.WINDOWS_LF);
 
-                        ((TextBoxBase)txtSubjectTopic).Select(0, 0);
+                        txtSubjectTopic.Select(0, 0);
 
                         lblIssueStatus.Text = Localization.GetText(Globals.TEXT_STATUS) + " " +
                                               Globals.GetStatusString(issues[0]);
@@ -389,8 +389,8 @@ namespace BCF_Manager
                     btnClearDeadline.Visible = false;
                     // Both controls shift 50 pixels right in comment mode, where the deadline
                     // controls are hidden.
-                    lblAssignedTo.Location = new Point((int)(lblAssignedTo.Location.X + 50), (int)lblAssignedTo.Location.Y);
-                    cmbAssignedTo.Location = new Point((int)(cmbAssignedTo.Location.X + 50), (int)cmbAssignedTo.Location.Y);
+                    lblAssignedTo.Location = new Point(lblAssignedTo.Location.X + 50, lblAssignedTo.Location.Y);
+                    cmbAssignedTo.Location = new Point(cmbAssignedTo.Location.X + 50, cmbAssignedTo.Location.Y);
 
                     // increase height of Label Panel because there's more place for multiple rows
                     pnlLabels.Height += 10;
@@ -622,17 +622,17 @@ namespace BCF_Manager
 
             // Milestone
             try {
-                SelectComboSelectField(cmbMilestone, (uint)(bResetValues ? uiOrgMilestone : lastUsedValues.uiMilestone));
+                SelectComboSelectField(cmbMilestone, bResetValues ? uiOrgMilestone : lastUsedValues.uiMilestone);
             } catch { }
 
             // Priority
             try {
-                SelectComboSelectField(cmbPriority, (uint)(bResetValues ? project.GetDefaultIssuePriorityIndex() : lastUsedValues.uiPriority));
+                SelectComboSelectField(cmbPriority, bResetValues ? project.GetDefaultIssuePriorityIndex() : lastUsedValues.uiPriority);
             } catch { }
 
             // Assign to user
             try {
-                SelectComboSelectField(cmbAssignedTo, (uint)(bResetValues ? uiOrgUserIndex : lastUsedValues.uiUserIndex));
+                SelectComboSelectField(cmbAssignedTo, bResetValues ? uiOrgUserIndex : lastUsedValues.uiUserIndex);
             } catch { }
 
             // Type by user

@@ -999,7 +999,7 @@ namespace BCF_Manager
                 if (IssueGridColumnLayoutInfo.TryGetValue(item.Name, out var layoutInfo))
                 {
                     System.Drawing.Size headerTextSize = TextRenderer.MeasureText(item.HeaderText, item.HeaderCell.InheritedStyle.Font);
-                    System.Drawing.Size cellTextSize = TextRenderer.MeasureText(new string('n', (int)layoutInfo.CellOptimalChars), item.HeaderCell.InheritedStyle.Font);
+                    System.Drawing.Size cellTextSize = TextRenderer.MeasureText(new string('n', layoutInfo.CellOptimalChars), item.HeaderCell.InheritedStyle.Font);
                     layoutInfo.HeaderOptimalWidth = (uint)(headerTextSize.Width + item.HeaderCell.ContentBounds.Left * 2 + 2);
                     layoutInfo.CellOptimalWidth = (uint)(cellTextSize.Width + 2);
                     // Columns that cannot grow get their optimal width as a minimum too, so they

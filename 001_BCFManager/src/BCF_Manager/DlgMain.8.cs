@@ -159,7 +159,7 @@ namespace BCF_Manager
             ToolStripMenuItem editItem = new ToolStripMenuItem(PRIVIVEX.Localization.GetText(Globals.GUI_EDIT))
             {
                 AutoSize = true,
-                Image = (Image)IconHelper.GetIconWithSuffix("Icon_Edit"),
+                Image = IconHelper.GetIconWithSuffix("Icon_Edit"),
                 ImageScaling = ToolStripItemImageScaling.None
             };
             // The handler is attached even when the item is not added, so a selection with a
@@ -177,7 +177,7 @@ namespace BCF_Manager
                 ToolStripMenuItem overwritePublishItem = new ToolStripMenuItem(PRIVIVEX.Localization.GetText(Globals.GUI_MENU_OVERWRITE_PUBLISH))
                 {
                     AutoSize = true,
-                    Image = (Image)IconHelper.GetIconWithSuffix("Icon_PublishNow"),
+                    Image = IconHelper.GetIconWithSuffix("Icon_PublishNow"),
                     ImageScaling = ToolStripItemImageScaling.None
                 };
                 // Every handler closes over e, which was built once at menu creation. Clicks act
@@ -193,7 +193,7 @@ namespace BCF_Manager
                 ToolStripMenuItem putOnHoldItem = new ToolStripMenuItem(PRIVIVEX.Localization.GetText(Globals.GUI_MENU_PUT_ON_HOLD))
                 {
                     AutoSize = true,
-                    Image = (Image)IconHelper.GetIconWithSuffix("Icon_Hold"),
+                    Image = IconHelper.GetIconWithSuffix("Icon_Hold"),
                     ImageScaling = ToolStripItemImageScaling.None
                 };
                 putOnHoldItem.Click += delegate (object s, EventArgs ea)
@@ -207,7 +207,7 @@ namespace BCF_Manager
                 ToolStripMenuItem allowPublishItem = new ToolStripMenuItem(PRIVIVEX.Localization.GetText(Globals.GUI_MENU_ALLOW_PUBLISH))
                 {
                     AutoSize = true,
-                    Image = (Image)IconHelper.GetIconWithSuffix("MainDialog_SyncSmall"),
+                    Image = IconHelper.GetIconWithSuffix("MainDialog_SyncSmall"),
                     ImageScaling = ToolStripItemImageScaling.None
                 };
                 allowPublishItem.Click += delegate (object s, EventArgs ea)
@@ -227,7 +227,7 @@ namespace BCF_Manager
                 ToolStripMenuItem publishNowItem = new ToolStripMenuItem(PRIVIVEX.Localization.GetText(Globals.GUI_MENU_PUBLISH_NOW))
                 {
                     AutoSize = true,
-                    Image = (Image)IconHelper.GetIconWithSuffix("Icon_PublishNow"),
+                    Image = IconHelper.GetIconWithSuffix("Icon_PublishNow"),
                     ImageScaling = ToolStripItemImageScaling.None
                 };
                 publishNowItem.Click += delegate (object s, EventArgs ea)
@@ -241,7 +241,7 @@ namespace BCF_Manager
                 ToolStripMenuItem discardReloadItem = new ToolStripMenuItem(PRIVIVEX.Localization.GetText(Globals.GUI_MENU_DISCARD_RELOAD))
                 {
                     AutoSize = true,
-                    Image = (Image)IconHelper.GetIconWithSuffix("Icon_Reload"),
+                    Image = IconHelper.GetIconWithSuffix("Icon_Reload"),
                     ImageScaling = ToolStripItemImageScaling.None
                 };
                 discardReloadItem.Click += delegate (object s, EventArgs ea)
@@ -255,7 +255,7 @@ namespace BCF_Manager
                 ToolStripMenuItem reloadItem = new ToolStripMenuItem(PRIVIVEX.Localization.GetText(Globals.GUI_MENU_RELOAD))
                 {
                     AutoSize = true,
-                    Image = (Image)IconHelper.GetIconWithSuffix("Icon_Reload"),
+                    Image = IconHelper.GetIconWithSuffix("Icon_Reload"),
                     ImageScaling = ToolStripItemImageScaling.None
                 };
                 reloadItem.Click += delegate (object s, EventArgs ea)
@@ -276,7 +276,7 @@ namespace BCF_Manager
                 ToolStripMenuItem viewInBcItem = new ToolStripMenuItem(PRIVIVEX.Localization.GetText(Globals.GUI_VIEW_IN_BC))
                 {
                     AutoSize = true,
-                    Image = (Image)IconHelper.GetIconWithSuffix("Icon_ViewInBC"),
+                    Image = IconHelper.GetIconWithSuffix("Icon_ViewInBC"),
                     ImageScaling = ToolStripItemImageScaling.None
                 };
                 viewInBcItem.Click += delegate (object s, EventArgs ea)
@@ -398,7 +398,7 @@ namespace BCF_Manager
                 // colour set. A mixed selection offers Set.
                 redFavoriteItem.Text = PRIVIVEX.Localization.GetText(e.AllInFavoritesSetRed ? Globals.GUI_MENU_RESET_RED_FAVORITE : Globals.GUI_MENU_SET_RED_FAVORITE);
                 redFavoriteItem.AutoSize = true;
-                redFavoriteItem.Image = (Image)IconHelper.GetIconWithSuffix(lastRedFavValue ? "Favorites_R_Selected" : "Favorites_R");
+                redFavoriteItem.Image = IconHelper.GetIconWithSuffix(lastRedFavValue ? "Favorites_R_Selected" : "Favorites_R");
                 redFavoriteItem.ImageScaling = ToolStripItemImageScaling.None;
                 redFavoriteItem.Click += delegate
                 {
@@ -408,7 +408,7 @@ namespace BCF_Manager
                 ToolStripMenuItem yellowFavoriteItem = new ToolStripMenuItem();
                 yellowFavoriteItem.Text = PRIVIVEX.Localization.GetText(e.AllInFavoritesSetYellow ? Globals.GUI_MENU_RESET_YELLOW_FAVORITE : Globals.GUI_MENU_SET_YELLOW_FAVORITE);
                 yellowFavoriteItem.AutoSize = true;
-                yellowFavoriteItem.Image = (Image)IconHelper.GetIconWithSuffix(lastYellowFavValue ? "Favorites_Y_Selected" : "Favorites_Y");
+                yellowFavoriteItem.Image = IconHelper.GetIconWithSuffix(lastYellowFavValue ? "Favorites_Y_Selected" : "Favorites_Y");
                 yellowFavoriteItem.ImageScaling = ToolStripItemImageScaling.None;
                 yellowFavoriteItem.Click += delegate
                 {
@@ -418,7 +418,7 @@ namespace BCF_Manager
                 ToolStripMenuItem greenFavoriteItem = new ToolStripMenuItem();
                 greenFavoriteItem.Text = PRIVIVEX.Localization.GetText(e.AllInFavoritesSetGreen ? Globals.GUI_MENU_RESET_GREEN_FAVORITE : Globals.GUI_MENU_SET_GREEN_FAVORITE);
                 greenFavoriteItem.AutoSize = true;
-                greenFavoriteItem.Image = (Image)IconHelper.GetIconWithSuffix(lastGreenFavValue ? "Favorites_G_Selected" : "Favorites_G");
+                greenFavoriteItem.Image = IconHelper.GetIconWithSuffix(lastGreenFavValue ? "Favorites_G_Selected" : "Favorites_G");
                 greenFavoriteItem.ImageScaling = ToolStripItemImageScaling.None;
                 greenFavoriteItem.Click += delegate
                 {

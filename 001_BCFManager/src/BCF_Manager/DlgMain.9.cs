@@ -646,7 +646,7 @@ public partial class DlgMain : UserControl
 
     private void UpdateProjectTitleStateImage()
     {
-        lblProjectOnlineStatus.Image = IsOnline() ? (Image)IconHelper.GetIconWithSuffix("Icon_CloudOnline") : (Image)IconHelper.GetIconWithSuffix("Icon_CloudOffline");
+        lblProjectOnlineStatus.Image = IsOnline() ? IconHelper.GetIconWithSuffix("Icon_CloudOnline") : IconHelper.GetIconWithSuffix("Icon_CloudOffline");
     }
 
     private void ResizeTop(object sender, EventArgs e)

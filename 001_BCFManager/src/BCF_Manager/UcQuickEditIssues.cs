@@ -16,7 +16,7 @@ namespace BCF_Manager {
 		/// <summary>
 		/// One line, bottom-aligned, with an ellipsis when a name does not fit.
 		/// </summary>
-		private static readonly StringFormat UserSelectStringFormat = new StringFormat((StringFormatFlags)StringFormatFlags.NoWrap) { Alignment = StringAlignment.Near, LineAlignment = StringAlignment.Far, Trimming = StringTrimming.EllipsisCharacter};
+		private static readonly StringFormat UserSelectStringFormat = new StringFormat(StringFormatFlags.NoWrap) { Alignment = StringAlignment.Near, LineAlignment = StringAlignment.Far, Trimming = StringTrimming.EllipsisCharacter};
 
 		/// <summary>
 		/// Two entries are equal when they share UserIndex. Name and guid are not compared.
