@@ -18,7 +18,7 @@ namespace BCF_Manager
         {
             using (Graphics g = Graphics.FromHwnd(IntPtr.Zero))
             {
-                return g.DpiX / 96f;
+                return g.DpiX / WindowsNative.DEFAULT_DPI_FLOAT;
             }
         }
 
