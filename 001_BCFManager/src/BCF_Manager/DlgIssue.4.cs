@@ -269,10 +269,10 @@ internal partial class DlgIssue : System.Windows.Forms.Form
                 {
                     for (uint issueApproverIndex = 0u; issueApproverIndex < numberOfApprovers && sameApprovers; issueApproverIndex++)
                     {
-                        BC_Approver approverByIndex = issue.GetApproverByIndex(issueApproverIndex);
+                        BC_Approver approver = issue.GetApproverByIndex(issueApproverIndex);
                         // Approvers on the issue are matched to combo entries through the
                         // project's user index, looked up by the user's GUID.
-                        uint userIndexByGuid = project.GetUserIndexByGuid(approverByIndex.m_pUser.GetGuid());
+                        uint userIndexByGuid = project.GetUserIndexByGuid(approver.m_pUser.GetGuid());
                         bool found = false;
                         foreach (uint item in selectedUserIndices)
                         {

@@ -34,11 +34,11 @@ public partial class DlgMain : UserControl
 			// The comment index is captured first and restored after ReloadIssueData, which resets
 			// the comment selection.
 			uint commentsSelectedCommentIndex = ucIssueDetails.CommentsSelectedCommentIndex;
-			BC_Issue issueByIssueIndex = GetIssueByIssueIndex(_issueDataIssueIndex);
-			BC_Comment commentByIndex = issueByIssueIndex.GetCommentByIndex(commentsSelectedCommentIndex);
-			if (replaceCommentSnapshot != null && replaceCommentSnapshot(commentByIndex))
+			BC_Issue issue = GetIssueByIssueIndex(_issueDataIssueIndex);
+			BC_Comment comment = issue.GetCommentByIndex(commentsSelectedCommentIndex);
+			if (replaceCommentSnapshot != null && replaceCommentSnapshot(comment))
 			{
-				MarkIssueChanged(issueByIssueIndex);
+				MarkIssueChanged(issue);
 				if (Globals._isTileView)
 				{
 					lvIssueTiles.Invalidate();
@@ -53,7 +53,7 @@ public partial class DlgMain : UserControl
 				{
 					IList<BC_Issue> issues = new List<BC_Issue>
 					{
-						issueByIssueIndex
+						issue
 					};
 					IList<uint> issueIndices = new List<uint> { _issueDataIssueIndex };
 					ExecuteAutoPush(issues, issueIndices, false);
@@ -98,10 +98,10 @@ public partial class DlgMain : UserControl
 			Cursor = System.Windows.Forms.Cursors.WaitCursor;
 			try
 			{
-				BC_Issue issueByIssueIndex = GetIssueByIssueIndex(_issueDataIssueIndex);
+				BC_Issue issue = GetIssueByIssueIndex(_issueDataIssueIndex);
 				uint commentsSelectedCommentIndex = ucIssueDetails.CommentsSelectedCommentIndex;
-				BC_Comment commentByIndex = issueByIssueIndex.GetCommentByIndex(commentsSelectedCommentIndex);
-				if (ManageComment.EditCommentSnapshotImage(commentByIndex, out var modifiedImageData))
+				BC_Comment comment = issue.GetCommentByIndex(commentsSelectedCommentIndex);
+				if (ManageComment.EditCommentSnapshotImage(comment, out var modifiedImageData))
 				{
 					VPCaptureImage_ReplaceCommentSnapshot(delegate(BC_Comment editComment)
 					{
@@ -683,12 +683,12 @@ public partial class DlgMain : UserControl
 
 	private void DeleteComment()
 	{
-		BC_Issue issueByIssueIndex = GetIssueByIssueIndex(_issueDataIssueIndex);
-		if (issueByIssueIndex != null)
+		BC_Issue issue = GetIssueByIssueIndex(_issueDataIssueIndex);
+		if (issue != null)
 		{
 			uint commentsSelectedCommentIndex = ucIssueDetails.CommentsSelectedCommentIndex;
 			uint selectedItemIndex = (uint)ucIssueDetails.CommentsSelectedItemIndex;
-			if (commentsSelectedCommentIndex != uint.MaxValue && issueByIssueIndex.CanRemoveCommentByIndex(commentsSelectedCommentIndex))
+			if (commentsSelectedCommentIndex != uint.MaxValue && issue.CanRemoveCommentByIndex(commentsSelectedCommentIndex))
 			{
 				DeleteComment(commentsSelectedCommentIndex);
 				UpdateIssueList(selectedOnly: true);

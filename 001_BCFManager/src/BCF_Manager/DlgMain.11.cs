@@ -719,8 +719,8 @@ namespace BCF_Manager
             if (issueIndex != uint.MaxValue)
             {
                 _issueDataIssueIndex = issueIndex;
-                BC_Issue issueByIssueIndex = GetIssueByIssueIndex(issueIndex);
-                LoadPicture(issueByIssueIndex);
+                BC_Issue issue = GetIssueByIssueIndex(issueIndex);
+                LoadPicture(issue);
             }
         }
 
