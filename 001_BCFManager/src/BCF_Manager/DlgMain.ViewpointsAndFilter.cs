@@ -34,11 +34,11 @@ public partial class DlgMain : UserControl
 			// The comment index is captured first and restored after ReloadIssueData, which resets
 			// the comment selection.
 			uint commentsSelectedCommentIndex = ucIssueDetails.CommentsSelectedCommentIndex;
-			BC_Issue issueByIssueIndex = GetIssueByIssueIndex(_issueDataIssueIndex);
-			BC_Comment commentByIndex = issueByIssueIndex.GetCommentByIndex(commentsSelectedCommentIndex);
-			if (replaceCommentSnapshot != null && replaceCommentSnapshot(commentByIndex))
+			BC_Issue issue = GetIssueByIssueIndex(_issueDataIssueIndex);
+			BC_Comment comment = issue.GetCommentByIndex(commentsSelectedCommentIndex);
+			if (replaceCommentSnapshot != null && replaceCommentSnapshot(comment))
 			{
-				MarkIssueChanged(issueByIssueIndex);
+				MarkIssueChanged(issue);
 				if (Globals._isTileView)
 				{
 					lvIssueTiles.Invalidate();
@@ -53,7 +53,7 @@ public partial class DlgMain : UserControl
 				{
 					IList<BC_Issue> issues = new List<BC_Issue>
 					{
-						issueByIssueIndex
+						issue
 					};
 					IList<uint> issueIndices = new List<uint> { _issueDataIssueIndex };
 					ExecuteAutoPush(issues, issueIndices, false);
@@ -68,9 +68,9 @@ public partial class DlgMain : UserControl
 				ucIssueDetails.Focus();
 			}
 		}
-		catch (Exception value)
+		catch (Exception ex)
 		{
-			Globals.HandleException(value);
+			Globals.HandleException(ex);
 		}
 	}
 
@@ -98,10 +98,10 @@ public partial class DlgMain : UserControl
 			Cursor = System.Windows.Forms.Cursors.WaitCursor;
 			try
 			{
-				BC_Issue issueByIssueIndex = GetIssueByIssueIndex(_issueDataIssueIndex);
+				BC_Issue issue = GetIssueByIssueIndex(_issueDataIssueIndex);
 				uint commentsSelectedCommentIndex = ucIssueDetails.CommentsSelectedCommentIndex;
-				BC_Comment commentByIndex = issueByIssueIndex.GetCommentByIndex(commentsSelectedCommentIndex);
-				if (ManageComment.EditCommentSnapshotImage(commentByIndex, out var modifiedImageData))
+				BC_Comment comment = issue.GetCommentByIndex(commentsSelectedCommentIndex);
+				if (ManageComment.EditCommentSnapshotImage(comment, out var modifiedImageData))
 				{
 					VPCaptureImage_ReplaceCommentSnapshot(delegate(BC_Comment editComment)
 					{
@@ -109,9 +109,9 @@ public partial class DlgMain : UserControl
 					});
 				}
 			}
-			catch (Exception value)
+			catch (Exception ex)
 			{
-				Globals.HandleException(value);
+				Globals.HandleException(ex);
 			}
 			finally
 			{
@@ -239,9 +239,9 @@ public partial class DlgMain : UserControl
 					return success;
 				});
 			}
-			catch (Exception value)
+			catch (Exception ex)
 			{
-				Globals.HandleException(value);
+				Globals.HandleException(ex);
 				MessageBox.Show(Localization.GetText(Globals.TEXT_ERROR_CREATING_SNAPSHOT), "JaltaTra BCF Manager", MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
 		}
@@ -341,9 +341,9 @@ public partial class DlgMain : UserControl
 				UseShellExecute = true
 			});
 		}
-		catch (Exception value)
+		catch (Exception ex)
 		{
-			Globals.HandleException(value);
+			Globals.HandleException(ex);
 		}
 	}
 
@@ -393,11 +393,11 @@ public partial class DlgMain : UserControl
 	/// </summary>
 	private void UpdateIssueUIAfterChanges(IList<BC_Issue> issues, IList<uint> issueIndices, bool updateActionButtons = false, bool sortIssues = false, bool refreshCommentsAndDetails = false, bool refreshIssueView = true)
 	{
-		List<BC_Issue> list = issues.ToList();
-		List<uint> list2 = issueIndices.ToList();
-		if (list.Count != 0)
+		List<BC_Issue> issueList = issues.ToList();
+		List<uint> issueIndexList = issueIndices.ToList();
+		if (issueList.Count != 0)
 		{
-			UpdateIssuesInDataTable(list, list2);
+			UpdateIssuesInDataTable(issueList, issueIndexList);
 			if (updateActionButtons)
 			{
 				ucQuickEditIssues.Issues = issues;
@@ -410,7 +410,7 @@ public partial class DlgMain : UserControl
 			{
 				ucIssueDetails.RefreshDetails();
 			}
-			SelectItemsByIssueIndices(list2);
+			SelectItemsByIssueIndices(issueIndexList);
 			if (refreshIssueView)
 			{
 				RefreshIssueView();
@@ -532,14 +532,14 @@ public partial class DlgMain : UserControl
 			{
 				try
 				{
-					BC_Comment bC_Comment = issue.CreateComment();
-					bC_Comment.SetText(e.Comment);
+					BC_Comment comment = issue.CreateComment();
+					comment.SetText(e.Comment);
 					// Each issue gets its own comment and viewpoint but shares the same image
 					// bytes. A failure on one issue is logged and the loop moves on to the rest.
-					BC_ViewPoint bC_ViewPoint = bC_Comment.CreateViewPointWithSortedComponents();
+					BC_ViewPoint viewPoint = comment.CreateViewPointWithSortedComponents();
 					if (App_Interface.hasModel && takeSnapshot)
-						SetView(!is2DView, bC_ViewPoint, Globals.saveComponentColor);
-					bC_ViewPoint.GetSnapShot().SetImage(data, (uint)data.Length);
+						SetView(!is2DView, viewPoint, Globals.saveComponentColor);
+					viewPoint.GetSnapShot().SetImage(data, (uint)data.Length);
 					anyCommentsWereAdded = true;
 				}
 				catch (Exception caughtEx)
@@ -674,21 +674,21 @@ public partial class DlgMain : UserControl
 				RefreshIssueView();
 				ShowIssueData(true);
 			}
-			catch (Exception value2)
+			catch (Exception ex)
 			{
-				Globals.HandleException(value2);
+				Globals.HandleException(ex);
 			}  
 		}
 	}
 
 	private void DeleteComment()
 	{
-		BC_Issue issueByIssueIndex = GetIssueByIssueIndex(_issueDataIssueIndex);
-		if (issueByIssueIndex != null)
+		BC_Issue issue = GetIssueByIssueIndex(_issueDataIssueIndex);
+		if (issue != null)
 		{
 			uint commentsSelectedCommentIndex = ucIssueDetails.CommentsSelectedCommentIndex;
 			uint selectedItemIndex = (uint)ucIssueDetails.CommentsSelectedItemIndex;
-			if (commentsSelectedCommentIndex != uint.MaxValue && issueByIssueIndex.CanRemoveCommentByIndex(commentsSelectedCommentIndex))
+			if (commentsSelectedCommentIndex != uint.MaxValue && issue.CanRemoveCommentByIndex(commentsSelectedCommentIndex))
 			{
 				DeleteComment(commentsSelectedCommentIndex);
 				UpdateIssueList(selectedOnly: true);
@@ -700,25 +700,25 @@ public partial class DlgMain : UserControl
 	private void UpdateIssueList(bool selectedOnly)
 	{
 		List<uint> issueIndices;
-		List<BC_Issue> list;
+		List<BC_Issue> issuesToUpdate;
 		if (selectedOnly)
 		{
-			list = GetSelectedIssues(includeClosedIssues: true);
+			issuesToUpdate = GetSelectedIssues(includeClosedIssues: true);
 			issueIndices = Globals._isTileView ? GetSelectedIssueIndicesFromTileView() : GetSelectedIssueIndicesFromListView();
 		}
 		else
 		{
-			list = GetAllVisibleIssues(includeClosedIssues: true);
+			issuesToUpdate = GetAllVisibleIssues(includeClosedIssues: true);
 			issueIndices = GetAllIssueIndices();
 		}
-		UpdateIssuesInDataTable(list, issueIndices);
+		UpdateIssuesInDataTable(issuesToUpdate, issueIndices);
 		SortIssues();
 		if (selectedOnly)
 		{
 			// Assumes at least one issue is selected. An empty selection would throw here.
-			uint itemIndex = issueIndices[0];
-			FocusOnItemByIssueIndex(itemIndex, false);
-			SelectItemByIssueIndex(itemIndex);
+			uint issueIndex = issueIndices[0];
+			FocusOnItemByIssueIndex(issueIndex, false);
+			SelectItemByIssueIndex(issueIndex);
 		}
 	}
 

@@ -40,11 +40,11 @@ namespace BCF_Manager {
 
                 // Offsets center the crop window; they are zero on the kept dimension and
                 // fractions are truncated by the int casts below.
-                var p1 = (pb.Image.Width - newWidth) / 2;
-                var p2 = (pb.Image.Height - newHeight) / 2;
+                var offsetX = (pb.Image.Width - newWidth) / 2;
+                var offsetY = (pb.Image.Height - newHeight) / 2;
 
 
-                section = new Rectangle( new Point( (int)p1, (int)p2 ), new Size( (int)newWidth, (int)newHeight ) );
+                section = new Rectangle( new Point( (int)offsetX, (int)offsetY ), new Size( (int)newWidth, (int)newHeight ) );
 
 
                 // The previous image is replaced but not disposed here.
@@ -81,10 +81,10 @@ namespace BCF_Manager {
                 var newWidth = resized * size.Width;
                 var newHeight = resized * size.Height;
 
-                var p1 = (image.Width - newWidth) / 2;
-                var p2 = (image.Height - newHeight) / 2;
+                var offsetX = (image.Width - newWidth) / 2;
+                var offsetY = (image.Height - newHeight) / 2;
 
-                Rectangle section = new Rectangle(new Point((int)p1, (int)p2), new Size((int)newWidth, (int)newHeight));
+                Rectangle section = new Rectangle(new Point((int)offsetX, (int)offsetY), new Size((int)newWidth, (int)newHeight));
                 return CropImage((Bitmap)image, section);
             }
             catch (Exception ex)
@@ -534,20 +534,20 @@ namespace BCF_Manager {
             // Active is the fallback for any status code not listed.
             string issueStatus = Localization.GetText( STATUS_ACTIVE );
             switch ( status ) {
-                case (uint)BC_IssueStatus.IssueStatusActive:
+                case BC_IssueStatus.IssueStatusActive:
                     issueStatus = Localization.GetText( STATUS_ACTIVE );
                     break;
-                case (uint)BC_IssueStatus.IssueStatusResolved:
+                case BC_IssueStatus.IssueStatusResolved:
                     issueStatus = Localization.GetText( STATUS_RESOLVED );
                     break;
-                case (uint)BC_IssueStatus.IssueStatusClosed:
+                case BC_IssueStatus.IssueStatusClosed:
                     issueStatus = Localization.GetText( STATUS_CLOSED );
                     break;
             }
 
             // A resolved issue the current user may approve or disapprove shows its approval state
             // instead of "resolved".
-            if (status == (uint)BC_IssueStatus.IssueStatusResolved) {
+            if (status == BC_IssueStatus.IssueStatusResolved) {
                     if (issue.IsOperationAllowed(BC_Operation.operationIssueActionApprove) || issue.IsOperationAllowed(BC_Operation.operationIssueActionDisapprove)) {
                         switch (issue.GetApprovalStatus()) {
                         case BC_ApprovalStatus.approvalStatusUnchanged:
