@@ -32,15 +32,15 @@ namespace WindowFinder
         private IntPtr FindAmongTopLevelWindows()
         {
             // The top-level windows to compare against the active window.
-            IEnumerable<IntPtr> windows = XNXO3H7oRH();
+            IEnumerable<IntPtr> windows = GetAllChildHandlesFromApplicationMainWindow();
             return FindMatchingWindow(windows);
         }
 
         private IntPtr FindAmongChildWindows()
         {
-            // Child windows are taken from the window that this static method returns.
-            IntPtr pParentWindow = Win32Windows.WindowEnumeratorBase.GVUO0pGdDy();
-            IEnumerable<IntPtr> children = b5POQvEjel(pParentWindow);
+            // Child windows are taken from the desktop window.
+            IntPtr pParentWindow = Win32Windows.WindowEnumeratorBase.GetDesktopWindow();
+            IEnumerable<IntPtr> children = GetAllChildHandles(pParentWindow);
             return FindMatchingWindow(children);
         }
 
@@ -50,11 +50,11 @@ namespace WindowFinder
             {
                 // The class name must match exactly, but the caption only has to contain the
                 // active caption.
-                if (pavOv3fGdu(pChild) == _activeWindowClassName)
+                if (GetClassNameOfWindow(pChild) == _activeWindowClassName)
                 {
                     // Get the window handle of the window which caption is checked
-                    IntPtr pWindowActive = LyuOD8W40U(pChild);
-                    if (rExOJl16Pi(pWindowActive).Contains(_activeWindowCaption))
+                    IntPtr pWindowActive = GetAncestor(pChild);
+                    if (GetCaptionOfWindow(pWindowActive).Contains(_activeWindowCaption))
                     {
                         return pChild;
                     }
