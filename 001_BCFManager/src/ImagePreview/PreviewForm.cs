@@ -63,13 +63,13 @@ namespace ImagePreview
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void LoadSnapshot(string A_1)
+		public void LoadSnapshot(string folder)
 		{
 			try
 			{
-				// The name is the folder and FILE_SNAPSHOT joined with no separator, so A_1 must
+				// The name is the folder and FILE_SNAPSHOT joined with no separator, so folder must
 				// already end with a path separator or the file is looked for beside the folder.
-				using (FileStream fileStream = new FileStream((string)PreviewForm.ConcatStrings(A_1, AppSettingsHost.PreviewSettings.FILE_SNAPSHOT), FileMode.Open, FileAccess.Read))
+				using (FileStream fileStream = new FileStream((string)PreviewForm.ConcatStrings(folder, AppSettingsHost.PreviewSettings.FILE_SNAPSHOT), FileMode.Open, FileAccess.Read))
 				{
 					using (Image image = (Image)PreviewForm.LoadImageFromStream(fileStream))
 					{
@@ -90,9 +90,9 @@ namespace ImagePreview
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void SetPreviewImage(Image A_1)
+		public void SetPreviewImage(Image image)
 		{
-			PreviewForm.SetPictureImage(this.pictPreview, A_1);
+			PreviewForm.SetPictureImage(this.pictPreview, image);
 			PreviewForm.InvalidateControl(this.pictPreview);
 			// Unlike LoadSnapshot, this does not catch anything; the given image is shown as is
 			// and not copied here.
@@ -100,7 +100,7 @@ namespace ImagePreview
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void PreviewForm_FormClosing(object A_1, FormClosingEventArgs A_2)
+		private void PreviewForm_FormClosing(object sender, FormClosingEventArgs e)
 		{
 			// Location and size are read before ResetPreviewState runs, so the values saved are
 			// those of the form as the user left it.
@@ -114,13 +114,13 @@ namespace ImagePreview
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void PreviewForm_Resize(object A_1, EventArgs A_2)
+		private void PreviewForm_Resize(object sender, EventArgs e)
 		{
 			this.FitPreviewToClient();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void pictPreview_Click(object A_1, EventArgs A_2)
+		private void pictPreview_Click(object sender, EventArgs e)
 		{
 			// Clicking anywhere on the picture closes the dialog, as the resize/click tooltip
 			// tells the user.
@@ -128,21 +128,21 @@ namespace ImagePreview
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void PreviewForm_Shown(object A_1, EventArgs A_2)
+		private void PreviewForm_Shown(object sender, EventArgs e)
 		{
 			PreviewForm.ReportFormShown(this);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		protected override void Dispose(bool A_1)
+		protected override void Dispose(bool disposing)
 		{
 			// Only the designer container is disposed here; the picture's image is not disposed by
 			// this form.
-			if (A_1 && this.components != null)
+			if (disposing && this.components != null)
 			{
 				PreviewForm.DisposeObject(this.components);
 			}
-			base.Dispose(A_1);
+			base.Dispose(disposing);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -191,124 +191,124 @@ namespace ImagePreview
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetResourceObject(int A_0)
+		internal static object GetResourceObject(int id)
 		{
 			// Returns object, so callers cast to string.
-			return ResourceAccess.StringResources.auqRUphsSrL(A_0);
+			return ResourceAccess.StringResources.auqRUphsSrL(id);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetLocalizedText(object A_0)
+		internal static object GetLocalizedText(object key)
 		{
-			return PRIVIVEX.Localization.GetText((string)A_0);
+			return PRIVIVEX.Localization.GetText((string)key);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object ConcatStrings(object A_0, object A_1)
+		internal static object ConcatStrings(object first, object second)
 		{
 			// A null part counts as empty in string.Concat, so a missing prefix or file name does
 			// not throw here.
-			return string.Concat((string)A_0, (string)A_1);
+			return string.Concat((string)first, (string)second);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetControlText(object m_A_0, object A_1)
+		internal static void SetControlText(object target, object value)
 		{
-			((Control)m_A_0).Text = (string)A_1;
+			((Control)target).Text = (string)value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetToolTipText(object m_A_0, object A_1, object A_2)
+		internal static void SetToolTipText(object toolTip, object control, object text)
 		{
-			((ToolTip)m_A_0).SetToolTip((Control)A_1, (string)A_2);
+			((ToolTip)toolTip).SetToolTip((Control)control, (string)text);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetFormLocation(object m_A_0, Point A_1)
+		internal static void SetFormLocation(object target, Point value)
 		{
-			((Form)m_A_0).Location = A_1;
+			((Form)target).Location = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetControlWidth(object m_A_0, int A_1)
+		internal static void SetControlWidth(object target, int value)
 		{
-			((Control)m_A_0).Width = A_1;
+			((Control)target).Width = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetControlHeight(object m_A_0, int A_1)
+		internal static void SetControlHeight(object target, int value)
 		{
-			((Control)m_A_0).Height = A_1;
+			((Control)target).Height = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static Size GetClientSize(object m_A_0)
+		internal static Size GetClientSize(object target)
 		{
-			return ((Form)m_A_0).ClientSize;
+			return ((Form)target).ClientSize;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetPictureWidth(object m_A_0, int A_1)
+		internal static void SetPictureWidth(object target, int value)
 		{
-			((Control)m_A_0).Width = A_1;
+			((Control)target).Width = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetPictureHeight(object m_A_0, int A_1)
+		internal static void SetPictureHeight(object target, int value)
 		{
-			((Control)m_A_0).Height = A_1;
+			((Control)target).Height = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object LoadImageFromStream(object m_A_0)
+		internal static object LoadImageFromStream(object stream)
 		{
 			// Throws on data that is not an image format GDI+ can read; LoadSnapshot catches that.
-			return Image.FromStream((Stream)m_A_0);
+			return Image.FromStream((Stream)stream);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetPictureImage(object m_A_0, object A_1)
+		internal static void SetPictureImage(object target, object value)
 		{
-			((PictureBox)m_A_0).Image = (Image)A_1;
+			((PictureBox)target).Image = (Image)value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void InvalidateControl(object m_A_0)
+		internal static void InvalidateControl(object target)
 		{
-			((Control)m_A_0).Invalidate();
+			((Control)target).Invalidate();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void DisposeObject(object m_A_0)
+		internal static void DisposeObject(object target)
 		{
-			((IDisposable)m_A_0).Dispose();
+			((IDisposable)target).Dispose();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void LogException(object A_0)
+		internal static void LogException(object exception)
 		{
-			AppSettingsHost.PreviewSettings.d3rEbq0xw3(A_0);
+			AppSettingsHost.PreviewSettings.d3rEbq0xw3(exception);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static DialogResult ShowDialogForm(object m_A_0)
+		internal static DialogResult ShowDialogForm(object target)
 		{
 			// Modal; the return value is ignored by both callers.
-			return ((Form)m_A_0).ShowDialog();
+			return ((Form)target).ShowDialog();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static Point GetFormLocation(object m_A_0)
+		internal static Point GetFormLocation(object target)
 		{
-			return ((Form)m_A_0).Location;
+			return ((Form)target).Location;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static Size GetFormSize(object m_A_0)
+		internal static Size GetFormSize(object target)
 		{
 			// Outer size including the border, matching what the constructor restores through
 			// Width and Height.
-			return ((Form)m_A_0).Size;
+			return ((Form)target).Size;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -318,141 +318,141 @@ namespace ImagePreview
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void CloseForm(object m_A_0)
+		internal static void CloseForm(object target)
 		{
-			((Form)m_A_0).Close();
+			((Form)target).Close();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void ReportFormShown(object A_0)
+		internal static void ReportFormShown(object target)
 		{
-			AppSettingsHost.PreviewSettings.fg1kF1AqIQ(A_0);
+			AppSettingsHost.PreviewSettings.fg1kF1AqIQ(target);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void BeginInitialize(object m_A_0)
+		internal static void BeginInitialize(object target)
 		{
-			((ISupportInitialize)m_A_0).BeginInit();
+			((ISupportInitialize)target).BeginInit();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SuspendControlLayout(object m_A_0)
+		internal static void SuspendControlLayout(object target)
 		{
-			((Control)m_A_0).SuspendLayout();
+			((Control)target).SuspendLayout();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetDialogResult(object m_A_0, DialogResult A_1)
+		internal static void SetDialogResult(object target, DialogResult value)
 		{
-			((Button)m_A_0).DialogResult = A_1;
+			((Button)target).DialogResult = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetControlLocation(object m_A_0, Point A_1)
+		internal static void SetControlLocation(object target, Point value)
 		{
-			((Control)m_A_0).Location = A_1;
+			((Control)target).Location = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetControlName(object m_A_0, object A_1)
+		internal static void SetControlName(object target, object value)
 		{
-			((Control)m_A_0).Name = (string)A_1;
+			((Control)target).Name = (string)value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetControlSize(object m_A_0, Size A_1)
+		internal static void SetControlSize(object target, Size value)
 		{
-			((Control)m_A_0).Size = A_1;
+			((Control)target).Size = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetControlTabIndex(object m_A_0, int A_1)
+		internal static void SetControlTabIndex(object target, int value)
 		{
-			((Control)m_A_0).TabIndex = A_1;
+			((Control)target).TabIndex = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetUseVisualStyleBackColor(object m_A_0, bool A_1)
+		internal static void SetUseVisualStyleBackColor(object target, bool value)
 		{
-			((ButtonBase)m_A_0).UseVisualStyleBackColor = A_1;
+			((ButtonBase)target).UseVisualStyleBackColor = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetControlDock(object m_A_0, DockStyle A_1)
+		internal static void SetControlDock(object target, DockStyle value)
 		{
-			((Control)m_A_0).Dock = A_1;
+			((Control)target).Dock = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetPictureSizeMode(object m_A_0, PictureBoxSizeMode A_1)
+		internal static void SetPictureSizeMode(object target, PictureBoxSizeMode value)
 		{
-			((PictureBox)m_A_0).SizeMode = A_1;
+			((PictureBox)target).SizeMode = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetPictureTabIndex(object m_A_0, int A_1)
+		internal static void SetPictureTabIndex(object target, int value)
 		{
-			((PictureBox)m_A_0).TabIndex = A_1;
+			((PictureBox)target).TabIndex = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetPictureTabStop(object m_A_0, bool A_1)
+		internal static void SetPictureTabStop(object target, bool value)
 		{
-			((PictureBox)m_A_0).TabStop = A_1;
+			((PictureBox)target).TabStop = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetPictureWaitOnLoad(object m_A_0, bool A_1)
+		internal static void SetPictureWaitOnLoad(object target, bool value)
 		{
-			((PictureBox)m_A_0).WaitOnLoad = A_1;
+			((PictureBox)target).WaitOnLoad = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void AddControlClickHandler(object m_A_0, object A_1)
+		internal static void AddControlClickHandler(object target, object handler)
 		{
-			((Control)m_A_0).Click += (EventHandler)A_1;
+			((Control)target).Click += (EventHandler)handler;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetAutoScaleDimensions(object m_A_0, SizeF A_1)
+		internal static void SetAutoScaleDimensions(object target, SizeF value)
 		{
-			((ContainerControl)m_A_0).AutoScaleDimensions = A_1;
+			((ContainerControl)target).AutoScaleDimensions = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetAutoScaleMode(object m_A_0, AutoScaleMode A_1)
+		internal static void SetAutoScaleMode(object target, AutoScaleMode value)
 		{
-			((ContainerControl)m_A_0).AutoScaleMode = A_1;
+			((ContainerControl)target).AutoScaleMode = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetCancelButton(object m_A_0, object A_1)
+		internal static void SetCancelButton(object target, object button)
 		{
-			((Form)m_A_0).CancelButton = (IButtonControl)A_1;
+			((Form)target).CancelButton = (IButtonControl)button;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetClientSize(object m_A_0, Size A_1)
+		internal static void SetClientSize(object target, Size value)
 		{
-			((Form)m_A_0).ClientSize = A_1;
+			((Form)target).ClientSize = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetControls(object m_A_0)
+		internal static object GetControls(object target)
 		{
-			return ((Control)m_A_0).Controls;
+			return ((Control)target).Controls;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void AddControl(object m_A_0, object A_1)
+		internal static void AddControl(object collection, object control)
 		{
-			((Control.ControlCollection)m_A_0).Add((Control)A_1);
+			((Control.ControlCollection)collection).Add((Control)control);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetFormBorderStyle(object m_A_0, FormBorderStyle A_1)
+		internal static void SetFormBorderStyle(object target, FormBorderStyle value)
 		{
-			((Form)m_A_0).FormBorderStyle = A_1;
+			((Form)target).FormBorderStyle = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -462,72 +462,72 @@ namespace ImagePreview
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetFormIcon(object m_A_0, object A_1)
+		internal static void SetFormIcon(object target, object icon)
 		{
-			((Form)m_A_0).Icon = (Icon)A_1;
+			((Form)target).Icon = (Icon)icon;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetMaximizeBox(object m_A_0, bool A_1)
+		internal static void SetMaximizeBox(object target, bool value)
 		{
-			((Form)m_A_0).MaximizeBox = A_1;
+			((Form)target).MaximizeBox = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetMinimizeBox(object m_A_0, bool A_1)
+		internal static void SetMinimizeBox(object target, bool value)
 		{
-			((Form)m_A_0).MinimizeBox = A_1;
+			((Form)target).MinimizeBox = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetMinimumSize(object m_A_0, Size A_1)
+		internal static void SetMinimumSize(object target, Size value)
 		{
-			((Control)m_A_0).MinimumSize = A_1;
+			((Control)target).MinimumSize = value;
 		}
 
 		/// <summary>
 		/// Sets Name, the same property as SetControlName; it does not change the caption.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetDisplayName(object m_A_0, object A_1)
+		internal static void SetDisplayName(object target, object value)
 		{
-			((Control)m_A_0).Name = (string)A_1;
+			((Control)target).Name = (string)value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetStartPosition(object m_A_0, FormStartPosition A_1)
+		internal static void SetStartPosition(object target, FormStartPosition value)
 		{
-			((Form)m_A_0).StartPosition = A_1;
+			((Form)target).StartPosition = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void AddFormClosingHandler(object m_A_0, object A_1)
+		internal static void AddFormClosingHandler(object target, object handler)
 		{
-			((Form)m_A_0).FormClosing += (FormClosingEventHandler)A_1;
+			((Form)target).FormClosing += (FormClosingEventHandler)handler;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void AddFormShownHandler(object m_A_0, object A_1)
+		internal static void AddFormShownHandler(object target, object handler)
 		{
-			((Form)m_A_0).Shown += (EventHandler)A_1;
+			((Form)target).Shown += (EventHandler)handler;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void AddResizeHandler(object m_A_0, object A_1)
+		internal static void AddResizeHandler(object target, object handler)
 		{
-			((Control)m_A_0).Resize += (EventHandler)A_1;
+			((Control)target).Resize += (EventHandler)handler;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void EndInitialize(object m_A_0)
+		internal static void EndInitialize(object target)
 		{
-			((ISupportInitialize)m_A_0).EndInit();
+			((ISupportInitialize)target).EndInit();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void ResumeControlLayout(object m_A_0, bool A_1)
+		internal static void ResumeControlLayout(object target, bool performLayout)
 		{
-			((Control)m_A_0).ResumeLayout(A_1);
+			((Control)target).ResumeLayout(performLayout);
 		}
 	}
 }
