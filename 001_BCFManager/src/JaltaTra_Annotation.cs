@@ -6,8 +6,8 @@ public class JaltaTra_Annotation {
   /// <summary>
   /// Any code not listed returns -1. No listed case returns -1, so -1 marks an unmatched input.
   /// </summary>
-  internal static int MapCode(int c) {
-    switch (c) {
+  internal static int MapCode(int code) {
+    switch (code) {
     case 79:
       return -23;
     case 81:
@@ -32,8 +32,8 @@ public class JaltaTra_Annotation {
   /// <summary>
   /// Same rule as MapCode: an unmatched input gives -1.
   /// </summary>
-  internal static int MapIndex(int c) {
-    switch (c) {
+  internal static int MapIndex(int index) {
+    switch (index) {
     case 96:
       return -53;
     case 97:

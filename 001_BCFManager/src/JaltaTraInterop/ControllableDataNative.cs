@@ -63,79 +63,79 @@ internal class ControllableDataNative {
     
 
     [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    private static void SetPendingApplicationException (object c) {
-      PendingExceptionState.SetPending(new System.ApplicationException((string)c, (System.Exception)PendingExceptionState.TakePendingException()));
+    private static void SetPendingApplicationException (object message) {
+      PendingExceptionState.SetPending(new System.ApplicationException((string)message, (System.Exception)PendingExceptionState.TakePendingException()));
     }
 
     [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    private static void SetPendingArithmeticException (object c) {
-      PendingExceptionState.SetPending(new System.ArithmeticException((string)c, (System.Exception)PendingExceptionState.TakePendingException()));
+    private static void SetPendingArithmeticException (object message) {
+      PendingExceptionState.SetPending(new System.ArithmeticException((string)message, (System.Exception)PendingExceptionState.TakePendingException()));
     }
     
     [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    private static void SetPendingDivideByZeroException (object c) {
-      PendingExceptionState.SetPending(new System.DivideByZeroException((string)c, (System.Exception)PendingExceptionState.TakePendingException()));
+    private static void SetPendingDivideByZeroException (object message) {
+      PendingExceptionState.SetPending(new System.DivideByZeroException((string)message, (System.Exception)PendingExceptionState.TakePendingException()));
     }
     
     [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    private static void SetPendingIndexOutOfRangeException (object c) {
-      PendingExceptionState.SetPending(new System.IndexOutOfRangeException((string)c, (System.Exception)PendingExceptionState.TakePendingException()));
+    private static void SetPendingIndexOutOfRangeException (object message) {
+      PendingExceptionState.SetPending(new System.IndexOutOfRangeException((string)message, (System.Exception)PendingExceptionState.TakePendingException()));
     }
     
     [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    private static void SetPendingInvalidCastException (object c) {
-      PendingExceptionState.SetPending(new System.InvalidCastException((string)c, (System.Exception)PendingExceptionState.TakePendingException()));
+    private static void SetPendingInvalidCastException (object message) {
+      PendingExceptionState.SetPending(new System.InvalidCastException((string)message, (System.Exception)PendingExceptionState.TakePendingException()));
     }
     
     [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    private static void SetPendingInvalidOperationException (object c) {
-      PendingExceptionState.SetPending(new System.InvalidOperationException((string)c, (System.Exception)PendingExceptionState.TakePendingException()));
+    private static void SetPendingInvalidOperationException (object message) {
+      PendingExceptionState.SetPending(new System.InvalidOperationException((string)message, (System.Exception)PendingExceptionState.TakePendingException()));
     }
     
     [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    private static void SetPendingIOException (object c) {
-      PendingExceptionState.SetPending(new System.IO.IOException((string)c, (System.Exception)PendingExceptionState.TakePendingException()));
+    private static void SetPendingIOException (object message) {
+      PendingExceptionState.SetPending(new System.IO.IOException((string)message, (System.Exception)PendingExceptionState.TakePendingException()));
     }
     
     [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    private static void SetPendingNullReferenceException (object c) {
-      PendingExceptionState.SetPending(new System.NullReferenceException((string)c, (System.Exception)PendingExceptionState.TakePendingException()));
+    private static void SetPendingNullReferenceException (object message) {
+      PendingExceptionState.SetPending(new System.NullReferenceException((string)message, (System.Exception)PendingExceptionState.TakePendingException()));
     }
     
     [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    private static void SetPendingOutOfMemoryException (object c) {
-      PendingExceptionState.SetPending(new System.OutOfMemoryException((string)c, (System.Exception)PendingExceptionState.TakePendingException()));
+    private static void SetPendingOutOfMemoryException (object message) {
+      PendingExceptionState.SetPending(new System.OutOfMemoryException((string)message, (System.Exception)PendingExceptionState.TakePendingException()));
     }
     
     [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    private static void SetPendingOverflowException (object c) {
-      PendingExceptionState.SetPending(new System.OverflowException((string)c, (System.Exception)PendingExceptionState.TakePendingException()));
+    private static void SetPendingOverflowException (object message) {
+      PendingExceptionState.SetPending(new System.OverflowException((string)message, (System.Exception)PendingExceptionState.TakePendingException()));
     }
     
     [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    private static void SetPendingSystemException (object c) {
-      PendingExceptionState.SetPending(new System.SystemException((string)c, (System.Exception)PendingExceptionState.TakePendingException()));
+    private static void SetPendingSystemException (object message) {
+      PendingExceptionState.SetPending(new System.SystemException((string)message, (System.Exception)PendingExceptionState.TakePendingException()));
     }
     
     [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    private static void SetPendingArgumentException (object c, object e) {
-      PendingExceptionState.SetPending(new System.ArgumentException((string)c, (string)e, (System.Exception)PendingExceptionState.TakePendingException()));
+    private static void SetPendingArgumentException (object message, object paramName) {
+      PendingExceptionState.SetPending(new System.ArgumentException((string)message, (string)paramName, (System.Exception)PendingExceptionState.TakePendingException()));
     }
     
     [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    private static void SetPendingArgumentNullException (object c, object e) {
+    private static void SetPendingArgumentNullException (object message, object paramName) {
       System.Exception inner = PendingExceptionState.TakePendingException();
       if (inner != null)
-        c += " Inner Exception: " + inner.Message;
-      PendingExceptionState.SetPending(new System.ArgumentNullException((string)e, (string)c));
+        message += " Inner Exception: " + inner.Message;
+      PendingExceptionState.SetPending(new System.ArgumentNullException((string)paramName, (string)message));
     }
     
     [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    private static void SetPendingArgumentOutOfRangeException (object c, object e) {
+    private static void SetPendingArgumentOutOfRangeException (object message, object paramName) {
       System.Exception inner = PendingExceptionState.TakePendingException();
       if (inner != null)
-        c += " Inner Exception: " + inner.Message;
-      PendingExceptionState.SetPending(new System.ArgumentOutOfRangeException((string)e, (string)c));
+        message += " Inner Exception: " + inner.Message;
+      PendingExceptionState.SetPending(new System.ArgumentOutOfRangeException((string)paramName, (string)message));
     }
   }
   
@@ -156,10 +156,10 @@ internal class ControllableDataNative {
     }
 
     [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    static public void SetPending(object c) {
+    static public void SetPending(object exception) {
       if (pendingException != null)
-        throw new System.ApplicationException("Plugin Controller" + ": Pending" + "\n" + pendingException.ToString() + "\n" + "Cannot throw exception", (System.Exception)c);
-      pendingException = (System.Exception)c;
+        throw new System.ApplicationException("Plugin Controller" + ": Pending" + "\n" + pendingException.ToString() + "\n" + "Cannot throw exception", (System.Exception)exception);
+      pendingException = (System.Exception)exception;
       lock (typeof(ControllableDataNative.PendingExceptionState)) {
         numExceptionsPending++;
       }
@@ -191,8 +191,8 @@ internal class ControllableDataNative {
       new ControllableDataNative.StringHelper.StringCallback(CreateString);
     
     [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    private static string CreateString(object c) {
-      return (string)c;
+    private static string CreateString(object message) {
+      return (string)message;
     }
     
     static StringHelper() {

@@ -11,10 +11,10 @@ namespace MenuIcons
         /// </summary>
         public string iconName;
         public ToolStripMenuItem control; 
-        public MenuItemIcon( ToolStripMenuItem e, string g)
+        public MenuItemIcon( ToolStripMenuItem menuItem, string icon)
         {
-            iconName = g;
-            control = e;
+            iconName = icon;
+            control = menuItem;
         }
     }
 }

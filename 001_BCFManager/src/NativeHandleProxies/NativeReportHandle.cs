@@ -8,15 +8,15 @@ namespace NativeHandleProxies
 	internal partial class NativeReportHandle : IDisposable
 	{
 		/// <summary>
-		/// Wraps a native report object; when e is true this instance owns the native memory and
-		/// frees it in Dispose.
+		/// Wraps a native report object; when cMemoryOwn is true this instance owns the native
+		/// memory and frees it in Dispose.
 		/// </summary>
-		internal NativeReportHandle(IntPtr c, bool e)
+		internal NativeReportHandle(IntPtr cPtr, bool cMemoryOwn)
 		{
 			NativeReportHandle.InitializeRuntime();
 			NativeReportHandle.InitializeInstance(this);
-			this.swigCMemOwn = e;
-			this.swigCPtr = new HandleRef(this, c);
+			this.swigCMemOwn = cMemoryOwn;
+			this.swigCPtr = new HandleRef(this, cPtr);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -25,11 +25,11 @@ namespace NativeHandleProxies
 			RuntimeSupport.Bootstrapper.QaeZsT5zU8tha();
 		}
 
-		internal static HandleRef GetHandle(object c)
+		internal static HandleRef GetHandle(object obj)
 		{
-			if (c != null)
+			if (obj != null)
 			{
-				return ((NativeReportHandle)c).swigCPtr;
+				return ((NativeReportHandle)obj).swigCPtr;
 			}
 			return new HandleRef(null, IntPtr.Zero);
 		}
@@ -40,10 +40,10 @@ namespace NativeHandleProxies
 		/// </summary>
 		public virtual void Dispose()
 		{
-			bool e = false;
+			bool lockTaken = false;
 			try
 			{
-				Monitor.Enter(this, ref e);
+				Monitor.Enter(this, ref lockTaken);
 				if (this.swigCPtr.Handle != IntPtr.Zero)
 				{
 					bool swigCMemOwn = this.swigCMemOwn;
@@ -61,7 +61,7 @@ namespace NativeHandleProxies
 			}
 			finally
 			{
-				if (e)
+				if (lockTaken)
 				{
 					Monitor.Exit(this);
 				}

@@ -163,12 +163,12 @@ namespace NativeInterop2 {
         }
     }
 
-    public static void SetPendingException(object c) {
+    public static void SetPendingException(object exception) {
       if (pendingException != null) {
-        throw new System.ApplicationException(GetResourceString(75662) + pendingException.ToString() + GetResourceString(75842), (System.Exception) c);
+        throw new System.ApplicationException(GetResourceString(75662) + pendingException.ToString() + GetResourceString(75842), (System.Exception) exception);
       }
 
-      pendingException = (System.Exception) c;
+      pendingException = (System.Exception) exception;
       lock (typeof(NativeBindings)) {
         numExceptionsPending++;
       }
@@ -203,8 +203,8 @@ namespace NativeInterop2 {
     [DllImport("JaltaTra_csx", EntryPoint="SWIGRegisterStringCallback_JaltaTra_Enumerations", CharSet=CharSet.Unicode)]
     public static extern void SWIGRegisterStringCallback_JaltaTra_Enumerations(StringCallback p0);
 
-    private static string CreateString(string c) {
-      return c;
+    private static string CreateString(string message) {
+      return message;
     }
 
     static StringHelper() {

@@ -8,15 +8,15 @@ namespace NativeTextProxies
 	internal partial class NativeTextHandle : IDisposable
 	{
 		/// <summary>
-		/// Wraps a native text object with title, label, description and enabled flag; e says
-		/// whether this instance frees the native memory.
+		/// Wraps a native text object with title, label, description and enabled flag;
+		/// cMemoryOwn says whether this instance frees the native memory.
 		/// </summary>
-		internal NativeTextHandle(IntPtr c, bool e)
+		internal NativeTextHandle(IntPtr cPtr, bool cMemoryOwn)
 		{
 			NativeTextHandle.InitializeRuntime();
 			NativeTextHandle.InitializeInstance(this);
-			this.swigCMemOwn = e;
-			this.swigCPtr = new HandleRef(this, c);
+			this.swigCMemOwn = cMemoryOwn;
+			this.swigCPtr = new HandleRef(this, cPtr);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -29,11 +29,11 @@ namespace NativeTextProxies
 		/// A null argument yields a zero handle, which is what the native side receives for a
 		/// missing object.
 		/// </summary>
-		internal static HandleRef GetHandle(object c)
+		internal static HandleRef GetHandle(object obj)
 		{
-			if (c != null)
+			if (obj != null)
 			{
-				return ((NativeTextHandle)c).swigCPtr;
+				return ((NativeTextHandle)obj).swigCPtr;
 			}
 			return new HandleRef(null, IntPtr.Zero);
 		}
@@ -44,10 +44,10 @@ namespace NativeTextProxies
 		/// </summary>
 		public virtual void Dispose()
 		{
-			bool e = false;
+			bool lockTaken = false;
 			try
 			{
-				Monitor.Enter(this, ref e);
+				Monitor.Enter(this, ref lockTaken);
 				if (this.swigCPtr.Handle != IntPtr.Zero)
 				{
 					bool swigCMemOwn = this.swigCMemOwn;
@@ -64,7 +64,7 @@ namespace NativeTextProxies
 			}
 			finally
 			{
-				if (e)
+				if (lockTaken)
 				{
 					Monitor.Exit(this);
 				}
@@ -76,9 +76,9 @@ namespace NativeTextProxies
 			return NativeTextApi.MJrbwEg28s(this.swigCPtr);
 		}
 
-		public void SetTitle(string c)
+		public void SetTitle(string title)
 		{
-			NativeTextApi.bpKbkGaOEs(this.swigCPtr, c);
+			NativeTextApi.bpKbkGaOEs(this.swigCPtr, title);
 			// The native setter reports failure through a shared pending error rather than a
 			// return value, so it must be checked right after the call.
 			bool flag = NativeTextHandle.HasPendingError();
@@ -95,9 +95,9 @@ namespace NativeTextProxies
 			return NativeTextApi.iJUbFOaCWU(this.swigCPtr);
 		}
 
-		public void SetLabel(string c)
+		public void SetLabel(string label)
 		{
-			NativeTextApi.uYCbbanYkI(this.swigCPtr, c);
+			NativeTextApi.uYCbbanYkI(this.swigCPtr, label);
 			bool flag = NativeTextHandle.HasPendingError();
 			if (flag)
 			{
@@ -110,9 +110,9 @@ namespace NativeTextProxies
 			return NativeTextApi.vQlb2FU2yN(this.swigCPtr);
 		}
 
-		public void SetDescription(string c)
+		public void SetDescription(string description)
 		{
-			NativeTextApi.nZNbKfVAJS(this.swigCPtr, c);
+			NativeTextApi.nZNbKfVAJS(this.swigCPtr, description);
 			bool flag = NativeTextHandle.HasPendingError();
 			if (flag)
 			{
@@ -125,10 +125,10 @@ namespace NativeTextProxies
 			return NativeTextApi.jDRbp2ppHO(this.swigCPtr);
 		}
 
-		public void SetEnabled(bool c)
+		public void SetEnabled(bool enabled)
 		{
 			// Unlike the text setters, no pending error is checked here.
-			NativeTextApi.C8KbsPcbUk(this.swigCPtr, c);
+			NativeTextApi.C8KbsPcbUk(this.swigCPtr, enabled);
 		}
 
 		internal static bool HasPendingError()
@@ -157,14 +157,15 @@ namespace NativeStateProxies
 	internal partial class NativeStateHandle : IDisposable
 	{
 		/// <summary>
-		/// Wraps a native state object; e says whether this instance frees the native memory.
+		/// Wraps a native state object; cMemoryOwn says whether this instance frees the native
+		/// memory.
 		/// </summary>
-		internal NativeStateHandle(IntPtr c, bool e)
+		internal NativeStateHandle(IntPtr cPtr, bool cMemoryOwn)
 		{
 			NativeStateHandle.InitializeRuntime();
 			NativeStateHandle.InitializeInstance(this);
-			this.swigCMemOwn = e;
-			this.swigCPtr = new HandleRef(this, c);
+			this.swigCMemOwn = cMemoryOwn;
+			this.swigCPtr = new HandleRef(this, cPtr);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -173,11 +174,11 @@ namespace NativeStateProxies
 			RuntimeSupport.Bootstrapper.QaeZsT5zU8tha();
 		}
 
-		internal static HandleRef GetHandle(object c)
+		internal static HandleRef GetHandle(object obj)
 		{
-			if (c != null)
+			if (obj != null)
 			{
-				return ((NativeStateHandle)c).swigCPtr;
+				return ((NativeStateHandle)obj).swigCPtr;
 			}
 			return new HandleRef(null, IntPtr.Zero);
 		}
@@ -187,10 +188,10 @@ namespace NativeStateProxies
 		/// </summary>
 		public virtual void Dispose()
 		{
-			bool e = false;
+			bool lockTaken = false;
 			try
 			{
-				Monitor.Enter(this, ref e);
+				Monitor.Enter(this, ref lockTaken);
 				if (this.swigCPtr.Handle != IntPtr.Zero)
 				{
 					bool swigCMemOwn = this.swigCMemOwn;
@@ -205,7 +206,7 @@ namespace NativeStateProxies
 			}
 			finally
 			{
-				if (e)
+				if (lockTaken)
 				{
 					Monitor.Exit(this);
 				}

@@ -36,63 +36,63 @@ internal class ControllableDataPInvoke {
     static ArgumentExceptionCallback argumentNullDelegate = new ArgumentExceptionCallback(SetPendingArgumentNull);
     static ArgumentExceptionCallback argumentOutOfRangeDelegate = new ArgumentExceptionCallback(SetPendingArgumentOutOfRange);
 
-    static void SetPendingApplication(string c) {
-      PendingExceptionState.StorePendingException(new System.ApplicationException(c, PendingExceptionState.RetrievePendingException()));
+    static void SetPendingApplication(string message) {
+      PendingExceptionState.StorePendingException(new System.ApplicationException(message, PendingExceptionState.RetrievePendingException()));
     }
 
-    static void SetPendingArithmetic(string c) {
-      PendingExceptionState.StorePendingException(new System.ArithmeticException(c, PendingExceptionState.RetrievePendingException()));
+    static void SetPendingArithmetic(string message) {
+      PendingExceptionState.StorePendingException(new System.ArithmeticException(message, PendingExceptionState.RetrievePendingException()));
     }
 
-    static void SetPendingDivideByZero(string c) {
-      PendingExceptionState.StorePendingException(new System.DivideByZeroException(c, PendingExceptionState.RetrievePendingException()));
+    static void SetPendingDivideByZero(string message) {
+      PendingExceptionState.StorePendingException(new System.DivideByZeroException(message, PendingExceptionState.RetrievePendingException()));
     }
 
-    static void SetPendingIndexOutOfRange(string c) {
-      PendingExceptionState.StorePendingException(new System.IndexOutOfRangeException(c, PendingExceptionState.RetrievePendingException()));
+    static void SetPendingIndexOutOfRange(string message) {
+      PendingExceptionState.StorePendingException(new System.IndexOutOfRangeException(message, PendingExceptionState.RetrievePendingException()));
     }
 
-    static void SetPendingInvalidCast(string c) {
-      PendingExceptionState.StorePendingException(new System.InvalidCastException(c, PendingExceptionState.RetrievePendingException()));
+    static void SetPendingInvalidCast(string message) {
+      PendingExceptionState.StorePendingException(new System.InvalidCastException(message, PendingExceptionState.RetrievePendingException()));
     }
 
-    static void SetPendingInvalidOperation(string c) {
-      PendingExceptionState.StorePendingException(new System.InvalidOperationException(c, PendingExceptionState.RetrievePendingException()));
+    static void SetPendingInvalidOperation(string message) {
+      PendingExceptionState.StorePendingException(new System.InvalidOperationException(message, PendingExceptionState.RetrievePendingException()));
     }
 
-    static void SetPendingIO(string c) {
-      PendingExceptionState.StorePendingException(new System.IO.IOException(c, PendingExceptionState.RetrievePendingException()));
+    static void SetPendingIO(string message) {
+      PendingExceptionState.StorePendingException(new System.IO.IOException(message, PendingExceptionState.RetrievePendingException()));
     }
 
-    static void SetPendingNullReference(string c) {
-      PendingExceptionState.StorePendingException(new System.NullReferenceException(c, PendingExceptionState.RetrievePendingException()));
+    static void SetPendingNullReference(string message) {
+      PendingExceptionState.StorePendingException(new System.NullReferenceException(message, PendingExceptionState.RetrievePendingException()));
     }
 
-    static void SetPendingOutOfMemory(string c) {
-      PendingExceptionState.StorePendingException(new System.OutOfMemoryException(c, PendingExceptionState.RetrievePendingException()));
+    static void SetPendingOutOfMemory(string message) {
+      PendingExceptionState.StorePendingException(new System.OutOfMemoryException(message, PendingExceptionState.RetrievePendingException()));
     }
 
-    static void SetPendingOverflow(string c) {
-      PendingExceptionState.StorePendingException(new System.OverflowException(c, PendingExceptionState.RetrievePendingException()));
+    static void SetPendingOverflow(string message) {
+      PendingExceptionState.StorePendingException(new System.OverflowException(message, PendingExceptionState.RetrievePendingException()));
     }
 
-    static void SetPendingSystem(string c) {
-      PendingExceptionState.StorePendingException(new System.SystemException(c, PendingExceptionState.RetrievePendingException()));
+    static void SetPendingSystem(string message) {
+      PendingExceptionState.StorePendingException(new System.SystemException(message, PendingExceptionState.RetrievePendingException()));
     }
 
-    static void SetPendingArgument(string c, string e) {
-      PendingExceptionState.StorePendingException(new System.ArgumentException(c, e, PendingExceptionState.RetrievePendingException()));
+    static void SetPendingArgument(string message, string paramName) {
+      PendingExceptionState.StorePendingException(new System.ArgumentException(message, paramName, PendingExceptionState.RetrievePendingException()));
     }
-    static void SetPendingArgumentNull(string c, string e) {
-      System.Exception g = PendingExceptionState.RetrievePendingException();
-      if (g != null) c += " Inner Exception: " + g.Message;
-      PendingExceptionState.StorePendingException(new System.ArgumentNullException(e, c));
+    static void SetPendingArgumentNull(string message, string paramName) {
+      System.Exception inner = PendingExceptionState.RetrievePendingException();
+      if (inner != null) message += " Inner Exception: " + inner.Message;
+      PendingExceptionState.StorePendingException(new System.ArgumentNullException(paramName, message));
     }
 
-    static void SetPendingArgumentOutOfRange(string c, string e) {
-      System.Exception g = PendingExceptionState.RetrievePendingException();
-      if (g != null) c += " Inner Exception: " + g.Message;
-      PendingExceptionState.StorePendingException(new System.ArgumentOutOfRangeException(e, c));
+    static void SetPendingArgumentOutOfRange(string message, string paramName) {
+      System.Exception inner = PendingExceptionState.RetrievePendingException();
+      if (inner != null) message += " Inner Exception: " + inner.Message;
+      PendingExceptionState.StorePendingException(new System.ArgumentOutOfRangeException(paramName, message));
     }
 
     static ExceptionHelper() {
@@ -153,8 +153,8 @@ internal class ControllableDataPInvoke {
 
     static StringCallback stringDelegate = new StringCallback(CreateString);
 
-    static string CreateString(string c) {
-      return c;
+    static string CreateString(string message) {
+      return message;
     }
 
     static StringHelper() {
