@@ -85,18 +85,18 @@ namespace BCF_Manager
         /// 110 ft with base X = 10 ft gives 100 ft, which becomes 30.48 m. The direction is passed
         /// on unchanged.
         /// </summary>
-        private static void CreateClippingPlane(ref BC_ViewPoint pViewpointref, BC_3DPoint dir, BC_3DPoint point, XYZ coordinateBase)
+        private static void CreateClippingPlane(ref BC_ViewPoint pViewpoint, BC_3DPoint dir, BC_3DPoint point, XYZ coordinateBase)
         {
             // Move to correct RevitCoordinate location.
             point = new BC_3DPoint(point.GetX() - coordinateBase.X, point.GetY() - coordinateBase.Y, point.GetZ() - coordinateBase.Z);
             // Convert to meters and cm
             point = new BC_3DPoint(point.GetX() * dScale, point.GetY() * dScale, point.GetZ() * dScale);
             // Create clipping plane
-            pViewpointref.CreateClippingPlane(dir, point);
+            pViewpoint.CreateClippingPlane(dir, point);
         }
 
         // Set visible clipping planes from BCF to Revit
-        internal static bool SetPlanesToRevit(View3D view3d, BC_ViewPoint pViewpoint, Document docl, ref uint nrOfTiltedClipPlanes, XYZ coordinateBase, double northAngle, bool bResetPlanes = true)
+        internal static bool SetPlanesToRevit(View3D view3d, BC_ViewPoint pViewpoint, Document doc, ref uint nrOfTiltedClipPlanes, XYZ coordinateBase, double northAngle, bool bResetPlanes = true)
         {
             // Returns true only when at least one plane was applied and SetSectionBox did not
             // throw. When the view has no section box, nothing is changed and nrOfTiltedClipPlanes
@@ -206,16 +206,16 @@ namespace BCF_Manager
                                 // Example: point (3, 4) m, normal (0, 1) and base (10, 5) ft give
                                 // 4 + 5 × 0.3048 = 5.524 m, which is about 18.12 ft after the
                                 // division by dScale.
-                                double fPointDistanceFromWorldOriginX = point.X * normal.X + point.Y * normal.Y;
+                                double fPlaneOffset = point.X * normal.X + point.Y * normal.Y;
                                 double fCoordinateBasePosition = coordinateBase.X * normal.X + coordinateBase.Y * normal.Y;
-                                fPointDistanceFromWorldOriginX = fPointDistanceFromWorldOriginX + fCoordinateBasePosition * dScale;
+                                fPlaneOffset = fPlaneOffset + fCoordinateBasePosition * dScale;
 
                                 // South
                                 if (AreEqual(planeAngleDirection.X, normal.X) && AreEqual(planeAngleDirection.Y, normal.Y))
                                 {
                                     // A normal equal to the reference direction points along the
                                     // new box's +Y, so the plane limits Y from above.
-                                    maxY = fPointDistanceFromWorldOriginX;
+                                    maxY = fPlaneOffset;
                                     bClippingPlanesFound = true;
                                 }
                                 // North
@@ -224,7 +224,7 @@ namespace BCF_Manager
                                     // The normal points along -Y, so the offset along it is the
                                     // negated Y coordinate. Example: a face at y = -2 m gives an
                                     // offset of 2 and minY = -2.
-                                    minY = -fPointDistanceFromWorldOriginX;
+                                    minY = -fPlaneOffset;
                                     bClippingPlanesFound = true;
                                 }
                                 // East
@@ -234,13 +234,13 @@ namespace BCF_Manager
                                     // plane limits X from above. Vertical planes that match none
                                     // of the four directions change nothing and are not counted as
                                     // tilted.
-                                    maxX = fPointDistanceFromWorldOriginX;
+                                    maxX = fPlaneOffset;
                                     bClippingPlanesFound = true;
                                 }
                                 // West
                                 else if (AreEqual(planeAngleDirection.Y, -normal.X) && AreEqual(planeAngleDirection.X, normal.Y))
                                 {
-                                    minX = -fPointDistanceFromWorldOriginX;
+                                    minX = -fPlaneOffset;
                                     bClippingPlanesFound = true;
                                 }
                             }
@@ -281,7 +281,7 @@ namespace BCF_Manager
                     bbox.Min = new XYZ(minX / dScale, minY / dScale, minZ / dScale);
                     bbox.Max = new XYZ(maxX / dScale, maxY / dScale, maxZ / dScale);
                     bbox.Enabled = true;
-                    using Transaction tx = new(docl);
+                    using Transaction tx = new(doc);
                     // SetSectionBox changes the document, so it needs an open transaction.
                     tx.Start("Set section box");
                     try
@@ -367,7 +367,7 @@ namespace BCF_Manager
         /// order would mix feet and meters. The direction is adjusted by projectPosition.Angle and
         /// is not scaled.
         /// </summary>
-        private static void CreateClippingPlaneProjectPosition(ref BC_ViewPoint pViewpointref, BC_3DPoint dir, BC_3DPoint point, ProjectPosition projectPosition)
+        private static void CreateClippingPlaneProjectPosition(ref BC_ViewPoint pViewpoint, BC_3DPoint dir, BC_3DPoint point, ProjectPosition projectPosition)
         {
             // Move to correct RevitCoordinate location.
             App_Interface.AddProjectBasePointToPoint(ref point, projectPosition);
@@ -378,11 +378,11 @@ namespace BCF_Manager
             // Convert to meters and cm
             point = new BC_3DPoint(point.GetX() * dScale, point.GetY() * dScale, point.GetZ() * dScale);
             // Create clipping plane
-            pViewpointref.CreateClippingPlane(dir, point);
+            pViewpoint.CreateClippingPlane(dir, point);
         }
 
         // Set visible clipping planes from BCF to Revit
-        internal static bool SetPlanesToRevitProjectPosition(View3D view3d, BC_ViewPoint pViewpoint, Document docl, ref uint nrOfTiltedClipPlanes, ProjectPosition projectPosition, bool bResetPlanes = true)
+        internal static bool SetPlanesToRevitProjectPosition(View3D view3d, BC_ViewPoint pViewpoint, Document doc, ref uint nrOfTiltedClipPlanes, ProjectPosition projectPosition, bool bResetPlanes = true)
         {
             // Counterpart of GetPlanesFromRevitProjectPosition, with the same return and
             // no-section-box rules as SetPlanesToRevit.
@@ -414,7 +414,7 @@ namespace BCF_Manager
                 // Section box doesn't support that, but will rquire
                 // a rotation of the bounding box freedom to reflect 
                 // this plan view in Revit UI.
-                XYZ planeHorVertAngleclipPlaneNormalirection = null;
+                XYZ planeAngleDirection = null;
 
                 // nr of tilted clipping planes have to be deleted
                 nrOfTiltedClipPlanes = 0;
@@ -440,14 +440,14 @@ namespace BCF_Manager
                         // Clipping plane is vertical
                         if (IsZero(normal.Z))
                         {
-                            if (planeHorVertAngleclipPlaneNormalirection is null)
+                            if (planeAngleDirection is null)
                             {
-                                planeHorVertAngleclipPlaneNormalirection = normal;
+                                planeAngleDirection = normal;
                                 // Prepare new transformation matrix only once
                                 try
                                 {
                                     Transform tr1 = Transform.Identity;
-                                    BC_3DPoint pDirLoc = new BC_3DPoint(planeHorVertAngleclipPlaneNormalirection.X, planeHorVertAngleclipPlaneNormalirection.Y, planeHorVertAngleclipPlaneNormalirection.Z);
+                                    BC_3DPoint pDirLoc = new BC_3DPoint(planeAngleDirection.X, planeAngleDirection.Y, planeAngleDirection.Z);
                                     BC_3DPoint pDefault = new BC_3DPoint(0, 0, 0);
                                     // To store BCF direction in Revit remove User2 angle
                                     App_Interface.SubtractProjectBasePointFromDirection(ref pDirLoc, projectPosition.Angle);
@@ -466,36 +466,36 @@ namespace BCF_Manager
                                     return bSetClippingPlanes;
                                 }
                             }
-                            if (planeHorVertAngleclipPlaneNormalirection != null)
+                            if (planeAngleDirection != null)
                             {
-                                double fPointDistanceFromWorldOriginX = point.X * normal.X + point.Y * normal.Y;
+                                double fPlaneOffset = point.X * normal.X + point.Y * normal.Y;
                                 // EastWest and NorthSouth are in feet, so their projection on the
                                 // normal is scaled to meters before it is subtracted.
                                 double fCoordinateBasePosition = projectPosition.EastWest * normal.X + projectPosition.NorthSouth * normal.Y;
-                                fPointDistanceFromWorldOriginX = fPointDistanceFromWorldOriginX - fCoordinateBasePosition * dScale;
+                                fPlaneOffset = fPlaneOffset - fCoordinateBasePosition * dScale;
 
                                 // South
-                                if (AreEqual(planeHorVertAngleclipPlaneNormalirection.X, normal.X) && AreEqual(planeHorVertAngleclipPlaneNormalirection.Y, normal.Y))
+                                if (AreEqual(planeAngleDirection.X, normal.X) && AreEqual(planeAngleDirection.Y, normal.Y))
                                 {
-                                    maxY = fPointDistanceFromWorldOriginX;
+                                    maxY = fPlaneOffset;
                                     bClippingPlanesFound = true;
                                 }
                                 // North
-                                else if (AreEqual(planeHorVertAngleclipPlaneNormalirection.X, -normal.X) && AreEqual(planeHorVertAngleclipPlaneNormalirection.Y, -normal.Y))
+                                else if (AreEqual(planeAngleDirection.X, -normal.X) && AreEqual(planeAngleDirection.Y, -normal.Y))
                                 {
-                                    minY = -fPointDistanceFromWorldOriginX;
+                                    minY = -fPlaneOffset;
                                     bClippingPlanesFound = true;
                                 }
                                 // East
-                                else if (AreEqual(planeHorVertAngleclipPlaneNormalirection.Y, normal.X) && AreEqual(planeHorVertAngleclipPlaneNormalirection.X, -normal.Y))
+                                else if (AreEqual(planeAngleDirection.Y, normal.X) && AreEqual(planeAngleDirection.X, -normal.Y))
                                 {
-                                    maxX = fPointDistanceFromWorldOriginX;
+                                    maxX = fPlaneOffset;
                                     bClippingPlanesFound = true;
                                 }
                                 // West
-                                else if (AreEqual(planeHorVertAngleclipPlaneNormalirection.Y, -normal.X) && AreEqual(planeHorVertAngleclipPlaneNormalirection.X, normal.Y))
+                                else if (AreEqual(planeAngleDirection.Y, -normal.X) && AreEqual(planeAngleDirection.X, normal.Y))
                                 {
-                                    minX = -fPointDistanceFromWorldOriginX;
+                                    minX = -fPlaneOffset;
                                     bClippingPlanesFound = true;
                                 }
                             }
@@ -532,7 +532,7 @@ namespace BCF_Manager
                     bbox.Min = new XYZ(minX / dScale, minY / dScale, minZ / dScale);
                     bbox.Max = new XYZ(maxX / dScale, maxY / dScale, maxZ / dScale);
                     bbox.Enabled = true;
-                    using Transaction tx = new(docl);
+                    using Transaction tx = new(doc);
                     tx.Start("Set section box");
                     try
                     {
