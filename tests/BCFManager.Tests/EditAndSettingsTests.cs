@@ -106,7 +106,7 @@ namespace BCFManager.Tests
         public void NewIssueSavedFromDlgIssueLandsInTheCoreWithItsFieldsAndViewpoint()
         {
             DlgMain main = OpenMainWindow(out _);
-            string picture = Path.Combine(Path.GetTempPath(), "edit8-snapshot.png");
+            string picture = Path.Combine(Path.GetTempPath(), "new-issue-snapshot.png");
             using (var bitmap = new Bitmap(40, 30))
                 bitmap.Save(picture, ImageFormat.Png);
             try
