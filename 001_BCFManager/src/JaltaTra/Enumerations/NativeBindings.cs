@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace NativeInterop2 {
+namespace JaltaTra.Enumerations {
 
  [System.CodeDom.Compiler.GeneratedCodeAttribute("SWIG", "3.0.2")]
  internal class NativeBindings {
