@@ -1,5 +1,5 @@
 // Stand-ins for namespaces of the maker's shared library that the code imports without using a
-// member (DlgIssue.2.cs, DlgMain.6.cs, IDSPaletteView.xaml.cs); the alias in DlgMain.6.cs names Page.
+// member (DlgIssue, DlgMain, IDSPaletteView); DlgMain's alias names Page.
 namespace PRIVIVEX.Diagnostics { internal static class NamespaceHolder { } }
 namespace PRIVIVEX.Constants { internal static class NamespaceHolder { } }
 namespace PRIVIVEX.AppearanceManager { public class Page { } }

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace BCFManager.Tests
 {
-    // The proxy password is kept in the settings through Encryption_Simple (Globals.2.cs).
+    // The proxy password is kept in the settings through Encryption_Simple (Globals.ReadSettings, SaveSettings).
     public class EncryptionTests
     {
         [Fact]
