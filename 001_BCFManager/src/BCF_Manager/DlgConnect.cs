@@ -248,7 +248,7 @@ namespace BCF_Manager
             catch (Exception ex)
             {
                 Globals.HandleException(ex);
-                if (Globals.Get_BC_ExceptionCode(ex.Message) != 96) // skip version error
+                if (Globals.Get_BC_ExceptionCode(ex.Message) != Globals.BC_ERROR_WEBVIEW_CANCELED) // skip a cancelled sign-in
                     MessageBox.Show(
                         Globals.Handle__BC_Exception(ex.Message, Globals.mWS_Params.WS_URL),
                         "JaltaTra BCF Manager", MessageBoxButtons.OK, MessageBoxIcon.Information);

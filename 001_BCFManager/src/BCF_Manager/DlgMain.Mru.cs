@@ -713,10 +713,10 @@ namespace BCF_Manager
             catch (Exception e)
             {
                 Globals.HandleException(e);
-                // Exception code 96 is still passed to HandleException, but no message box is
-                // shown for it. Every other code gets a translated message unless robot mode is
-                // active.
-                if (Globals.Get_BC_ExceptionCode(e.Message) != 96L)
+                // A cancelled sign-in (BC_ERROR_WEBVIEW_CANCELED) is still passed to
+                // HandleException, but no message box is shown for it. Every other code gets a
+                // translated message unless robot mode is active.
+                if (Globals.Get_BC_ExceptionCode(e.Message) != Globals.BC_ERROR_WEBVIEW_CANCELED)
                 {
                     var strError = Globals.Handle__BC_Exception(e.Message, MRU_Project.sService);
                     if (!_robotModeActive)
