@@ -19,7 +19,7 @@ namespace FormHelpers
 			{
 				try
 				{
-					uint count = c57SOOPIewUK2G1r5gA(this.project);
+					uint count = GetNumberOfUsers(this.project);
 					for (uint index = 0u; index < count; index += 1u)
 					{
 						string name = AppSettings.GetUserName(this.project, index, true);
@@ -28,7 +28,7 @@ namespace FormHelpers
 						{
 							// A value whose tag cannot be read still gets listed, with an empty
 							// tag.
-							tag = (string)HOTy8dP0vGr1yi2iB0w(g9F23ZPScdygYHHOLeZ(this.project, index));
+							tag = GetUserEmail(GetUserByIndex(this.project, index));
 						}
 						catch (Exception)
 						{
@@ -60,7 +60,7 @@ namespace FormHelpers
 							}
 						}
 					}
-					if (comboBox == this.cmbAssignedTo && Ry1BpyP3udxmCN0dDvX(this.project))
+					if (comboBox == this.cmbAssignedTo && HasAssignableUsers(this.project))
 					{
 						// Inserted at index 1, after the sort, so the unassigned entry sits right
 						// below the first item whatever its name.
@@ -103,7 +103,7 @@ namespace FormHelpers
 				{
 					// Any failure while filling is reported here rather than thrown, so the combo
 					// may be left half filled.
-					HkFABePDPWBfft8tfxM(value);
+					HandleException(value);
 				}
 			}
 		}

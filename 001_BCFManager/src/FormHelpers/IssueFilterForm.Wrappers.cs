@@ -28,11 +28,11 @@ namespace FormHelpers
 		}
 
 		// Project users (PopulateFilterCombo)
-		private static uint c57SOOPIewUK2G1r5gA(BC_Project project) => project.GetNumberOfUsers();
-		private static object g9F23ZPScdygYHHOLeZ(BC_Project project, uint index) => project.GetUserByIndex(index);
-		private static string HOTy8dP0vGr1yi2iB0w(object user) => ((BC_User)user).GetEmail();
-		private static bool Ry1BpyP3udxmCN0dDvX(BC_Project project) => Globals.HasAssignableUsers(project);
-		private static void HkFABePDPWBfft8tfxM(Exception e) => Globals.HandleException(e);
+		private static uint GetNumberOfUsers(BC_Project project) => project.GetNumberOfUsers();
+		private static object GetUserByIndex(BC_Project project, uint index) => project.GetUserByIndex(index);
+		private static string GetUserEmail(object user) => ((BC_User)user).GetEmail();
+		private static bool HasAssignableUsers(BC_Project project) => Globals.HasAssignableUsers(project);
+		private static void HandleException(Exception e) => Globals.HandleException(e);
 
 		// Strings
 		private static object uWyHTDPGqTC2y7COAID(int id) => GetResourceById(id);
