@@ -33,7 +33,7 @@ namespace FormHelpers
 						catch (Exception)
 						{
 						}
-						if (!nFTBXNPXpFgPWkMSN4l(name) && M8lNpeP5bZKtb727IyH(name, uWyHTDPGqTC2y7COAID(10660)))
+						if (!IsNullOrWhiteSpace(name) && AreNotEqual(name, GetResourceValue(10660)))
 						{
 							int insertIndex = -1;
 							if (qIlsAAPKeT8PZQ9O62f(jOLf5BPCQAejmU1i0we(comboBox)) > 1)
@@ -42,7 +42,7 @@ namespace FormHelpers
 								// compared.
 								for (int i = 1; i < qIlsAAPKeT8PZQ9O62f(jOLf5BPCQAejmU1i0we(comboBox)); i++)
 								{
-									if (ykZDoMPWu6MZ4cb8YHi(((BlankListItem)aIO61APE9wvYOMHKbua(jOLf5BPCQAejmU1i0we(comboBox), i)).Name, name) > 0)
+									if (CompareText(((BlankListItem)aIO61APE9wvYOMHKbua(jOLf5BPCQAejmU1i0we(comboBox), i)).Name, name) > 0)
 									{
 										insertIndex = i;
 										break;
@@ -64,10 +64,10 @@ namespace FormHelpers
 					{
 						// Inserted at index 1, after the sort, so the unassigned entry sits right
 						// below the first item whatever its name.
-						gJxTqRP43HB6WkDcbK2(jOLf5BPCQAejmU1i0we(comboBox), 1, new BlankListItem((string)VYjhjbPjujMnpoSqNRZ(AppSettings.GUI_UNASSIGNED), AppSettings.UNASSIGNED));
+						gJxTqRP43HB6WkDcbK2(jOLf5BPCQAejmU1i0we(comboBox), 1, new BlankListItem(GetTranslation(AppSettings.GUI_UNASSIGNED), AppSettings.UNASSIGNED));
 					}
-					A15hrTP7my6uJ6EnnvX(comboBox, uWyHTDPGqTC2y7COAID(10632));
-					vnZVpUPvkGBoXlkk2SX(comboBox, uWyHTDPGqTC2y7COAID(10646));
+					A15hrTP7my6uJ6EnnvX(comboBox, GetResourceValue(10632));
+					vnZVpUPvkGBoXlkk2SX(comboBox, GetResourceValue(10646));
 					int position = 0;
 					// Selects the first item whose tag matches the stored choice. With no match
 					// the selection is left unchanged.
@@ -76,7 +76,7 @@ namespace FormHelpers
 					{
 						while (QhB3UpPBhkfnoVYuZmO(enumerator))
 						{
-							if (bR94xKP8axxpQBfeejJ(((BlankListItem)meBwuKPsDgbLZDKP7DT(enumerator)).Tag, selectedTag))
+							if (AreEqual(((BlankListItem)meBwuKPsDgbLZDKP7DT(enumerator)).Tag, selectedTag))
 							{
 								try
 								{

@@ -35,12 +35,12 @@ namespace FormHelpers
 		private static void HandleException(Exception e) => Globals.HandleException(e);
 
 		// Strings
-		private static object uWyHTDPGqTC2y7COAID(int id) => GetResourceById(id);
-		private static string VYjhjbPjujMnpoSqNRZ(string key) => GetLocalizedText(key);
-		private static bool nFTBXNPXpFgPWkMSN4l(string value) => Globals.IsNullOrWhiteSpace(value);
-		private static bool M8lNpeP5bZKtb727IyH(string first, object second) => first != (string)second;
-		private static bool bR94xKP8axxpQBfeejJ(string first, string second) => first == second;
-		private static int ykZDoMPWu6MZ4cb8YHi(string first, string second) => first.CompareTo(second);
+		private static object GetResourceValue(int id) => GetResourceById(id);
+		private static string GetTranslation(string key) => GetLocalizedText(key);
+		private static bool IsNullOrWhiteSpace(string value) => Globals.IsNullOrWhiteSpace(value);
+		private static bool AreNotEqual(string first, object second) => first != (string)second;
+		private static bool AreEqual(string first, string second) => first == second;
+		private static int CompareText(string first, string second) => first.CompareTo(second);
 
 		// Combo boxes and their items
 		private static object jOLf5BPCQAejmU1i0we(ComboBox comboBox) => comboBox.Items;
