@@ -36,13 +36,13 @@ namespace FormHelpers
 						if (!IsNullOrWhiteSpace(name) && AreNotEqual(name, GetResourceValue(10660)))
 						{
 							int insertIndex = -1;
-							if (qIlsAAPKeT8PZQ9O62f(jOLf5BPCQAejmU1i0we(comboBox)) > 1)
+							if (GetItemCount(GetItems(comboBox)) > 1)
 							{
 								// Starts at 1 so the first entry keeps its place and is never
 								// compared.
-								for (int i = 1; i < qIlsAAPKeT8PZQ9O62f(jOLf5BPCQAejmU1i0we(comboBox)); i++)
+								for (int i = 1; i < GetItemCount(GetItems(comboBox)); i++)
 								{
-									if (CompareText(((BlankListItem)aIO61APE9wvYOMHKbua(jOLf5BPCQAejmU1i0we(comboBox), i)).Name, name) > 0)
+									if (CompareText(((BlankListItem)GetItemAt(GetItems(comboBox), i)).Name, name) > 0)
 									{
 										insertIndex = i;
 										break;
@@ -51,12 +51,12 @@ namespace FormHelpers
 							}
 							if (insertIndex > -1)
 							{
-								gJxTqRP43HB6WkDcbK2(jOLf5BPCQAejmU1i0we(comboBox), insertIndex, new BlankListItem(name, tag));
+								InsertItem(GetItems(comboBox), insertIndex, new BlankListItem(name, tag));
 							}
 							else
 							{
 								// No later name was found, so the item goes to the end.
-								esmuw0PVTR7eiIOCCVi(jOLf5BPCQAejmU1i0we(comboBox), new BlankListItem(name, tag));
+								AddItem(GetItems(comboBox), new BlankListItem(name, tag));
 							}
 						}
 					}
@@ -64,23 +64,23 @@ namespace FormHelpers
 					{
 						// Inserted at index 1, after the sort, so the unassigned entry sits right
 						// below the first item whatever its name.
-						gJxTqRP43HB6WkDcbK2(jOLf5BPCQAejmU1i0we(comboBox), 1, new BlankListItem(GetTranslation(AppSettings.GUI_UNASSIGNED), AppSettings.UNASSIGNED));
+						InsertItem(GetItems(comboBox), 1, new BlankListItem(GetTranslation(AppSettings.GUI_UNASSIGNED), AppSettings.UNASSIGNED));
 					}
-					A15hrTP7my6uJ6EnnvX(comboBox, GetResourceValue(10632));
-					vnZVpUPvkGBoXlkk2SX(comboBox, GetResourceValue(10646));
+					SetComboDisplayMember(comboBox, GetResourceValue(10632));
+					SetComboValueMember(comboBox, GetResourceValue(10646));
 					int position = 0;
 					// Selects the first item whose tag matches the stored choice. With no match
 					// the selection is left unchanged.
-					IEnumerator enumerator = (IEnumerator)Ftqwt5P1InS2OKamsRg(jOLf5BPCQAejmU1i0we(comboBox));
+					IEnumerator enumerator = (IEnumerator)EnumerateItems(GetItems(comboBox));
 					try
 					{
-						while (QhB3UpPBhkfnoVYuZmO(enumerator))
+						while (MoveNext(enumerator))
 						{
-							if (AreEqual(((BlankListItem)meBwuKPsDgbLZDKP7DT(enumerator)).Tag, selectedTag))
+							if (AreEqual(((BlankListItem)GetCurrent(enumerator)).Tag, selectedTag))
 							{
 								try
 								{
-									WvLRvQPe4sjjQ2P2KPj(comboBox, position);
+									SetComboSelectedIndex(comboBox, position);
 									break;
 								}
 								catch (Exception)
@@ -200,9 +200,9 @@ namespace FormHelpers
 		private void SelectFirstItem(ComboBox comboBox)
 		{
 			// An empty combo is skipped, since selecting index 0 would fail.
-			if (qIlsAAPKeT8PZQ9O62f(jOLf5BPCQAejmU1i0we(comboBox)) > 0)
+			if (GetItemCount(GetItems(comboBox)) > 0)
 			{
-				WvLRvQPe4sjjQ2P2KPj(comboBox, 0);
+				SetComboSelectedIndex(comboBox, 0);
 			}
 		}
 
@@ -214,7 +214,7 @@ namespace FormHelpers
 
 		private void OnAssignedToChanged(object sender, EventArgs e)
 		{
-			if (h0fxAiPTUDUm2WjT22H(this.cmbAssignedTo) != 0)
+			if (GetComboSelectedIndex(this.cmbAssignedTo) != 0)
 			{
 				BpOgnqPZIpFxW7g7lIh(this.chkShowToApprove, true);
 			}

@@ -43,18 +43,18 @@ namespace FormHelpers
 		private static int CompareText(string first, string second) => first.CompareTo(second);
 
 		// Combo boxes and their items
-		private static object jOLf5BPCQAejmU1i0we(ComboBox comboBox) => comboBox.Items;
-		private static int qIlsAAPKeT8PZQ9O62f(object items) => ((ComboBox.ObjectCollection)items).Count;
-		private static object aIO61APE9wvYOMHKbua(object items, int index) => ((ComboBox.ObjectCollection)items)[index];
-		private static void gJxTqRP43HB6WkDcbK2(object items, int index, BlankListItem item) => ((ComboBox.ObjectCollection)items).Insert(index, item);
-		private static void esmuw0PVTR7eiIOCCVi(object items, BlankListItem item) => ((ComboBox.ObjectCollection)items).Add(item);
-		private static object Ftqwt5P1InS2OKamsRg(object items) => ((ComboBox.ObjectCollection)items).GetEnumerator();
-		private static bool QhB3UpPBhkfnoVYuZmO(IEnumerator enumerator) => enumerator.MoveNext();
-		private static object meBwuKPsDgbLZDKP7DT(IEnumerator enumerator) => enumerator.Current;
-		private static void A15hrTP7my6uJ6EnnvX(ComboBox comboBox, object member) => comboBox.DisplayMember = (string)member;
-		private static void vnZVpUPvkGBoXlkk2SX(ComboBox comboBox, object member) => comboBox.ValueMember = (string)member;
-		private static int h0fxAiPTUDUm2WjT22H(ComboBox comboBox) => comboBox.SelectedIndex;
-		private static void WvLRvQPe4sjjQ2P2KPj(ComboBox comboBox, int index) => comboBox.SelectedIndex = index;
+		private static object GetItems(ComboBox comboBox) => comboBox.Items;
+		private static int GetItemCount(object items) => ((ComboBox.ObjectCollection)items).Count;
+		private static object GetItemAt(object items, int index) => ((ComboBox.ObjectCollection)items)[index];
+		private static void InsertItem(object items, int index, BlankListItem item) => ((ComboBox.ObjectCollection)items).Insert(index, item);
+		private static void AddItem(object items, BlankListItem item) => ((ComboBox.ObjectCollection)items).Add(item);
+		private static object EnumerateItems(object items) => ((ComboBox.ObjectCollection)items).GetEnumerator();
+		private static bool MoveNext(IEnumerator enumerator) => enumerator.MoveNext();
+		private static object GetCurrent(IEnumerator enumerator) => enumerator.Current;
+		private static void SetComboDisplayMember(ComboBox comboBox, object member) => comboBox.DisplayMember = (string)member;
+		private static void SetComboValueMember(ComboBox comboBox, object member) => comboBox.ValueMember = (string)member;
+		private static int GetComboSelectedIndex(ComboBox comboBox) => comboBox.SelectedIndex;
+		private static void SetComboSelectedIndex(ComboBox comboBox, int index) => comboBox.SelectedIndex = index;
 
 		// Controls, deadline picker
 		private static void EkxnX3PQkHHfcDFbr9W(IDisposable disposable) => disposable.Dispose();
