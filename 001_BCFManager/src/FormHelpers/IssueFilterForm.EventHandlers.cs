@@ -95,7 +95,7 @@ namespace FormHelpers
 						IDisposable disposable = enumerator as IDisposable;
 						if (disposable != null)
 						{
-							EkxnX3PQkHHfcDFbr9W(disposable);
+							DisposeOf(disposable);
 						}
 					}
 				}
@@ -110,11 +110,11 @@ namespace FormHelpers
 
 		private void OnDeadlinePickerChanged(object sender, EventArgs e)
 		{
-			if (nT9FWLPnn3qh4nndn1i(this.dtpDeadline))
+			if (IsEnabled(this.dtpDeadline))
 			{
 				// 1970-01-01 is the "no deadline" value; RefreshDeadlineState turns it into
 				// iDeadline 0.
-				A4LlBRPU6MVpnBhuiMq(this.dtpDeadline, new DateTime(1970, 1, 1));
+				SetPickerDate(this.dtpDeadline, new DateTime(1970, 1, 1));
 			}
 		}
 
@@ -128,10 +128,10 @@ namespace FormHelpers
 				{
 					// Shrinks the picker by the label width and moves it right by the same amount,
 					// so the label fits beside it.
-					GF0bKVP6dlgKTDDgeWT(this.dtpDeadline, IFRoI2PgOIfW4328vdi(this.dtpDeadline) - IFRoI2PgOIfW4328vdi(this.lblDeadlineValue));
-					SM2dN7PzPArBPRnJy4J(this.dtpDeadline, new Point(ET1v1aPx0RiarqYoket(this.dtpDeadline).X + IFRoI2PgOIfW4328vdi(this.lblDeadlineValue), ET1v1aPx0RiarqYoket(this.dtpDeadline).Y));
+					SetWidth(this.dtpDeadline, GetWidth(this.dtpDeadline) - GetWidth(this.lblDeadlineValue));
+					SetLocation(this.dtpDeadline, new Point(GetLocation(this.dtpDeadline).X + GetWidth(this.lblDeadlineValue), GetLocation(this.dtpDeadline).Y));
 				}
-				DhODXCPRPQJtHGo9XFD(this.lblDeadlineValue, true);
+				SetVisible(this.lblDeadlineValue, true);
 				this.bLabelDeadlineShown = true;
 			}
 			else
@@ -140,19 +140,19 @@ namespace FormHelpers
 				{
 					// Undoes the shift above in reverse order, putting the picker back where it
 					// was.
-					SM2dN7PzPArBPRnJy4J(this.dtpDeadline, new Point(ET1v1aPx0RiarqYoket(this.dtpDeadline).X - IFRoI2PgOIfW4328vdi(this.lblDeadlineValue), ET1v1aPx0RiarqYoket(this.dtpDeadline).Y));
-					GF0bKVP6dlgKTDDgeWT(this.dtpDeadline, IFRoI2PgOIfW4328vdi(this.dtpDeadline) + IFRoI2PgOIfW4328vdi(this.lblDeadlineValue));
+					SetLocation(this.dtpDeadline, new Point(GetLocation(this.dtpDeadline).X - GetWidth(this.lblDeadlineValue), GetLocation(this.dtpDeadline).Y));
+					SetWidth(this.dtpDeadline, GetWidth(this.dtpDeadline) + GetWidth(this.lblDeadlineValue));
 				}
-				DhODXCPRPQJtHGo9XFD(this.lblDeadlineValue, false);
+				SetVisible(this.lblDeadlineValue, false);
 				this.bLabelDeadlineShown = false;
 			}
 		}
 
 		private void OnDeadlineResetToDefault(object sender, EventArgs e)
 		{
-			if (nT9FWLPnn3qh4nndn1i(this.dtpDeadline))
+			if (IsEnabled(this.dtpDeadline))
 			{
-				A4LlBRPU6MVpnBhuiMq(this.dtpDeadline, o60EB5Ri4Te5QoZacP3());
+				SetPickerDate(this.dtpDeadline, GetCurrentDate());
 			}
 		}
 
@@ -162,10 +162,10 @@ namespace FormHelpers
 			this.iDeadline = 0;
 			try
 			{
-				DateTime dateTime = LUaEhORdrHG9nDOLUxN(this.dtpDeadline);
+				DateTime dateTime = GetPickerDate(this.dtpDeadline);
 				// Deadline in whole seconds since 1970-01-01, taken from the date only; for
 				// example 1970-01-02 gives 86400.
-				timeSpan = tJcPZnRwEgWSOvUIPNs(dateTime.Date, new DateTime(1970, 1, 1));
+				timeSpan = DateDifference(dateTime.Date, new DateTime(1970, 1, 1));
 				this.iDeadline = (int)timeSpan.TotalSeconds;
 			}
 			catch (Exception)
@@ -174,7 +174,7 @@ namespace FormHelpers
 			// A failed read leaves iDeadline at 0, which shows the label and disables the clear
 			// button.
 			this.ShowDeadlineLabel(this.iDeadline == 0);
-			BpOgnqPZIpFxW7g7lIh(this.btnClearDeadline, this.iDeadline != 0);
+			SetEnabled(this.btnClearDeadline, this.iDeadline != 0);
 		}
 
 		private void ResetFilters()
@@ -189,12 +189,12 @@ namespace FormHelpers
 			this.SelectFirstItem(this.cmbCreatedBy);
 			this.SelectFirstItem(this.cmbPriorities);
 			// Clears the deadline using the same 1970-01-01 value as "no deadline".
-			A4LlBRPU6MVpnBhuiMq(this.dtpDeadline, new DateTime(1970, 1, 1));
-			UjPkQIPAl7a2tiUbE5N(this.chkHideInvisibleForAll, false);
-			UjPkQIPAl7a2tiUbE5N(this.chkShowActive, true);
-			UjPkQIPAl7a2tiUbE5N(this.chkShowResolved, true);
-			UjPkQIPAl7a2tiUbE5N(this.chkShowClosed, false);
-			UjPkQIPAl7a2tiUbE5N(this.chkShowToApprove, false);
+			SetPickerDate(this.dtpDeadline, new DateTime(1970, 1, 1));
+			SetChecked(this.chkHideInvisibleForAll, false);
+			SetChecked(this.chkShowActive, true);
+			SetChecked(this.chkShowResolved, true);
+			SetChecked(this.chkShowClosed, false);
+			SetChecked(this.chkShowToApprove, false);
 		}
 
 		private void SelectFirstItem(ComboBox comboBox)
@@ -216,14 +216,14 @@ namespace FormHelpers
 		{
 			if (GetComboSelectedIndex(this.cmbAssignedTo) != 0)
 			{
-				BpOgnqPZIpFxW7g7lIh(this.chkShowToApprove, true);
+				SetEnabled(this.chkShowToApprove, true);
 			}
 			else
 			{
 				// Unchecked before disabling, so the approval filter is never left on without an
 				// assignee.
-				UjPkQIPAl7a2tiUbE5N(this.chkShowToApprove, false);
-				BpOgnqPZIpFxW7g7lIh(this.chkShowToApprove, false);
+				SetChecked(this.chkShowToApprove, false);
+				SetEnabled(this.chkShowToApprove, false);
 			}
 		}
 
@@ -231,7 +231,7 @@ namespace FormHelpers
 		{
 			if (this.iDeadline == 0)
 			{
-				A4LlBRPU6MVpnBhuiMq(this.dtpDeadline, o60EB5Ri4Te5QoZacP3());
+				SetPickerDate(this.dtpDeadline, GetCurrentDate());
 			}
 		}
 
@@ -239,7 +239,7 @@ namespace FormHelpers
 		{
 			if (disposing && this.components != null)
 			{
-				EkxnX3PQkHHfcDFbr9W(this.components);
+				DisposeOf(this.components);
 			}
 			base.Dispose(disposing);
 		}

@@ -57,19 +57,19 @@ namespace FormHelpers
 		private static void SetComboSelectedIndex(ComboBox comboBox, int index) => comboBox.SelectedIndex = index;
 
 		// Controls, deadline picker
-		private static void EkxnX3PQkHHfcDFbr9W(IDisposable disposable) => disposable.Dispose();
-		private static void BpOgnqPZIpFxW7g7lIh(Control control, bool enabled) => control.Enabled = enabled;
-		private static void UjPkQIPAl7a2tiUbE5N(CheckBox checkBox, bool value) => checkBox.Checked = value;
-		private static void DhODXCPRPQJtHGo9XFD(Control control, bool visible) => control.Visible = visible;
-		private static int IFRoI2PgOIfW4328vdi(Control control) => control.Width;
-		private static void GF0bKVP6dlgKTDDgeWT(Control control, int width) => control.Width = width;
-		private static Point ET1v1aPx0RiarqYoket(Control control) => control.Location;
-		private static void SM2dN7PzPArBPRnJy4J(Control control, Point location) => control.Location = location;
-		private static bool nT9FWLPnn3qh4nndn1i(Control control) => control.Enabled;
-		private static DateTime LUaEhORdrHG9nDOLUxN(DateTimePicker picker) => picker.Value;
-		private static void A4LlBRPU6MVpnBhuiMq(DateTimePicker picker, DateTime value) => picker.Value = value;
-		private static DateTime o60EB5Ri4Te5QoZacP3() => DateTime.Today;
-		private static TimeSpan tJcPZnRwEgWSOvUIPNs(DateTime first, DateTime second) => first - second;
+		private static void DisposeOf(IDisposable disposable) => disposable.Dispose();
+		private static void SetEnabled(Control control, bool enabled) => control.Enabled = enabled;
+		private static void SetChecked(CheckBox checkBox, bool value) => checkBox.Checked = value;
+		private static void SetVisible(Control control, bool visible) => control.Visible = visible;
+		private static int GetWidth(Control control) => control.Width;
+		private static void SetWidth(Control control, int width) => control.Width = width;
+		private static Point GetLocation(Control control) => control.Location;
+		private static void SetLocation(Control control, Point location) => control.Location = location;
+		private static bool IsEnabled(Control control) => control.Enabled;
+		private static DateTime GetPickerDate(DateTimePicker picker) => picker.Value;
+		private static void SetPickerDate(DateTimePicker picker, DateTime value) => picker.Value = value;
+		private static DateTime GetCurrentDate() => DateTime.Today;
+		private static TimeSpan DateDifference(DateTime first, DateTime second) => first - second;
 
 		// Analytics (the reset button)
 		private static object zVOVwdPHoqqVZ7xkbdL() => GetIssueFilterCategory();
