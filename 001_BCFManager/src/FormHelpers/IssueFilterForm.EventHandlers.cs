@@ -208,7 +208,7 @@ namespace FormHelpers
 
 		private void OnResetFiltersClicked(object sender, EventArgs e)
 		{
-			Wb6b4bPtvIJ3gDuFMoL(zVOVwdPHoqqVZ7xkbdL(), wNoIp4R2Y5M8sHh9Qe2());
+			TrackEvent(GetAnalyticsCategory(), GetResetEventName());
 			this.ResetFilters();
 		}
 

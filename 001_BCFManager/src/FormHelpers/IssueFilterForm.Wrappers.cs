@@ -72,8 +72,8 @@ namespace FormHelpers
 		private static TimeSpan DateDifference(DateTime first, DateTime second) => first - second;
 
 		// Analytics (the reset button)
-		private static object zVOVwdPHoqqVZ7xkbdL() => GetIssueFilterCategory();
-		private static object wNoIp4R2Y5M8sHh9Qe2() => GetResetFilterEvent();
-		private static void Wb6b4bPtvIJ3gDuFMoL(object category, object eventName) => TrackAnalyticsEvent(category, eventName);
+		private static object GetAnalyticsCategory() => GetIssueFilterCategory();
+		private static object GetResetEventName() => GetResetFilterEvent();
+		private static void TrackEvent(object category, object eventName) => TrackAnalyticsEvent(category, eventName);
 	}
 }
