@@ -44,17 +44,17 @@ namespace FormHelpers
             ((Control)control).Visible = value;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetFilterItemAt(object model, uint index)
+        internal static object GetProjectByIndex(object model, uint index)
         {
             return ((BC_ProjectManager)model).GetProjectByIndex(index);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetFilterItems(object model)
+        internal static object GetActiveProject(object model)
         {
             return ((BC_ProjectManager)model).GetActiveProject();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetFilterSelection(object project)
+        internal static object GetIdOfProject(object project)
         {
             return ((BC_Project)project).GetId();
         }
@@ -104,17 +104,17 @@ namespace FormHelpers
             ((DateTimePicker)control).CustomFormat = (string)value;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetFilterValueFor(object project, BC_FieldId fieldId)
+        internal static object GetFieldById(object project, BC_FieldId fieldId)
         {
             return ((BC_Project)project).GetFieldById(fieldId);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetDateRangeStart(object field)
+        internal static object GetFieldLabel(object field)
         {
             return ((BC_Field)field).GetLabel();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static bool HasDateRangeValue(object field)
+        internal static bool IsFieldEnabled(object field)
         {
             return ((BC_Field)field).IsEnabled();
         }
@@ -184,7 +184,7 @@ namespace FormHelpers
             ((ListControl)control).SelectedIndex = value;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static uint GetSelectionKey(object field)
+        internal static uint GetNumberOfOptions(object field)
         {
             return ((BC_Field)field).GetNumberOfOptions();
         }
@@ -194,7 +194,7 @@ namespace FormHelpers
             return ((BC_Field)field).GetOptionByIndex(index);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetPickerSelection(object fieldValue)
+        internal static object GetOptionLabel(object fieldValue)
         {
             return ((BC_Enumeration)fieldValue).GetLabel();
         }
@@ -204,7 +204,7 @@ namespace FormHelpers
             return BCF_Manager.Globals.IsNullOrWhiteSpace((string)value);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static bool HasPendingChanges(object fieldValue)
+        internal static bool IsOptionActive(object fieldValue)
         {
             return ((BC_Enumeration)fieldValue).IsActive();
         }
@@ -239,7 +239,7 @@ namespace FormHelpers
             ((ListControl)control).ValueMember = (string)value;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void ReleaseResource(object value)
+        internal static void IgnoreValue(object value)
         {
             Ignore(value);
         }
@@ -249,22 +249,22 @@ namespace FormHelpers
             return ((System.Windows.Forms.Control)control).Enabled;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static uint GetFilterKey(object project)
+        internal static uint GetUserCount(object project)
         {
             return ((BC_Project)project).GetNumberOfUsers();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetFilterNameAt(object project, uint index)
+        internal static object GetUserAt(object project, uint index)
         {
             return ((BC_Project)project).GetUserByIndex(index);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetDefaultOption(object field)
+        internal static object GetEmailOfUser(object user)
         {
-            return ((BC_User)field).GetEmail();
+            return ((BC_User)user).GetEmail();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static bool HasFilterSelection(object project)
+        internal static bool ProjectHasAssignableUsers(object project)
         {
             return BCF_Manager.Globals.HasAssignableUsers((BC_Project)project);
         }
@@ -344,7 +344,7 @@ namespace FormHelpers
             ((Control)control).Margin = value;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetControlName2(object control, object value)
+        internal static void SetControlNameCopy(object control, object value)
         {
             ((Control)control).Name = (string)value;
         }
