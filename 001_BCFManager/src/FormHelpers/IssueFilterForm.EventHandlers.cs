@@ -19,7 +19,7 @@ namespace FormHelpers
 			{
 				try
 				{
-					uint count = c57SOOPIewUK2G1r5gA(this.project);
+					uint count = GetNumberOfUsers(this.project);
 					for (uint index = 0u; index < count; index += 1u)
 					{
 						string name = AppSettings.GetUserName(this.project, index, true);
@@ -28,21 +28,21 @@ namespace FormHelpers
 						{
 							// A value whose tag cannot be read still gets listed, with an empty
 							// tag.
-							tag = (string)HOTy8dP0vGr1yi2iB0w(g9F23ZPScdygYHHOLeZ(this.project, index));
+							tag = GetUserEmail(GetUserByIndex(this.project, index));
 						}
 						catch (Exception)
 						{
 						}
-						if (!nFTBXNPXpFgPWkMSN4l(name) && M8lNpeP5bZKtb727IyH(name, uWyHTDPGqTC2y7COAID(10660)))
+						if (!IsNullOrWhiteSpace(name) && AreNotEqual(name, GetResourceValue(10660)))
 						{
 							int insertIndex = -1;
-							if (qIlsAAPKeT8PZQ9O62f(jOLf5BPCQAejmU1i0we(comboBox)) > 1)
+							if (GetItemCount(GetItems(comboBox)) > 1)
 							{
 								// Starts at 1 so the first entry keeps its place and is never
 								// compared.
-								for (int i = 1; i < qIlsAAPKeT8PZQ9O62f(jOLf5BPCQAejmU1i0we(comboBox)); i++)
+								for (int i = 1; i < GetItemCount(GetItems(comboBox)); i++)
 								{
-									if (ykZDoMPWu6MZ4cb8YHi(((BlankListItem)aIO61APE9wvYOMHKbua(jOLf5BPCQAejmU1i0we(comboBox), i)).Name, name) > 0)
+									if (CompareText(((BlankListItem)GetItemAt(GetItems(comboBox), i)).Name, name) > 0)
 									{
 										insertIndex = i;
 										break;
@@ -51,36 +51,36 @@ namespace FormHelpers
 							}
 							if (insertIndex > -1)
 							{
-								gJxTqRP43HB6WkDcbK2(jOLf5BPCQAejmU1i0we(comboBox), insertIndex, new BlankListItem(name, tag));
+								InsertItem(GetItems(comboBox), insertIndex, new BlankListItem(name, tag));
 							}
 							else
 							{
 								// No later name was found, so the item goes to the end.
-								esmuw0PVTR7eiIOCCVi(jOLf5BPCQAejmU1i0we(comboBox), new BlankListItem(name, tag));
+								AddItem(GetItems(comboBox), new BlankListItem(name, tag));
 							}
 						}
 					}
-					if (comboBox == this.cmbAssignedTo && Ry1BpyP3udxmCN0dDvX(this.project))
+					if (comboBox == this.cmbAssignedTo && HasAssignableUsers(this.project))
 					{
 						// Inserted at index 1, after the sort, so the unassigned entry sits right
 						// below the first item whatever its name.
-						gJxTqRP43HB6WkDcbK2(jOLf5BPCQAejmU1i0we(comboBox), 1, new BlankListItem((string)VYjhjbPjujMnpoSqNRZ(AppSettings.GUI_UNASSIGNED), AppSettings.UNASSIGNED));
+						InsertItem(GetItems(comboBox), 1, new BlankListItem(GetTranslation(AppSettings.GUI_UNASSIGNED), AppSettings.UNASSIGNED));
 					}
-					A15hrTP7my6uJ6EnnvX(comboBox, uWyHTDPGqTC2y7COAID(10632));
-					vnZVpUPvkGBoXlkk2SX(comboBox, uWyHTDPGqTC2y7COAID(10646));
+					SetComboDisplayMember(comboBox, GetResourceValue(10632));
+					SetComboValueMember(comboBox, GetResourceValue(10646));
 					int position = 0;
 					// Selects the first item whose tag matches the stored choice. With no match
 					// the selection is left unchanged.
-					IEnumerator enumerator = (IEnumerator)Ftqwt5P1InS2OKamsRg(jOLf5BPCQAejmU1i0we(comboBox));
+					IEnumerator enumerator = (IEnumerator)EnumerateItems(GetItems(comboBox));
 					try
 					{
-						while (QhB3UpPBhkfnoVYuZmO(enumerator))
+						while (MoveNext(enumerator))
 						{
-							if (bR94xKP8axxpQBfeejJ(((BlankListItem)meBwuKPsDgbLZDKP7DT(enumerator)).Tag, selectedTag))
+							if (AreEqual(((BlankListItem)GetCurrent(enumerator)).Tag, selectedTag))
 							{
 								try
 								{
-									WvLRvQPe4sjjQ2P2KPj(comboBox, position);
+									SetComboSelectedIndex(comboBox, position);
 									break;
 								}
 								catch (Exception)
@@ -95,7 +95,7 @@ namespace FormHelpers
 						IDisposable disposable = enumerator as IDisposable;
 						if (disposable != null)
 						{
-							EkxnX3PQkHHfcDFbr9W(disposable);
+							DisposeOf(disposable);
 						}
 					}
 				}
@@ -103,18 +103,18 @@ namespace FormHelpers
 				{
 					// Any failure while filling is reported here rather than thrown, so the combo
 					// may be left half filled.
-					HkFABePDPWBfft8tfxM(value);
+					HandleException(value);
 				}
 			}
 		}
 
 		private void OnDeadlinePickerChanged(object sender, EventArgs e)
 		{
-			if (nT9FWLPnn3qh4nndn1i(this.dtpDeadline))
+			if (IsEnabled(this.dtpDeadline))
 			{
 				// 1970-01-01 is the "no deadline" value; RefreshDeadlineState turns it into
 				// iDeadline 0.
-				A4LlBRPU6MVpnBhuiMq(this.dtpDeadline, new DateTime(1970, 1, 1));
+				SetPickerDate(this.dtpDeadline, new DateTime(1970, 1, 1));
 			}
 		}
 
@@ -128,10 +128,10 @@ namespace FormHelpers
 				{
 					// Shrinks the picker by the label width and moves it right by the same amount,
 					// so the label fits beside it.
-					GF0bKVP6dlgKTDDgeWT(this.dtpDeadline, IFRoI2PgOIfW4328vdi(this.dtpDeadline) - IFRoI2PgOIfW4328vdi(this.lblDeadlineValue));
-					SM2dN7PzPArBPRnJy4J(this.dtpDeadline, new Point(ET1v1aPx0RiarqYoket(this.dtpDeadline).X + IFRoI2PgOIfW4328vdi(this.lblDeadlineValue), ET1v1aPx0RiarqYoket(this.dtpDeadline).Y));
+					SetWidth(this.dtpDeadline, GetWidth(this.dtpDeadline) - GetWidth(this.lblDeadlineValue));
+					SetLocation(this.dtpDeadline, new Point(GetLocation(this.dtpDeadline).X + GetWidth(this.lblDeadlineValue), GetLocation(this.dtpDeadline).Y));
 				}
-				DhODXCPRPQJtHGo9XFD(this.lblDeadlineValue, true);
+				SetVisible(this.lblDeadlineValue, true);
 				this.bLabelDeadlineShown = true;
 			}
 			else
@@ -140,19 +140,19 @@ namespace FormHelpers
 				{
 					// Undoes the shift above in reverse order, putting the picker back where it
 					// was.
-					SM2dN7PzPArBPRnJy4J(this.dtpDeadline, new Point(ET1v1aPx0RiarqYoket(this.dtpDeadline).X - IFRoI2PgOIfW4328vdi(this.lblDeadlineValue), ET1v1aPx0RiarqYoket(this.dtpDeadline).Y));
-					GF0bKVP6dlgKTDDgeWT(this.dtpDeadline, IFRoI2PgOIfW4328vdi(this.dtpDeadline) + IFRoI2PgOIfW4328vdi(this.lblDeadlineValue));
+					SetLocation(this.dtpDeadline, new Point(GetLocation(this.dtpDeadline).X - GetWidth(this.lblDeadlineValue), GetLocation(this.dtpDeadline).Y));
+					SetWidth(this.dtpDeadline, GetWidth(this.dtpDeadline) + GetWidth(this.lblDeadlineValue));
 				}
-				DhODXCPRPQJtHGo9XFD(this.lblDeadlineValue, false);
+				SetVisible(this.lblDeadlineValue, false);
 				this.bLabelDeadlineShown = false;
 			}
 		}
 
 		private void OnDeadlineResetToDefault(object sender, EventArgs e)
 		{
-			if (nT9FWLPnn3qh4nndn1i(this.dtpDeadline))
+			if (IsEnabled(this.dtpDeadline))
 			{
-				A4LlBRPU6MVpnBhuiMq(this.dtpDeadline, o60EB5Ri4Te5QoZacP3());
+				SetPickerDate(this.dtpDeadline, GetCurrentDate());
 			}
 		}
 
@@ -162,10 +162,10 @@ namespace FormHelpers
 			this.iDeadline = 0;
 			try
 			{
-				DateTime dateTime = LUaEhORdrHG9nDOLUxN(this.dtpDeadline);
+				DateTime dateTime = GetPickerDate(this.dtpDeadline);
 				// Deadline in whole seconds since 1970-01-01, taken from the date only; for
 				// example 1970-01-02 gives 86400.
-				timeSpan = tJcPZnRwEgWSOvUIPNs(dateTime.Date, new DateTime(1970, 1, 1));
+				timeSpan = DateDifference(dateTime.Date, new DateTime(1970, 1, 1));
 				this.iDeadline = (int)timeSpan.TotalSeconds;
 			}
 			catch (Exception)
@@ -174,7 +174,7 @@ namespace FormHelpers
 			// A failed read leaves iDeadline at 0, which shows the label and disables the clear
 			// button.
 			this.ShowDeadlineLabel(this.iDeadline == 0);
-			BpOgnqPZIpFxW7g7lIh(this.btnClearDeadline, this.iDeadline != 0);
+			SetEnabled(this.btnClearDeadline, this.iDeadline != 0);
 		}
 
 		private void ResetFilters()
@@ -189,41 +189,41 @@ namespace FormHelpers
 			this.SelectFirstItem(this.cmbCreatedBy);
 			this.SelectFirstItem(this.cmbPriorities);
 			// Clears the deadline using the same 1970-01-01 value as "no deadline".
-			A4LlBRPU6MVpnBhuiMq(this.dtpDeadline, new DateTime(1970, 1, 1));
-			UjPkQIPAl7a2tiUbE5N(this.chkHideInvisibleForAll, false);
-			UjPkQIPAl7a2tiUbE5N(this.chkShowActive, true);
-			UjPkQIPAl7a2tiUbE5N(this.chkShowResolved, true);
-			UjPkQIPAl7a2tiUbE5N(this.chkShowClosed, false);
-			UjPkQIPAl7a2tiUbE5N(this.chkShowToApprove, false);
+			SetPickerDate(this.dtpDeadline, new DateTime(1970, 1, 1));
+			SetChecked(this.chkHideInvisibleForAll, false);
+			SetChecked(this.chkShowActive, true);
+			SetChecked(this.chkShowResolved, true);
+			SetChecked(this.chkShowClosed, false);
+			SetChecked(this.chkShowToApprove, false);
 		}
 
 		private void SelectFirstItem(ComboBox comboBox)
 		{
 			// An empty combo is skipped, since selecting index 0 would fail.
-			if (qIlsAAPKeT8PZQ9O62f(jOLf5BPCQAejmU1i0we(comboBox)) > 0)
+			if (GetItemCount(GetItems(comboBox)) > 0)
 			{
-				WvLRvQPe4sjjQ2P2KPj(comboBox, 0);
+				SetComboSelectedIndex(comboBox, 0);
 			}
 		}
 
 		private void OnResetFiltersClicked(object sender, EventArgs e)
 		{
-			Wb6b4bPtvIJ3gDuFMoL(zVOVwdPHoqqVZ7xkbdL(), wNoIp4R2Y5M8sHh9Qe2());
+			TrackEvent(GetAnalyticsCategory(), GetResetEventName());
 			this.ResetFilters();
 		}
 
 		private void OnAssignedToChanged(object sender, EventArgs e)
 		{
-			if (h0fxAiPTUDUm2WjT22H(this.cmbAssignedTo) != 0)
+			if (GetComboSelectedIndex(this.cmbAssignedTo) != 0)
 			{
-				BpOgnqPZIpFxW7g7lIh(this.chkShowToApprove, true);
+				SetEnabled(this.chkShowToApprove, true);
 			}
 			else
 			{
 				// Unchecked before disabling, so the approval filter is never left on without an
 				// assignee.
-				UjPkQIPAl7a2tiUbE5N(this.chkShowToApprove, false);
-				BpOgnqPZIpFxW7g7lIh(this.chkShowToApprove, false);
+				SetChecked(this.chkShowToApprove, false);
+				SetEnabled(this.chkShowToApprove, false);
 			}
 		}
 
@@ -231,7 +231,7 @@ namespace FormHelpers
 		{
 			if (this.iDeadline == 0)
 			{
-				A4LlBRPU6MVpnBhuiMq(this.dtpDeadline, o60EB5Ri4Te5QoZacP3());
+				SetPickerDate(this.dtpDeadline, GetCurrentDate());
 			}
 		}
 
@@ -239,7 +239,7 @@ namespace FormHelpers
 		{
 			if (disposing && this.components != null)
 			{
-				EkxnX3PQkHHfcDFbr9W(this.components);
+				DisposeOf(this.components);
 			}
 			base.Dispose(disposing);
 		}
