@@ -719,11 +719,7 @@ namespace BCF_Manager
                 return false;
             }
 
-            using (var stream = new MemoryStream(File.ReadAllBytes(mPicturePath)))
-            using (Image source = Image.FromStream(stream))
-            {
-                currentImage = new Bitmap(source);
-            }
+            currentImage = Globals.ByteArrayToImage(File.ReadAllBytes(mPicturePath));
 
             pictPreview.Image = currentImage;
             Globals.CropImageToFillPicturebox(ref pictPreview);

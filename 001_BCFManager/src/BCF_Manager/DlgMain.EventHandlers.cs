@@ -319,11 +319,7 @@ namespace BCF_Manager
                 uint size = snapShot.GetImageSize();
                 byte[] data = new byte[size];
                 snapShot.GetImage(data, size);
-                using (var stream = new System.IO.MemoryStream(data))
-                using (Image source = Image.FromStream(stream))
-                {
-                    image = new Bitmap(source);
-                }
+                image = Globals.ByteArrayToImage(data);
             }
 
             pbIssueTile.Image = image ?? BcfManagerResources.Resources.Image_IssueTileEmpty;

@@ -230,13 +230,7 @@ namespace BCF_Manager
                     return false;
                 }
 
-                Image image = null;
-
-                using (MemoryStream stream = new MemoryStream(imageData))
-                using (Image source = Image.FromStream(stream))
-                {
-                    image = new Bitmap(source);
-                }
+                Image image = Globals.ByteArrayToImage(imageData);
 
                 string filepath = Globals.sSnapshotTempPath + Guid.NewGuid().ToString("D") + ".png";
                 Directory.CreateDirectory(Globals.sSnapshotTempPath);
