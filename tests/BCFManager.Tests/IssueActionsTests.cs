@@ -10,6 +10,7 @@ using BCF_Manager;
 using BCFManager.Example;
 using Xunit;
 using Form = System.Windows.Forms.Form;
+using View = Autodesk.Revit.DB.View;
 
 namespace BCFManager.Tests
 {
@@ -223,11 +224,44 @@ namespace BCFManager.Tests
             Assert.True(active.GetOrientation().ForwardDirection.DistanceTo(XYZ.BasisY) < 1e-6);
             Assert.Equal(new[] { door.Id }, uiApp.ActiveUIDocument.Selection.GetElementIds());
 
+            // Captured again from the manager's view, active though opened after the model's view: the
+            // same scale and the same eye across the view (along it, the distance follows the window's shape).
+            BC_Comment again = issue.CreateComment();
+            Assert.True(ManageComment.ReplaceCommentSnapshotImage(again, png));
+            Assert.True((bool)Call("SetView", true, again.GetViewPoint(), false));
+            BC_3DPoint eye = viewpoint.GetOrthogonalCameraViewPoint(), eyeAgain = again.GetViewPoint().GetOrthogonalCameraViewPoint();
+            Assert.Equal(viewpoint.GetOrthogonalCameraViewToWorldScale(), again.GetViewPoint().GetOrthogonalCameraViewToWorldScale(), 6);
+            Assert.Equal((Math.Round(eye.GetX(), 6), Math.Round(eye.GetZ(), 6)), (Math.Round(eyeAgain.GetX(), 6), Math.Round(eyeAgain.GetZ(), 6)));
+
             Get<ToolStripButton>("tsButton_VPBoundingBox").PerformClick();
             Application.DoEvents();
             active = (View3D)doc.ActiveView;
             Assert.True(active.IsSectionBoxActive);
             Assert.True(active.GetSectionBox().Min.Z <= 0 && active.GetSectionBox().Max.Z >= 2.2);
+
+            // A 2D viewpoint of a plan: the zoom opens the plan as it was shown and gives it the manager's
+            // plan template, with no error shown.
+            View plan, template;
+            using (var t = new Transaction(doc, "plan")) { t.Start(); plan = new View(doc, ViewType.FloorPlan, "Level 1"); template = new View(doc, ViewType.FloorPlan, Globals.BCF_TEMPLATENAME1, true); t.Commit(); }
+            uiApp.ActiveUIDocument.ActiveView = plan;
+            UIView planWindow = uiApp.ActiveUIDocument.GetOpenUIViews().Single(v => v.ViewId == plan.Id);
+            IList<XYZ> planCorners = planWindow.GetZoomCorners();
+            BC_Comment drawing = issue.CreateComment();
+            Assert.True(ManageComment.ReplaceCommentSnapshotImage(drawing, png));
+            Assert.True((bool)Call("SetView", false, drawing.GetViewPoint(), false));
+            planWindow.ZoomAndCenterRectangle(XYZ.Zero, new XYZ(1, 1, 0));
+            uiApp.ActiveUIDocument.ActiveView = active;
+            Form shown = null;
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) => { shown = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible); if (shown != null) shown.DialogResult = DialogResult.OK; };
+                timer.Start();
+                Call("ZoomTo", issue, (uint)issue.GetNumberOfComments() - 1, true);
+            }
+            Assert.Null(shown);
+            Assert.Same(plan, doc.ActiveView);
+            Assert.True(planCorners[0].DistanceTo(planWindow.GetZoomCorners()[0]) < 1e-6 && planCorners[1].DistanceTo(planWindow.GetZoomCorners()[1]) < 1e-6);
+            Assert.Equal(template.Id, plan.ViewTemplateId);
         }
 
         // A BCF 2.1 viewpoint selecting Door 1 with only Wall 1 in the exceptions of a visible

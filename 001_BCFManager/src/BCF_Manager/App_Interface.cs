@@ -231,7 +231,7 @@ namespace BCF_Manager
             viewpoint.SetDrawingViewportViewID2((uint)iViewID2);
 
             // The two zoom corners are stored as left-top and right-bottom, X and Y only.
-            var ucorners = m_uiApp.ActiveUIDocument.GetOpenUIViews()[0].GetZoomCorners();
+            var ucorners = GetActiveUiView(m_uiApp.ActiveUIDocument).GetZoomCorners();
             viewpoint.SetDrawingViewportViewLeftTop(new BC_2DPoint(ucorners[0].X, ucorners[0].Y));
             viewpoint.SetDrawingViewportViewRightBottom(new BC_2DPoint(ucorners[1].X, ucorners[1].Y));
         }
@@ -271,8 +271,8 @@ namespace BCF_Manager
             var view3d = (View3D)m_uiApp.ActiveUIDocument.Document.ActiveView;
 
             var orientation = view3d.GetOrientation();
-            var leftTop = m_uiApp.ActiveUIDocument.GetOpenUIViews()[0].GetZoomCorners()[0];
-            var rightBottom = m_uiApp.ActiveUIDocument.GetOpenUIViews()[0].GetZoomCorners()[1];
+            var leftTop = GetActiveUiView(m_uiApp.ActiveUIDocument).GetZoomCorners()[0];
+            var rightBottom = GetActiveUiView(m_uiApp.ActiveUIDocument).GetZoomCorners()[1];
 
             var viewPoint_WorldPos = orientation.EyePosition;
             var forwardDir = orientation.ForwardDirection;
@@ -652,6 +652,7 @@ namespace BCF_Manager
                     try
                     {
                         var fViewCollector = new FilteredElementCollector(m_uiApp.ActiveUIDocument.Document).OfClass(typeof(View));
+                        var t = new Transaction(m_uiApp.ActiveUIDocument.Document);
                         var iDocType = 0;
                         var iTmpType = 0;
                         foreach (View fView in fViewCollector)
@@ -673,7 +674,7 @@ namespace BCF_Manager
                                     const int iter = 2;
                                     for (var i = 0; i < iter; i++)
                                     {
-                                        uiViews[0].ZoomAndCenterRectangle(LeftBottom, RightTop);
+                                        GetActiveUiView(m_uiApp.ActiveUIDocument).ZoomAndCenterRectangle(LeftBottom, RightTop);
                                     }
                                     // Template slot from ViewType2Integer: 1 for floor and area
                                     // plans, 2 for ceiling plans, 3 for section, detail and
@@ -710,9 +711,10 @@ namespace BCF_Manager
                                     {
                                         if (fView2.Name == sViewTemplateNameExt)
                                         {
-                                            if (fView.IsValidViewTemplate(fView2.Id))
+                                            if (fView.IsValidViewTemplate(fView2.Id) && StartTransaction(t, "Set view template"))
                                             {
                                                 fView.ViewTemplateId = fView2.Id;
+                                                CommitTransaction(t);
                                                 bViewTemplateFound = true;
                                                 break;
                                             }
@@ -729,9 +731,10 @@ namespace BCF_Manager
                                         {
                                             if (fView2.Name == sViewTemplateName)
                                             {
-                                                if (fView.IsValidViewTemplate(fView2.Id))
+                                                if (fView.IsValidViewTemplate(fView2.Id) && StartTransaction(t, "Set view template"))
                                                 {
                                                     fView.ViewTemplateId = fView2.Id;
+                                                    CommitTransaction(t);
                                                     break;
                                                 }
                                             }
@@ -1650,7 +1653,7 @@ namespace BCF_Manager
                         return;
 
                     fUIDoc.RefreshActiveView();
-                    var openView = fUIDoc.GetOpenUIViews()[0];
+                    var openView = GetActiveUiView(fUIDoc);
                     if (!bViewHasPerspective)
                     {
                         // dh is the stored view-to-world scale, half the visible width as written

@@ -18,9 +18,11 @@ namespace Autodesk.Revit.DB
     {
         private readonly List<Element> _elements = new List<Element>();
         private long _nextId = 1;
+        private readonly bool _created;
 
         internal Transaction OpenTransaction;
         internal readonly List<UIView> OpenViews = new List<UIView>();
+        internal UIView ActiveUIView;
         internal List<ElementId> Selected = new List<ElementId>();
         internal readonly List<Category> Categories = new List<Category>();
         internal readonly Dictionary<string, IDictionary<ExportIFCCategoryKey, ExportIFCCategoryInfo>> IfcTemplates =
@@ -34,6 +36,7 @@ namespace Autodesk.Revit.DB
             new ViewFamilyType(this, "3D View", ViewFamily.ThreeDimensional);
             new BasePoint(this, false);
             new BasePoint(this, true);
+            _created = true;
         }
 
         public Application Application { get; }
@@ -44,7 +47,7 @@ namespace Autodesk.Revit.DB
         public bool IsDetached => false;
         public bool IsReadOnly => false;
         public ProjectLocation ActiveProjectLocation { get; } = new ProjectLocation();
-        public View ActiveView => OpenViews.FirstOrDefault()?.View;
+        public View ActiveView => ActiveUIView?.View;
 
         internal IEnumerable<Element> Elements => _elements;
 
@@ -71,9 +74,12 @@ namespace Autodesk.Revit.DB
             return id;
         }
 
-        /// <summary>Notes a change: undone on roll back; added/deleted ids go to DocumentChanged on commit.</summary>
+        /// <summary>Notes a change: undone on roll back; added/deleted ids go to DocumentChanged on commit.
+        /// As in the host, a change needs an open transaction (except the new project's own elements).</summary>
         internal void Record(Action undo, ElementId added = null, ElementId deleted = null)
         {
+            if (OpenTransaction == null && _created)
+                throw new InvalidOperationException("Attempt to modify the model outside of transaction.");
             OpenTransaction?.Log(undo, added, deleted);
         }
 

@@ -148,8 +148,12 @@ namespace Autodesk.Revit.DB
         {
             var old = _orientation;
             Changing(() => _orientation = old);
-            _orientation = new ViewOrientation3D(orientation.EyePosition, orientation.UpDirection.Normalize(), orientation.ForwardDirection.Normalize());
+            MoveCamera(orientation);
         }
+
+        /// <summary>A zoom of the view's window moves the camera without changing the model.</summary>
+        internal void MoveCamera(ViewOrientation3D orientation) =>
+            _orientation = new ViewOrientation3D(orientation.EyePosition, orientation.UpDirection.Normalize(), orientation.ForwardDirection.Normalize());
 
         public void Unlock() => IsLocked = false;
 

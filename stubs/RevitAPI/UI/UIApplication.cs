@@ -148,15 +148,16 @@ namespace Autodesk.Revit.UI
                 var application = Document.Application;
                 var previous = application.ActiveDocument?.ActiveView;
                 var uiView = Document.OpenViews.FirstOrDefault(v => v.View == value) ?? new UIView(value);
-                Document.OpenViews.Remove(uiView);
-                Document.OpenViews.Insert(0, uiView);
+                if (!Document.OpenViews.Contains(uiView))
+                    Document.OpenViews.Add(uiView);
+                Document.ActiveUIView = uiView;
                 application.ActiveDocument = Document;
                 if (previous != value)
                     application.ViewActivated?.Invoke(application, new ViewActivatedEventArgs(previous, value));
             }
         }
 
-        /// <summary>The open views of the document, the active one first.</summary>
+        /// <summary>The open views of the document, in the order they were opened.</summary>
         public IList<UIView> GetOpenUIViews() => new List<UIView>(Document.OpenViews);
 
         /// <summary>Nothing is drawn by the stand-in.</summary>
@@ -170,7 +171,7 @@ namespace Autodesk.Revit.UI
         {
             var boxes = elementIds.Select(id => Document.GetElement(id)?.get_BoundingBox(ActiveView)).Where(b => b != null).ToList();
             if (boxes.Count > 0)
-                Document.OpenViews[0].ZoomAndCenterRectangle(
+                Document.ActiveUIView.ZoomAndCenterRectangle(
                     new XYZ(boxes.Min(b => b.Min.X), boxes.Min(b => b.Min.Y), boxes.Min(b => b.Min.Z)),
                     new XYZ(boxes.Max(b => b.Max.X), boxes.Max(b => b.Max.Y), boxes.Max(b => b.Max.Z)));
         }
@@ -213,7 +214,7 @@ namespace Autodesk.Revit.UI
                 var o = view3d.GetOrientation();
                 var eye = o.EyePosition + view3d.RightDirection * _right + view3d.UpDirection * _up;
                 _right = _up = 0;
-                view3d.SetOrientation(new ViewOrientation3D(eye, o.UpDirection, o.ForwardDirection));
+                view3d.MoveCamera(new ViewOrientation3D(eye, o.UpDirection, o.ForwardDirection));
             }
         }
 
