@@ -128,6 +128,14 @@ namespace BCFManager.Tests
                 BoundingBoxXYZ box = view.GetSectionBox();
                 Near(new XYZ(4 - grow, -grow, -grow), box.Min);
                 Near(new XYZ(5 + grow, 1 + grow, 2.2 + grow), box.Max);
+
+                // Only the survey point selected: the box is switched on again as it was, not set from no element.
+                using (var t = new Transaction(uiDoc.Document, "off")) { t.Start(); view.IsSectionBoxActive = false; t.Commit(); }
+                uiDoc.Selection.SetElementIds(new[] { BasePoint.GetSurveyPoint(uiDoc.Document).Id });
+                App_Interface.SetBoundingBox(true);
+                PumpUntil(() => view.IsSectionBoxActive);
+                Near(box.Min, view.GetSectionBox().Min);
+                Near(box.Max, view.GetSectionBox().Max);
             }
             finally
             {

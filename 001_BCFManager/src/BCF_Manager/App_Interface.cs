@@ -1970,11 +1970,12 @@ namespace BCF_Manager
                 }
                 boundingBox.Min = new XYZ(minX, minY, minZ);
                 boundingBox.Max = new XYZ(maxX, maxY, maxZ);
-                bAddSet = true;
+                bAddSet = minX <= maxX;
             }
 
             // Nothing changes when the view shows no elements. Without a selection, the section
-            // box is switched off and on again without setting its extent.
+            // box is switched off and on again without setting its extent, as with only invalid
+            // elements (a scope box, the survey point) selected.
             var allElements = new FilteredElementCollector(fDoc, view3d.Id).WhereElementIsNotElementType().ToElementIds();
             if (allElements.Count > 0)
             {
