@@ -173,7 +173,7 @@ namespace BCF_Manager
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             CancelButton = btnCancel;
-            ClientSize = new System.Drawing.Size(303, 45);
+            ClientSize = new System.Drawing.Size(303, 82);
             Controls.Add(grpUrl);
             Controls.Add(btnCancel);
             Controls.Add(btnOk);
