@@ -271,8 +271,9 @@ namespace BCF_Manager
             var view3d = (View3D)m_uiApp.ActiveUIDocument.Document.ActiveView;
 
             var orientation = view3d.GetOrientation();
-            var leftTop = GetActiveUiView(m_uiApp.ActiveUIDocument).GetZoomCorners()[0];
-            var rightBottom = GetActiveUiView(m_uiApp.ActiveUIDocument).GetZoomCorners()[1];
+            var zoomCorners = GetActiveUiView(m_uiApp.ActiveUIDocument).GetZoomCorners();
+            var leftTop = zoomCorners[0];
+            var rightBottom = zoomCorners[1];
 
             var viewPoint_WorldPos = orientation.EyePosition;
             var forwardDir = orientation.ForwardDirection;
@@ -668,13 +669,13 @@ namespace BCF_Manager
 
                                 var LeftBottom = new XYZ(X1, Y1, 0);
                                 var RightTop = new XYZ(X2, Y2, 0);
-                                var uiViews = m_uiApp.ActiveUIDocument.GetOpenUIViews();
-                                if (uiViews.Count > 0)
+                                var uiView = GetActiveUiView(m_uiApp.ActiveUIDocument);
+                                if (uiView != null)
                                 {
                                     const int iter = 2;
                                     for (var i = 0; i < iter; i++)
                                     {
-                                        GetActiveUiView(m_uiApp.ActiveUIDocument).ZoomAndCenterRectangle(LeftBottom, RightTop);
+                                        uiView.ZoomAndCenterRectangle(LeftBottom, RightTop);
                                     }
                                     // Template slot from ViewType2Integer: 1 for floor and area
                                     // plans, 2 for ceiling plans, 3 for section, detail and
